@@ -1,0 +1,83 @@
+using HutongGames.PlayMaker;
+using UnityEngine;
+
+namespace Assets.Scripts.Lornetra
+{
+	[ActionCategory("Lornetra_Boxes")]
+	public class AutoScalingBoxCollider : FsmStateAction
+	{
+		public FsmOwnerDefault owner;
+		public FsmFloat scaleCoof;
+		public FsmFloat minSize = 250;
+
+		private GameObject _owner;
+		private const int xMaxValue = 500;
+		private const int yMaxValue = 500;
+
+		public override void OnEnter()
+		{
+			_owner = Fsm.GetOwnerDefaultTarget (owner);
+
+			// Visits every descendant, not only direct children.
+			CheckChildRecursively(_owner);
+
+			Finish();
+		}
+
+		/// <summary>
+		/// Small colliders under 500 on both axes qualify; one axis may reach up to 1000 if the
+		/// other stays under 500.
+		/// </summary>
+		private bool IsNeededToIncrease(GameObject currentDetail)
+		{
+			bool isNeeded = false;
+			int _xMaxValue = xMaxValue;
+			int _yMaxValue = yMaxValue;
+
+			BoxCollider c = currentDetail.GetComponent<BoxCollider>();
+
+			if (c.size.x < _xMaxValue && c.size.y < _yMaxValue)
+			{
+				isNeeded = true;
+			}
+			else if (c.size.x < _xMaxValue * 2 && c.size.y < _yMaxValue)
+			{
+				isNeeded = true;
+				// These doubled limits are local and are not used afterwards.
+				_xMaxValue *= 2;
+			}
+			else if (c.size.x < _xMaxValue && c.size.y < _yMaxValue * 2)
+			{
+				isNeeded = true;
+				_yMaxValue *= 2;
+			}
+			return isNeeded;
+		}
+
+		private void IncreaseBoxCollider(GameObject currentDetail)
+		{
+			BoxCollider currentBox = currentDetail.GetComponent<BoxCollider>();
+			Vector3 currentSizeBox = currentBox.size;
+
+			// Scaled by the factor but never below minSize on each axis.
+			currentSizeBox.x = Mathf.Max(currentSizeBox.x * scaleCoof.Value, minSize.Value);
+			currentSizeBox.y = Mathf.Max(currentSizeBox.y * scaleCoof.Value, minSize.Value);
+
+			currentBox.size = currentSizeBox;
+		}
+
+		private void CheckChildRecursively(GameObject owner)
+		{
+			foreach (Transform child in owner.transform)
+			{
+				if (child.gameObject.GetComponent<BoxCollider>() != null &&
+				    IsNeededToIncrease(child.gameObject))
+				{
+					IncreaseBoxCollider(child.gameObject);
+				}
+
+				CheckChildRecursively(child.gameObject);
+			}
+		}
+	}
+}

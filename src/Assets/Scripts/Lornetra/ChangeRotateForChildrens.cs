@@ -1,0 +1,31 @@
+using DarkTonic.MasterAudio;
+using UnityEngine;
+using HutongGames.PlayMaker;
+using HutongGames.PlayMaker.Actions;
+
+using DG.Tweening;
+
+namespace Assets.Scripts.Lornetra
+{
+    [ActionCategory("Lornetra_FirstLevel")]
+    public class ChangeRotateForChildrens : FsmStateAction
+    {
+        public FsmOwnerDefault owner;
+
+        /// <summary>
+        /// Resets the world rotation of the owner and of every descendant to identity.
+        /// GetComponentsInChildren includes the owner's own Transform, and by default it skips
+        /// inactive children.
+        /// </summary>
+        public override void OnEnter()
+        {
+            var currentGo = Fsm.GetOwnerDefaultTarget(owner);
+            var childrens = currentGo.GetComponentsInChildren<Transform>();
+            foreach (var i in childrens)
+            {
+                i.rotation = Quaternion.Euler(0,0,0);
+            }
+            this.Finish();
+        }
+    }
+}

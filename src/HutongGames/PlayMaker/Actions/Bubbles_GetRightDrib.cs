@@ -1,0 +1,58 @@
+using UnityEngine;
+using HutongGames.PlayMaker;
+using HutongGames.PlayMaker.Actions;
+
+#region Temp_Start Bubbles
+
+namespace HutongGames.PlayMaker.Actions
+{
+    /// <summary>
+    /// Spawns a copy of a scene blob chosen by the letter's colour and level type, and stores the
+    /// copy for the FSM.
+    /// </summary>
+    [ActionCategory("BOX_GameObject")]
+    public class Bubbles_GetRightDrib : FsmStateAction
+    {
+        public FsmInt typeOfLevel;
+        public FsmInt letterNum;
+        public FsmVector3 neededPos;
+        public FsmGameObject storeGO;
+        private Vector3 _position;
+
+        private const string blobNamePart = "Blob_";
+        private const string fluidNamePart = "Fluid_";
+
+        public override void OnEnter()
+        {
+            // Negative letter indexes fall back to 1 before any lookup.
+            if (letterNum.Value <= -1)
+            {
+                letterNum.Value = 1;
+            }
+
+            Vector3 temp = neededPos.Value;
+            // Random.Range with float arguments accepts a min above max; z lands between -9300 and
+            // -9000.
+            temp.z = Random.Range(-9000, -9300);
+
+            storeGO.Value = CreateBlob(temp);
+
+            Finish();
+        }
+
+        private GameObject CreateBlob(Vector3 wolrdPos)
+        {
+            string addPartToBlob = typeOfLevel.Value == 3 ? fluidNamePart : blobNamePart;
+            // Slashes are stripped from the colour name so it matches the template object's name.
+            string stringBlob = Alphabets.instance.LetterColor[Alphabets.instance.GetLetterBuyKey(letterNum.Value)].Replace("/", string.Empty);
+            GameObject blob = GameObject.Find(addPartToBlob + stringBlob);
+            // The scene template must exist under that name; Find only returns active objects.
+            blob = GameObject.Instantiate(blob);
+            blob.transform.position = wolrdPos;
+            blob.GetComponent<PlayMakerFSM>().enabled = true;
+
+            return blob;
+        }
+    }
+}
+#endregion
