@@ -5,6 +5,7 @@ using RENNOVIA.Services.DynamicLinks;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using SysUtilsProxy = MageMeSys.UtilsProxy;
 
 public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
 {

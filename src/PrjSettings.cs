@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using FullInspector;
-using FullSerializer;
 
 /// <summary>
 /// Project-wide settings asset loaded from Resources, with one PrjPlatformSettings block per

@@ -1,0 +1,9 @@
+using System;
+
+namespace RENNOVIA.Services.CrossPromotion
+{
+    [Serializable]
+    public class TouchEffectParameters
+    {
+    }
+}

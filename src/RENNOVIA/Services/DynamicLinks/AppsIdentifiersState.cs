@@ -1,0 +1,6 @@
+namespace RENNOVIA.Services.DynamicLinks
+{
+    public class AppsIdentifiersState
+    {
+    }
+}

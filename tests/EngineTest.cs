@@ -1,0 +1,41 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts on a fresh engine: no objects, assets, prefs, listeners or timers.
+/// </summary>
+public abstract class EngineTest : IDisposable
+{
+	protected EngineTest()
+	{
+		EngineHost.Reset();
+		Messenger.eventTable.Clear();
+		Application.platform = RuntimePlatform.Android;
+	}
+
+	public virtual void Dispose() { EngineHost.Reset(); }
+
+	/// <summary>An orthographic main camera at z = -10 looking along +z, 5 units half-height.</summary>
+	protected static Camera MainCamera()
+	{
+		GameObject go = new GameObject("Main Camera");
+		go.tag = "MainCamera";
+		go.transform.position = new Vector3(0, 0, -10);
+		return go.AddComponent<Camera>();
+	}
+
+	protected static AudioClip Clip(string name, float seconds)
+	{
+		return AudioClip.Create(name, (int)(seconds * 1000), 1, 1000, false);
+	}
+
+	/// <summary>Clears a settings singleton so the next read loads it again.</summary>
+	protected static void ForgetSettings()
+	{
+		foreach (Type t in new[] { typeof(AppSettings), typeof(PrjSettings) })
+			t.GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+	}
+}
