@@ -1,4 +1,5 @@
 using System;
+using HutongGames.PlayMaker;
 using UnityEngine;
 using Xunit;
 
@@ -13,8 +14,30 @@ public abstract class EngineTest : IDisposable
 	{
 		EngineHost.Reset();
 		Messenger.eventTable.Clear();
+		FsmVariables.GlobalVariables.variables.Clear();
+		Billing.AppStoreBilling.Reset();
 		Application.platform = RuntimePlatform.Android;
 	}
+
+	/// <summary>An FSM on the owner that runs the actions in its first state, then goes to "Done".</summary>
+	protected static PlayMakerFSM Fsm(GameObject owner, params FsmStateAction[] actions)
+	{
+		PlayMakerFSM fsm = owner.AddComponent<PlayMakerFSM>();
+		fsm.Fsm.AddState("Run", actions);
+		fsm.Fsm.AddState("Done");
+		fsm.Fsm.AddTransition("Run", "FINISHED", "Done");
+		return fsm;
+	}
+
+	/// <summary>Runs the actions as one FSM state for a frame.</summary>
+	protected static PlayMakerFSM Run(params FsmStateAction[] actions)
+	{
+		PlayMakerFSM fsm = Fsm(new GameObject("Owner"), actions);
+		EngineHost.Step();
+		return fsm;
+	}
+
+	protected static void Language(MageAppUILang lang) { AppState.instance.currentLang = lang; }
 
 	public virtual void Dispose() { EngineHost.Reset(); }
 

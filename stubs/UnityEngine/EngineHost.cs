@@ -455,6 +455,14 @@ namespace UnityEngine
 			return f.IsPublic || f.IsDefined(typeof(SerializeField), true) || f.DeclaringType.Assembly == typeof(EngineHost).Assembly;
 		}
 
+		/// <summary>[Serializable] classes, and classes derived from a serializable class of the stand-ins.</summary>
+		static bool Copied(Type type)
+		{
+			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+				if (t.IsSerializable && (t == type || t.Assembly == typeof(EngineHost).Assembly)) return true;
+			return type.Assembly == typeof(EngineHost).Assembly;
+		}
+
 		internal static void CopyFields(object src, object dst, Dictionary<object, object> map)
 		{
 			foreach (FieldInfo f in Fields(src.GetType()))
@@ -483,11 +491,22 @@ namespace UnityEngine
 				return list;
 			}
 			if (type.IsValueType) return v;
-			if (!type.IsSerializable && type.Assembly != typeof(EngineHost).Assembly || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+			if (!Copied(type) || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
 				return v;
 			object copy = Activator.CreateInstance(type, true);
 			map[v] = copy;
 			CopyFields(v, copy, map);
+			return copy;
+		}
+	}
+
+	/// <summary>Copies a serializable value as Instantiate would.</summary>
+	public static class EngineCopy
+	{
+		public static T Of<T>(T value) where T : class
+		{
+			T copy = (T)Activator.CreateInstance(value.GetType(), true);
+			EngineHost.CopyFields(value, copy, new Dictionary<object, object> { { value, copy } });
 			return copy;
 		}
 	}

@@ -15,7 +15,7 @@ namespace UnityEngine
 	public class Object
 	{
 		static int _nextId;
-		readonly int _id = ++_nextId;
+		int _id = ++_nextId;
 		string _name = string.Empty;
 		[NonSerialized] internal bool _destroyed;
 		public HideFlags hideFlags;
@@ -79,7 +79,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Copies into a fresh clone what the engine would carry over (see EngineHost.Clone).</summary>
-		internal Object ShallowClone() { return (Object)MemberwiseClone(); }
+		internal Object ShallowClone() { Object o = (Object)MemberwiseClone(); o._id = ++_nextId; return o; }
 	}
 
 	public class ScriptableObject : Object

@@ -26,9 +26,8 @@ namespace HutongGames.PlayMaker.Actions
 				NameWithEnd = name.Value;
 			}
 
-			// With no underscore or bracket the index stays 0, so the result is empty; "Cat_01"
-			// gives "Cat".
-			int endNameIndex = 0;
+			// With no underscore or bracket the whole name is kept; "Cat_01" gives "Cat".
+			int endNameIndex = NameWithEnd.Length;
 
 			for (int i = 0; i < NameWithEnd.Length; i++)
 			{

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public static class MgUnityExtension
+{
+    /// <summary>
+    /// A descendant of the object by name, searched as FindChild.Find does; null when there is none.
+    /// </summary>
+    public static GameObject FindChild(this GameObject go, string name)
+    {
+        return global::FindChild.Find(go.transform, name);
+    }
+}
