@@ -1,5 +1,7 @@
 using UnityEngine;
 using System.Collections;
+using RENNOVIA.Services;
+using RENNOVIA.Services.Shell;
 
 /// <summary>
 /// Waits for the splash animation to end, then loads the main scene.
@@ -31,6 +33,9 @@ public class LoadScene : MonoBehaviour
 			if ( loaderCode == 0 )
             {
 				_isFirstRun = false;
+				// The asset-bundle shell and the connection check start with the app.
+				ShellManager.Init();
+				ConnectionChecker.Init();
 
 				yield return new WaitForSeconds(0.2f);
 			}

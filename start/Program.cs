@@ -1,13 +1,18 @@
-// The start: does the engine's part and no more. It lays out scene 0 (the splash with its intro
-// animation and LoadScene, and the "errorMessage" text), steps frames until the game's own code
-// loads the next scene, and prints which scene that was.
+// The start: does the engine's part and no more. It starts the local file-storage stand-in and
+// points .NET's proxy setting at it, lays out scene 0 (the splash with its intro animation and
+// LoadScene, and the "errorMessage" text), steps frames until the game's own code loads the next
+// scene, and prints which scene that was.
 using System;
+using System.IO;
 using UnityEngine;
 
 public static class Program
 {
 	public static int Main()
 	{
+		FileStorageServer.StorageServer storage = new FileStorageServer.StorageServer(Directory.CreateTempSubdirectory("storage").FullName);
+		storage.UseAsProxy();
+
 		GameObject error = new GameObject("errorMessage");
 		error.AddComponent<TextMesh>();
 		GameObject splash = new GameObject("Splash");

@@ -10,8 +10,13 @@ using Xunit;
 /// </summary>
 public abstract class EngineTest : IDisposable
 {
+	/// <summary>Every plain-HTTP request of the game goes to this local server, serving an empty folder.</summary>
+	static readonly FileStorageServer.StorageServer DefaultStorage =
+		new FileStorageServer.StorageServer(System.IO.Directory.CreateTempSubdirectory("storage").FullName);
+
 	protected EngineTest()
 	{
+		DefaultStorage.UseAsProxy();
 		EngineHost.Reset();
 		Messenger.eventTable.Clear();
 		FsmVariables.GlobalVariables.variables.Clear();
@@ -55,10 +60,12 @@ public abstract class EngineTest : IDisposable
 		return AudioClip.Create(name, (int)(seconds * 1000), 1, 1000, false);
 	}
 
-	/// <summary>Clears a settings singleton so the next read loads it again.</summary>
-	protected static void ForgetSettings()
+	/// <summary>Sets the static fields of the types back to their defaults, as in a new process.</summary>
+	protected static void ResetStatics(params Type[] types)
 	{
-		foreach (Type t in new[] { typeof(AppSettings), typeof(PrjSettings) })
-			t.GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+		foreach (Type t in types)
+			foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+				if (!f.IsInitOnly && !f.IsLiteral)
+					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 	}
 }

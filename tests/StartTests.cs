@@ -61,20 +61,20 @@ public class StartTests : EngineTest
 	[Fact]
 	public void SettingsLoadForThePlatformAndStoreAndFallBackWhenMissing()
 	{
-		ForgetSettings();
+		ResetStatics(typeof(AppSettings), typeof(PrjSettings));
 		Assert.Equal("AppSettings_android_std", AppSettings.assetFullName);
 		Assert.Equal("com.example.alphabet.lite", AppSettings.instance.appInfo.bundleIdentifier);
 		Assert.Equal(MageAppType.free, AppSettings.instance.appInfo.activeAppType);
 
 		// No asset for this store: a fresh instance is used.
-		ForgetSettings();
+		ResetStatics(typeof(AppSettings), typeof(PrjSettings));
 		PrjSettings.instance.activePlatformSettings.appStore = MageAppStore.amazon;
 		Assert.Equal("AppSettings_android_amazon", AppSettings.assetFullName);
 		AppSettings fallback = AppSettings.instance;
 		Assert.NotNull(fallback);
 		Assert.Null(fallback.appInfo);
 		Assert.Same(fallback, AppSettings.instance);
-		ForgetSettings();
+		ResetStatics(typeof(AppSettings), typeof(PrjSettings));
 	}
 
 	[Fact]
