@@ -30,7 +30,6 @@ public class Alphabets
 
     private class LanguageData
     {
-        public int freeLetters;
         public List<LetterData> letters;
     }
 
@@ -232,11 +231,14 @@ public class Alphabets
     }
 
     /// <summary>
-    /// 1-based index of the last letter that is free without the full content.
+    /// 1-based index of the last letter that is free without the full content: the count of free
+    /// letters of the current language.
     /// </summary>
     public int LastFreeLetterIndex()
     {
-        return Language.freeLetters;
+        ContainerForFreeContent counts = ContainerForFreeContent.LoadFromFile() ?? new ContainerForFreeContent();
+        System.Reflection.FieldInfo count = typeof(ContainerForFreeContent).GetField(AppState.instance.currentLangStr);
+        return count == null ? 0 : (int)count.GetValue(counts);
     }
 
     /// <summary>

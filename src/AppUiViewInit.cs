@@ -12,14 +12,14 @@ public class AppUiViewInit : MonoBehaviour
         AppState appState = GlobalSingletonBehaviour<AppState>.instance;
 
         // Bitwise OR, so several views can hold different flags at once.
-        appState.UIViewMode |= mode;
+        appState.uiViewMode |= mode;
     }
 
     void OnDestroy()
     {
         AppState appState = GlobalSingletonBehaviour<AppState>.instance;
         // Clears only this view's bits, then broadcasts an unlock to all FSMs.
-        appState.UIViewMode &= ~mode;
+        appState.uiViewMode &= ~mode;
         PlayMakerFSM.BroadcastEvent("Interface/UnLock");
     }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 
+using FullInspector;
 using UnityEngine;
 using UnityEngine.Analytics;
 using SysUtilsProxy = MageMeSys.UtilsProxy;

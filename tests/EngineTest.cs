@@ -21,6 +21,8 @@ public abstract class EngineTest : IDisposable
 		Messenger.eventTable.Clear();
 		FsmVariables.GlobalVariables.variables.Clear();
 		Billing.AppStoreBilling.Reset();
+		UnityEngine.Analytics.Analytics.events.Clear();
+		MageMeSys.UtilsProxy.installedApps.Clear();
 		Application.platform = RuntimePlatform.Android;
 	}
 

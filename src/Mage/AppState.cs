@@ -1,3 +1,4 @@
+using Stores.StoreTransaction;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -8,6 +9,11 @@ using UnityEngine.SceneManagement;
 public class AppState : GlobalSingletonBehaviour<AppState>
 {
     private MageAppUILang _currentLang = MageAppUILang.none;
+
+    /// <summary>
+    /// The parental gate before the app leaves for a store.
+    /// </summary>
+    public readonly ParentalGateService parentalGateSvc = new ParentalGateService();
 
     /// <summary>
     /// Union of the flags of the open UI views.
@@ -66,6 +72,20 @@ public class AppState : GlobalSingletonBehaviour<AppState>
     public string currentLangStr
     {
         get { return currentLang.ConvertToString(); }
+    }
+
+    /// <summary>
+    /// The app-wide services start with the app's state: purchases, the get-full-version view, the
+    /// purchase-time analytics and, where the settings ask for it, the touch input.
+    /// </summary>
+    protected override void DoAwake()
+    {
+        StoreTransactionObserver.Init();
+        GFVController.instance.enabled = true;
+        Caltavel_InAppTimer.instance.enabled = true;
+        if (AppSettings.instance.usingInputMT) {
+            InputMT.instance.enabled = true;
+        }
     }
 
     public void LoadScene(int index)

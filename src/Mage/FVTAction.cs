@@ -1,0 +1,8 @@
+/// <summary>
+/// Actions of the full-version tracking when the full app is installed.
+/// </summary>
+public enum FVTAction
+{
+    CreateUIView,
+    CloseUIView
+}

@@ -1,0 +1,33 @@
+using Billing;
+using UnityEngine;
+
+namespace Stores.StoreTransaction
+{
+    /// <summary>
+    /// Follows the store's transactions: a completed purchase unlocks its product for the game.
+    /// </summary>
+    public static class StoreTransactionObserver
+    {
+        private static bool _isInited;
+
+        public static void Init()
+        {
+            if (_isInited) {
+                return;
+            }
+            _isInited = true;
+            AppStoreBilling.PurchaseCompleted += OnPurchaseCompleted;
+            AppStoreBilling.PurchaseFailed += OnPurchaseFailed;
+        }
+
+        private static void OnPurchaseCompleted(string productId)
+        {
+            Messenger.Broadcast<string, GameObject>("mg_iapUnlockProductComplete", productId, null);
+        }
+
+        private static void OnPurchaseFailed(string productId, string reason)
+        {
+            Debug.Log(("IAP: purchase of " + productId + " failed: " + reason).AddTime());
+        }
+    }
+}
