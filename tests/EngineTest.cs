@@ -57,6 +57,24 @@ public abstract class EngineTest : IDisposable
 		return go.AddComponent<Camera>();
 	}
 
+	/// <summary>Taps the object's collider through the pointer, and lets two frames pass.</summary>
+	protected static void Tap(GameObject go)
+	{
+		Input.Tap(Camera.main.WorldToScreenPoint(go.GetComponent<Collider>().bounds.center));
+		EngineHost.Step();
+		EngineHost.Step();
+	}
+
+	/// <summary>A child object with a renderer of the given size.</summary>
+	protected static GameObject Box(string name, Transform parent, Vector3 size)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent, false);
+		go.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new[] { size * -0.5f, size * 0.5f } };
+		go.AddComponent<MeshRenderer>();
+		return go;
+	}
+
 	protected static AudioClip Clip(string name, float seconds)
 	{
 		return AudioClip.Create(name, (int)(seconds * 1000), 1, 1000, false);
