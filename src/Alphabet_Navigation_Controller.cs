@@ -128,7 +128,7 @@ public class Alphabet_Navigation_Controller : MonoBehaviour
         _activePanel.transform.localPosition = _activePanelPos;
 
         // The locked overlay is added only when content is partial and the build is not paid.
-        if (!Alphabets.instance.IsFullContent && AppSettings.instance.appInfo.activeAppType != CyreDorType.paid)
+        if (!Alphabets.instance.IsFullContent && AppSettings.instance.appInfo.activeAppType != MageAppType.paid)
         {
             LoadUnavailableContent();
             int lastFreeIndex = Alphabets.instance.LastFreeLetterIndex();
@@ -178,7 +178,7 @@ public class Alphabet_Navigation_Controller : MonoBehaviour
         }
         for (int i = 0; i < vs.Length; i++)
         {
-            if (vs[i].x < koeff)
+            if (vs[i].x < minValue)
             {
                 vs[i].x = minValue;
             }

@@ -28,6 +28,11 @@ public class MeshUnParser : MonoBehaviour {
     public static void Unpack(BytesLinkContainer blink)
     {
         TextAsset t = blink.link;
+        if (t == null)
+        {
+            Debug.LogError("link is empty");
+            return;
+        }
         if(UnPackedMeshes==null)
         {
             UnPackedMeshes = new Dictionary<TextAsset, MeshNum>();
@@ -64,7 +69,7 @@ public class MeshUnParser : MonoBehaviour {
         {
             UnPackedMeshes = new Dictionary<TextAsset, MeshNum>();
         }
-        if (UnPackedMeshes.ContainsKey(t))
+        if (t != null && UnPackedMeshes.ContainsKey(t))
         {
             UnPackedMeshes[t].num--;
             if (UnPackedMeshes[t].num == 0)

@@ -71,7 +71,7 @@ public abstract class EngineTest : IDisposable
 		GameObject go = new GameObject(name);
 		go.transform.SetParent(parent, false);
 		go.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new[] { size * -0.5f, size * 0.5f } };
-		go.AddComponent<MeshRenderer>();
+		go.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
 		return go;
 	}
 

@@ -12,7 +12,11 @@ namespace FullInspector
 	public sealed class FullSerializerSerializer : BaseSerializer { }
 
 	public abstract class BaseScriptableObject<TSerializer> : ScriptableObject where TSerializer : BaseSerializer { }
-	public abstract class BaseBehavior<TSerializer> : MonoBehaviour where TSerializer : BaseSerializer { }
+	public abstract class BaseBehavior<TSerializer> : MonoBehaviour where TSerializer : BaseSerializer
+	{
+		/// <summary>Restores the serialized state; the engine stand-in has set the fields already.</summary>
+		protected virtual void Awake() { }
+	}
 
 	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
 	public sealed class ShowInInspectorAttribute : Attribute { }

@@ -619,20 +619,38 @@ namespace UnityEngine
 		public void CopyPropertiesFromMaterial(Material m) { _props = new Dictionary<string, object>(m._props); }
 	}
 
-	/// <summary>Mesh data: vertices, triangles, uvs, colours and their bounds.</summary>
+	public struct BoneWeight
+	{
+		public int boneIndex0, boneIndex1, boneIndex2, boneIndex3;
+		public float weight0, weight1, weight2, weight3;
+	}
+
+	/// <summary>Mesh data: vertices, triangles per submesh, uvs, colours, skinning and their bounds.</summary>
 	public class Mesh : Object
 	{
 		public Vector3[] vertices = new Vector3[0];
-		public int[] triangles = new int[0];
 		public Vector2[] uv = new Vector2[0];
 		public Vector2[] uv2 = new Vector2[0];
 		public Vector3[] normals = new Vector3[0];
 		public Vector4[] tangents = new Vector4[0];
 		public Color[] colors = new Color[0];
 		public Color32[] colors32 = new Color32[0];
+		public Matrix4x4[] bindposes = new Matrix4x4[0];
+		public BoneWeight[] boneWeights = new BoneWeight[0];
+		List<int[]> _submeshes = new List<int[]> { new int[0] };
 		Bounds? _bounds;
 		public int vertexCount { get { return vertices.Length; } }
-		public int subMeshCount = 1;
+		public int subMeshCount
+		{
+			get { return _submeshes.Count; }
+			set { while (_submeshes.Count < value) _submeshes.Add(new int[0]); if (value > 0 && _submeshes.Count > value) _submeshes.RemoveRange(value, _submeshes.Count - value); }
+		}
+		/// <summary>Every submesh's triangles, one after another; setting makes a single submesh.</summary>
+		public int[] triangles
+		{
+			get { return _submeshes.SelectMany(t => t).ToArray(); }
+			set { _submeshes = new List<int[]> { value ?? new int[0] }; }
+		}
 		public Bounds bounds
 		{
 			get { if (!_bounds.HasValue) RecalculateBounds(); return _bounds.Value; }
@@ -648,9 +666,15 @@ namespace UnityEngine
 		public void RecalculateNormals() { normals = vertices.Select(v => Vector3.back).ToArray(); }
 		public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; colors = new Color[0]; normals = new Vector3[0]; _bounds = null; }
 		public void SetVertices(List<Vector3> v) { vertices = v.ToArray(); _bounds = null; }
-		public void SetTriangles(int[] t, int submesh) { triangles = t; }
-		public void SetTriangles(List<int> t, int submesh) { triangles = t.ToArray(); }
-		public int[] GetTriangles(int submesh) { return triangles; }
+		/// <summary>Indices must point at existing vertices, as the engine checks.</summary>
+		public void SetTriangles(int[] t, int submesh)
+		{
+			if (t.Any(i => i < 0 || i >= vertices.Length)) throw new ArgumentException("Mesh.SetTriangles: an index is out of the vertex range");
+			if (submesh >= _submeshes.Count) subMeshCount = submesh + 1;
+			_submeshes[submesh] = t;
+		}
+		public void SetTriangles(List<int> t, int submesh) { SetTriangles(t.ToArray(), submesh); }
+		public int[] GetTriangles(int submesh) { return _submeshes[submesh]; }
 		public void SetUVs(int channel, List<Vector2> uvs) { if (channel == 0) uv = uvs.ToArray(); else uv2 = uvs.ToArray(); }
 		public void MarkDynamic() { }
 		public void UploadMeshData(bool markNoLongerReadable) { }

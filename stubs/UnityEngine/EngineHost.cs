@@ -38,7 +38,10 @@ namespace UnityEngine
 		/// <summary>Drops every object, asset, setting and timer: a fresh engine.</summary>
 		public static void Reset()
 		{
+			bool rethrow = ThrowScriptExceptions;
+			ThrowScriptExceptions = false;
 			foreach (GameObject go in _roots.ToArray()) DestroyNow(go);
+			ThrowScriptExceptions = rethrow;
 			_roots.Clear(); _awake.Clear(); _started.Clear(); _coroutines.Clear(); _invokes.Clear();
 			_pendingDestroy.Clear(); _assets.Clear(); log.Clear(); openedUrls.Clear(); sceneNames.Clear();
 			sceneBuilder = null; _pendingScene = null; loadedScene = 0; sceneLoadCount = 0;

@@ -418,6 +418,14 @@ namespace UnityEngine
 	{
 		public float m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33;
 		public static Matrix4x4 identity { get { return new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 }; } }
+		/// <summary>From its four columns.</summary>
+		public Matrix4x4(Vector4 c0, Vector4 c1, Vector4 c2, Vector4 c3)
+		{
+			m00 = c0.x; m10 = c0.y; m20 = c0.z; m30 = c0.w;
+			m01 = c1.x; m11 = c1.y; m21 = c1.z; m31 = c1.w;
+			m02 = c2.x; m12 = c2.y; m22 = c2.z; m32 = c2.w;
+			m03 = c3.x; m13 = c3.y; m23 = c3.z; m33 = c3.w;
+		}
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
 			Vector3 x = q * new Vector3(s.x, 0, 0), y = q * new Vector3(0, s.y, 0), z = q * new Vector3(0, 0, s.z);
