@@ -553,6 +553,7 @@ namespace UnityEngine
 	}
 	public enum TextureWrapMode { Repeat, Clamp }
 	public enum FilterMode { Point, Bilinear, Trilinear }
+	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7 }
 	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 	public class Texture2D : Texture
 	{
@@ -564,7 +565,9 @@ namespace UnityEngine
 	{
 		public static RenderTexture active;
 		public int depth;
+		public RenderTextureFormat format;
 		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+		public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { this.format = format; }
 		public bool Create() { return true; }
 		public void Release() { }
 	}
