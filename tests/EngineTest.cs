@@ -65,6 +65,27 @@ public abstract class EngineTest : IDisposable
 		EngineHost.Step();
 	}
 
+	/// <summary>
+	/// A prefab: kept under an inactive root, as the asset database keeps it out of the scene, and
+	/// registered under its Resources path when one is given.
+	/// </summary>
+	protected static GameObject Asset(GameObject prefab, string path = null)
+	{
+		GameObject root = _assetRoot != null ? _assetRoot : AssetRoot();
+		prefab.transform.SetParent(root.transform, false);
+		if (path != null) EngineHost.RegisterAsset(path, prefab);
+		return prefab;
+	}
+
+	static GameObject AssetRoot()
+	{
+		GameObject root = new GameObject("AssetDatabase");
+		root.SetActive(false);
+		_assetRoot = root;
+		return root;
+	}
+	static GameObject _assetRoot;
+
 	/// <summary>A child object with a renderer of the given size.</summary>
 	protected static GameObject Box(string name, Transform parent, Vector3 size)
 	{

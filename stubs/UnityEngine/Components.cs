@@ -36,7 +36,10 @@ namespace UnityEngine
 		}
 		public static Camera[] allCameras { get { return FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); } }
 		public static int allCamerasCount { get { return allCameras.Length; } }
-		public float aspect { get { return (float)pixelWidth / pixelHeight; } set { } }
+		[NonSerialized] float? _aspect;
+		/// <summary>Width over height of the view, unless set.</summary>
+		public float aspect { get { return _aspect ?? (float)pixelWidth / pixelHeight; } set { _aspect = value; } }
+		public void ResetAspect() { _aspect = null; }
 		public int pixelWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
 		public int pixelHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
 		public Rect pixelRect { get { return new Rect(0, 0, pixelWidth, pixelHeight); } }

@@ -647,6 +647,9 @@ namespace HutongGames.PlayMaker.Actions {
       if (time > t) {
         go.transform.position = TargetPosition.Value;
 
+        if (FinishEvent != null) {
+          Fsm.Event (FinishEvent);
+        }
         Finish ();
       } else {
         float _x = x1 + vx * time;

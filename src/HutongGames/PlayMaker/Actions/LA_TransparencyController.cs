@@ -240,9 +240,11 @@ namespace HutongGames.PlayMaker.Actions {
             {
                 // Uses the current colours as the base, so a fade resumes from the alpha actually
                 // on screen.
-                foreach (ObjectMaterialData omd in _cachedMaterials)
+                for (int i = 0; i < _cachedMaterials.Count; i++)
                 {
+                    ObjectMaterialData omd = _cachedMaterials[i];
                     omd.SaveColor();
+                    _cachedMaterials[i] = omd;
                 }
                 // Every object fades from the first material's alpha, whatever alphas the others
                 // have.

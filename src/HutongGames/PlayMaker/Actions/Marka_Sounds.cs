@@ -70,7 +70,10 @@ namespace HutongGames.PlayMaker.Actions
             else
             {
                 if (onlySyl.Value == false)
+                {
                     Finish();
+                    return;
+                }
                 else
                     sounds.Add(_go.name.Substring(7));
             }
