@@ -480,9 +480,8 @@ public class Pers_NoFSM_Template : MonoBehaviour {
             tempPathParent = (tempPathParent.Substring(indOfLiter + 1));
         }
 
-        // No separator is inserted between path and language, so the result is "Sounds/Letters"
-        // followed directly by the language string.
-        path = path + GlobalSingletonBehaviour<AppState>.instance.currentLangStr + "/" + tempPathParent;
+        // For example "Sounds/Letters" gives "Sounds/Letters/ru/A".
+        path = path + "/" + GlobalSingletonBehaviour<AppState>.instance.currentLangStr + "/" + tempPathParent;
 
         AudioClip clip = (Resources.Load(path) as AudioClip);
 

@@ -96,6 +96,12 @@ public abstract class EngineTest : IDisposable
 		return go;
 	}
 
+	/// <summary>Equal within the engine's vector tolerance.</summary>
+	protected static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True((expected - actual).magnitude < 1e-3f, "Expected " + expected + ", got " + actual);
+	}
+
 	protected static AudioClip Clip(string name, float seconds)
 	{
 		return AudioClip.Create(name, (int)(seconds * 1000), 1, 1000, false);

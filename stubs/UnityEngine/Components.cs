@@ -188,6 +188,31 @@ namespace UnityEngine
 		public override Bounds bounds { get { return sharedMesh == null ? base.bounds : WorldBounds(transform, sharedMesh.bounds); } }
 	}
 
+	/// <summary>Emits nothing; it keeps whether it plays.</summary>
+	public class ParticleSystem : Component
+	{
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+	}
+
+	public class Collider2D : Behaviour
+	{
+		public bool isTrigger;
+		public Vector2 offset;
+	}
+	public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
+	public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; }
+	public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+	public class Rigidbody2D : Component
+	{
+		public Vector2 velocity;
+		public float gravityScale = 1f;
+		public bool isKinematic;
+		public RigidbodyType2D bodyType;
+		public void AddForce(Vector2 force) { velocity += force; }
+	}
+
 	public class Renderer : Component
 	{
 		[SerializeField] bool _enabled = true;

@@ -1,9 +1,7 @@
-using DarkTonic.MasterAudio;
 using UnityEngine;
 using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 
-using DG.Tweening;
 
 namespace Assets.Scripts.Lornetra
 {

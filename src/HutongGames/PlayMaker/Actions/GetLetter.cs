@@ -106,9 +106,9 @@ namespace HutongGames.PlayMaker.Actions
         {
             do
             {
-                // The int upper bound is exclusive, so the last alphabet index is never chosen as
-                // a wrong letter. The loop needs at least two candidate indices, or it never ends.
-                _randomIndex = UnityEngine.Random.Range(0, Alphabets.instance.AlphabetLength - 1);
+                // Letter indices run from 1 to AlphabetLength; the int upper bound is exclusive.
+                // The loop needs at least two letters, or it never ends.
+                _randomIndex = UnityEngine.Random.Range(1, Alphabets.instance.AlphabetLength + 1);
             } while (_randomIndex == neededLetterNum.Value);
 
             currentLetter.Value = Alphabets.instance.GetLetterBuyKey(_randomIndex);

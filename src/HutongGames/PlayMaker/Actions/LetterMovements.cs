@@ -48,8 +48,8 @@ namespace HutongGames.PlayMaker.Actions
 
 			_topScreenHeight = _screenHeight - _onwnerBounds.extents.y * 2f;
 			_bottomScreenHeight = -_screenHeight + _onwnerBounds.extents.y * 1.7f;
-			// This is the span between top and bottom, not their midpoint.
-			_middleScreenHeight = _topScreenHeight - _bottomScreenHeight;
+			// The midpoint between top and bottom.
+			_middleScreenHeight = (_topScreenHeight + _bottomScreenHeight) / 2f;
 			_screenWidth += _onwnerBounds.extents.x;
 
 			// Integer Range excludes the upper end, so these are 1 or 2 and the top height is
