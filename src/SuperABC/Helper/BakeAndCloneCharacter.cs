@@ -8,7 +8,6 @@ namespace SuperABC.Helper
     public class BakeAndCloneCharacter
     {
         private static BakeAndCloneCharacter _instance;
-        private const int pixelsPerUnit = 100;
 
         public static BakeAndCloneCharacter Instance
         {
@@ -29,7 +28,8 @@ namespace SuperABC.Helper
         {
             Bounds bounds = Assets.Scripts.Lornetra.GetBoundsSize.Instance.GetBounds(character.transform);
             Vector3 size = bounds.size;
-            RenderTexture texture = new RenderTexture(Mathf.Max(1, Mathf.CeilToInt(size.x * pixelsPerUnit)), Mathf.Max(1, Mathf.CeilToInt(size.y * pixelsPerUnit)), 24);
+            // One pixel per world unit, as the game's units are.
+            RenderTexture texture = new RenderTexture(Mathf.Max(1, Mathf.CeilToInt(size.x)), Mathf.Max(1, Mathf.CeilToInt(size.y)), 24);
 
             Camera camera = new GameObject("BakeCamera").AddComponent<Camera>();
             camera.orthographic = true;

@@ -30,8 +30,8 @@ namespace SuperABC.MiniGames.HideAndSeek
             character = Object.Instantiate(character.transform.GetChild(0).gameObject);
             character.GetComponent<PlayMakerFSM>().SetFsmTemplate(Resources.Load("HideAndSeekGame_CharacterBehavior") as FsmTemplate);
 
-            // The same child is passed each time, so all three calls reparent one preset object
-            // and each adds another clone to it.
+            // Each call moves child 1 out of the preset, so the three calls take the three spots
+            // in turn and each gets one clone.
             CreateCharacters(character, preset.Value.transform.GetChild(1).gameObject);
             CreateCharacters(character, preset.Value.transform.GetChild(1).gameObject);
             CreateCharacters(character, preset.Value.transform.GetChild(1).gameObject);
