@@ -98,6 +98,8 @@ public class Raketa_Controller : MonoBehaviour
                 P0 += (Vector3)(-direct * radius);
                 P1 += (Vector3)(-direct * radius);
             }
+            // The circle's centre starts at P0, so the rocket itself starts at its position.
+            pos = P0;
 
             angle = alp(direct);
         }
@@ -170,7 +172,7 @@ public class Raketa_Controller : MonoBehaviour
         transform.rotation = new Quaternion();
         transform.Rotate(Vector3.back * anglePoint(dir));
 
-        transform.localScale = Vector3.Lerp(scale, ScaleTo, t);
+        transform.localScale = Vector3.Lerp(scale, ScaleTo, t / time);
     }
 
     /// <summary>

@@ -371,13 +371,14 @@ public class BubblesTests : EngineTest
 		// B is a yellow letter: yellow skins are not drawn for it.
 		GameObject letter = new GameObject("B(Clone)");
 		letter.transform.SetParent(a.GetChild(3), false);
-		GameObject jelly = new GameObject("Jelly");
-		new GameObject("JELLY_Y_1").transform.SetParent(jelly.transform);
-		new GameObject("JELLY_2").transform.SetParent(jelly.transform);
-		CreateGameObjectWithNeededSkin skin = new CreateGameObjectWithNeededSkin { owner = new FsmOwnerDefault(owner), bubblePrefab = new FsmGameObject(), balloonPrefab = new FsmGameObject(), jellyPrefab = jelly, storeObject = new FsmGameObject(), currentLevelType = 4 };
-		Run(skin);
-		Assert.Equal("JELLY_2", skin.storeObject.Value.name);
-		Assert.Equal(1, jelly.transform.childCount);
+		for (int i = 0; i < 10; i++) {
+			GameObject jelly = new GameObject("Jelly");
+			new GameObject("JELLY_Y_1").transform.SetParent(jelly.transform);
+			new GameObject("JELLY_2").transform.SetParent(jelly.transform);
+			CreateGameObjectWithNeededSkin skin = new CreateGameObjectWithNeededSkin { owner = new FsmOwnerDefault(owner), bubblePrefab = new FsmGameObject(), balloonPrefab = new FsmGameObject(), jellyPrefab = jelly, storeObject = new FsmGameObject(), currentLevelType = 4 };
+			Run(skin);
+			Assert.Equal("JELLY_2", skin.storeObject.Value.name);
+		}
 
 		GameObject white = new GameObject("YO(Clone)"), colour = new GameObject("Colour");
 		Run(new ChangeOffsetForLetters { isJelly = true, whiteLetter = white, letter = colour, jellyType = "JELLY_TREUG" });

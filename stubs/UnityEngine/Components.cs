@@ -144,6 +144,47 @@ namespace UnityEngine
 			return tmax >= tmin && tmax >= 0f;
 		}
 
+		static readonly HashSet<long> _touching = new HashSet<long>();
+
+		/// <summary>
+		/// Trigger contacts: when two enabled colliders start or stop overlapping and one of them is a
+		/// trigger, each object is sent OnTriggerEnter or OnTriggerExit with the other collider.
+		/// </summary>
+		internal static void StepTriggers()
+		{
+			Collider[] all = Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToArray();
+			HashSet<long> now = new HashSet<long>();
+			for (int i = 0; i < all.Length; i++)
+				for (int j = i + 1; j < all.Length; j++)
+				{
+					Collider a = all[i], b = all[j];
+					if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject || !a.bounds.Intersects(b.bounds)) continue;
+					long key = Key(a, b);
+					now.Add(key);
+					if (_touching.Contains(key)) continue;
+					a.gameObject.SendMessage("OnTriggerEnter", b, SendMessageOptions.DontRequireReceiver);
+					b.gameObject.SendMessage("OnTriggerEnter", a, SendMessageOptions.DontRequireReceiver);
+				}
+			foreach (long key in _touching)
+			{
+				if (now.Contains(key)) continue;
+				Collider a = all.FirstOrDefault(c => c.GetInstanceID() == (int)(key >> 32)), b = all.FirstOrDefault(c => c.GetInstanceID() == (int)key);
+				if (a != null && b != null)
+				{
+					a.gameObject.SendMessage("OnTriggerExit", b, SendMessageOptions.DontRequireReceiver);
+					b.gameObject.SendMessage("OnTriggerExit", a, SendMessageOptions.DontRequireReceiver);
+				}
+			}
+			_touching.Clear();
+			_touching.UnionWith(now);
+		}
+		static long Key(Collider a, Collider b)
+		{
+			int x = Math.Min(a.GetInstanceID(), b.GetInstanceID()), y = Math.Max(a.GetInstanceID(), b.GetInstanceID());
+			return ((long)x << 32) | (uint)y;
+		}
+		internal static void Reset() { _touching.Clear(); }
+
 		internal static Collider ColliderAtScreenPoint(Vector3 screen)
 		{
 			Camera cam = Camera.main;
@@ -186,6 +227,13 @@ namespace UnityEngine
 		public Mesh sharedMesh;
 		public bool convex;
 		public override Bounds bounds { get { return sharedMesh == null ? base.bounds : WorldBounds(transform, sharedMesh.bounds); } }
+	}
+
+	public class TrailRenderer : Renderer
+	{
+		public float startWidth = 1f;
+		public float endWidth = 1f;
+		public float time = 5f;
 	}
 
 	/// <summary>Emits nothing; it keeps whether it plays.</summary>

@@ -45,7 +45,7 @@ namespace UnityEngine
 			_roots.Clear(); _awake.Clear(); _started.Clear(); _coroutines.Clear(); _invokes.Clear();
 			_pendingDestroy.Clear(); _assets.Clear(); log.Clear(); openedUrls.Clear(); sceneNames.Clear();
 			sceneBuilder = null; _pendingScene = null; loadedScene = 0; sceneLoadCount = 0;
-			Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll(); Screen.width = 1280; Screen.height = 720;
+			Time.Reset(); Input.Reset(); Physics.Reset(); PlayerPrefs.DeleteAll(); Screen.width = 1280; Screen.height = 720;
 		}
 
 		/// <summary>Registers an asset under a Resources path, as the asset database holds it.</summary>
@@ -78,6 +78,7 @@ namespace UnityEngine
 				if (IsLive(c)) Invoke(c, "Update");
 			RunInvokes();
 			ResumeCoroutines(false);
+			Physics.StepTriggers();
 			foreach (Component c in live)
 				if (IsLive(c)) c.EngineTick(Time.deltaTime);
 			foreach (Component c in live)
@@ -277,7 +278,7 @@ namespace UnityEngine
 			catch (TargetInvocationException e)
 			{
 				Debug.LogException(e.InnerException);
-				if (ThrowScriptExceptions) throw e.InnerException;
+				if (ThrowScriptExceptions) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
 			}
 			return true;
 		}
@@ -464,6 +465,25 @@ namespace UnityEngine
 			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
 				if (t.IsSerializable && (t == type || t.Assembly == typeof(EngineHost).Assembly)) return true;
 			return type.Assembly == typeof(EngineHost).Assembly;
+		}
+
+		/// <summary>
+		/// A new script's serialized fields as the engine's serializer gives them: empty arrays,
+		/// lists and strings, and fresh instances of serializable classes, never null.
+		/// </summary>
+		internal static void SerializedDefaults(Component c)
+		{
+			if (c.GetType().Assembly == typeof(EngineHost).Assembly) return;
+			foreach (FieldInfo f in Fields(c.GetType()))
+			{
+				if (!Serialized(f) || f.GetValue(c) != null) continue;
+				Type t = f.FieldType;
+				if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+				else if (t == typeof(string)) f.SetValue(c, string.Empty);
+				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
+				else if (t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
+					f.SetValue(c, Activator.CreateInstance(t));
+			}
 		}
 
 		internal static void CopyFields(object src, object dst, Dictionary<object, object> map)

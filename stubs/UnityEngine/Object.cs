@@ -140,6 +140,7 @@ namespace UnityEngine
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c._gameObject = this;
+			EngineHost.SerializedDefaults(c);
 			_components.Add(c);
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (Type t in new[] { rc.m_Type0, rc.m_Type1 })
