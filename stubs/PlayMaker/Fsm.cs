@@ -262,6 +262,9 @@ namespace HutongGames.PlayMaker
 		public virtual void OnLateUpdate() { }
 		public virtual void OnExit() { }
 		public void Finish() { Finished = true; }
+		public void Log(string text) { Debug.Log(text); }
+		public void LogWarning(string text) { Debug.LogWarning(text); }
+		public void LogError(string text) { Debug.LogError(text); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return Fsm.Owner.StartCoroutine(routine); }
 		public void StopCoroutine(Coroutine routine) { Fsm.Owner.StopCoroutine(routine); }
 	}

@@ -38,9 +38,9 @@ namespace HutongGames.PlayMaker.Actions
 			ScenarioUtils.PlaySound(clip, volume.Value, speed.Value, false);
 			Fsm.Event(startEvent);
 
-			// This Finish call is reached whenever finishEvent is set, so after that OnUpdate is
-			// not called and finishEvent is never sent from here.
-			if (finishEvent != null)
+			// Without a finishEvent there is nothing to wait for; otherwise OnUpdate sends it when
+			// the clip ends.
+			if (finishEvent == null)
 				Finish();
 		}
 
