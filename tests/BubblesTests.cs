@@ -39,18 +39,6 @@ public class BubblesTests : EngineTest
 		Asset(skin, "PREFABS/Containers/Letters_Skin/" + key);
 	}
 
-	/// <summary>An FSM that runs the action in "Run" and goes to a state named after each event.</summary>
-	static PlayMakerFSM Watch(GameObject owner, FsmStateAction action, params string[] events)
-	{
-		PlayMakerFSM fsm = owner.AddComponent<PlayMakerFSM>();
-		fsm.Fsm.AddState("Run", action);
-		foreach (string e in events) {
-			fsm.Fsm.AddState(e);
-			fsm.Fsm.AddTransition("Run", e, e);
-		}
-		return fsm;
-	}
-
 	[Fact]
 	public void GetLetterPicksByItsCountersAndPutsTheSkinInABubble()
 	{

@@ -36,6 +36,18 @@ public abstract class EngineTest : IDisposable
 		return fsm;
 	}
 
+	/// <summary>An FSM that runs the action in "Run" and goes to a state named after each event.</summary>
+	protected static PlayMakerFSM Watch(GameObject owner, FsmStateAction action, params string[] events)
+	{
+		PlayMakerFSM fsm = owner.AddComponent<PlayMakerFSM>();
+		fsm.Fsm.AddState("Run", action);
+		foreach (string e in events) {
+			fsm.Fsm.AddState(e);
+			fsm.Fsm.AddTransition("Run", e, e);
+		}
+		return fsm;
+	}
+
 	/// <summary>Runs the actions as one FSM state for a frame.</summary>
 	protected static PlayMakerFSM Run(params FsmStateAction[] actions)
 	{

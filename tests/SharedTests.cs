@@ -20,17 +20,6 @@ public class SharedTests : EngineTest
 
 	string[] Sounds() { return _camera.transform.Cast<Transform>().Where(t => t.name.StartsWith("Audio:")).Select(t => t.name).ToArray(); }
 
-	static PlayMakerFSM Watch(GameObject owner, FsmStateAction action, params string[] events)
-	{
-		PlayMakerFSM fsm = owner.AddComponent<PlayMakerFSM>();
-		fsm.Fsm.AddState("Run", action);
-		foreach (string e in events) {
-			fsm.Fsm.AddState(e);
-			fsm.Fsm.AddTransition("Run", e, e);
-		}
-		return fsm;
-	}
-
 	[Fact]
 	public void PlayWithSoundPlaysTheClipWithItsSoundsAndSendsItsEvents()
 	{
