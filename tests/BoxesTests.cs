@@ -87,6 +87,8 @@ public class BoxesTests : EngineTest
 		Asset(boxParent);
 		Asset(Character("XRAYFISH"), StringConstants.charactersPath + "XRAYFISH");
 		FsmTemplate silhouette = Template("BoxesGame_SilhouetteBehavior");
+		DisableChildsByList.instance.childNames.Add("Scarf");
+		new GameObject("Scarf").transform.SetParent(boxes.transform.parent.Find("XRAYFISH/Body"));
 		GameObject created = new GameObject("Created"), main = new GameObject("Main");
 
 		ABC_Boxes_Init init = new ABC_Boxes_Init {
@@ -126,6 +128,8 @@ public class BoxesTests : EngineTest
 		Assert.Same(silhouette, init.storePers.Value.GetComponent<PlayMakerFSM>().FsmTemplate);
 		Assert.False(init.storePers.Value.GetComponent<BoxCollider>().enabled);
 		Assert.Same(main.transform, init.storePers.Value.transform.parent.parent);
+		Assert.False(init.storePers.Value.transform.Find("Scarf").gameObject.activeSelf);
+		Assert.NotNull(fish.GetChild(0).GetChild(0).GetComponent<Assets.Scripts.Lornetra.IsLetterDrawed>());
 	}
 
 	[Fact]

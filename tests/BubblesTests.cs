@@ -73,6 +73,30 @@ public class BubblesTests : EngineTest
 	}
 
 	[Fact]
+	public void HandHintTakesAWellPlacedBubbleOfTheRightLetter()
+	{
+		GameObject bubbles = new GameObject("Bubbles");
+		foreach (Vector3 pos in new[] { new Vector3(HalfWidth - 100, 0, 0), new Vector3(0, 0, 0) }) {
+			Transform bubble = new GameObject("Bubble").transform;
+			bubble.SetParent(bubbles.transform);
+			Transform body = new GameObject("Body").transform;
+			body.SetParent(bubble);
+			for (int i = 0; i < 4; i++) new GameObject("Part" + i).transform.SetParent(body);
+			GameObject letter = new GameObject("C(Clone)");
+			letter.transform.SetParent(body.GetChild(3));
+			letter.transform.position = pos;
+		}
+		Bubbles_GetBubbleForHand get = new Bubbles_GetBubbleForHand { parent = bubbles, rightName = "C(Clone)", storeGObj = new FsmGameObject(), finishEvent = FsmEvent.GetFsmEvent("SHOW"), restartEvent = FsmEvent.GetFsmEvent("AGAIN") };
+		PlayMakerFSM fsm = Watch(new GameObject("Hint"), get, "SHOW", "AGAIN");
+		EngineHost.Step();
+		Assert.Equal("SHOW", fsm.ActiveStateName);
+		Assert.Same(bubbles.transform.GetChild(1).GetChild(0).GetChild(3).GetChild(0).gameObject, get.storeGObj.Value);
+		PlayMakerFSM none = Watch(new GameObject("Hint2"), new Bubbles_GetBubbleForHand { parent = bubbles, rightName = "D(Clone)", storeGObj = new FsmGameObject(), finishEvent = FsmEvent.GetFsmEvent("SHOW"), restartEvent = FsmEvent.GetFsmEvent("AGAIN") }, "SHOW", "AGAIN");
+		EngineHost.Step();
+		Assert.Equal("AGAIN", none.ActiveStateName);
+	}
+
+	[Fact]
 	public void LetterMovementsStartAndEndOffScreenAtTheChosenHeights()
 	{
 		GameObject letter = Box("Letter", null, new Vector3(100, 100, 1));

@@ -94,8 +94,14 @@ public class SwimCatchTests : EngineTest
 		PlayMakerFSM boxes = akula.AddComponent<PlayMakerFSM>();
 		boxes.FsmName = "BoxesGame_SilhouetteBehavior";
 		boxes.enabled = false;
+		PlayMakerFSM hide = akula.AddComponent<PlayMakerFSM>();
+		hide.FsmName = "HideAndSeekGame_CharacterBehavior";
+		hide.enabled = false;
 		Run(new SwinCatchEnableComponents { Character = akula, isBoxes = true });
 		Assert.True(boxes.enabled);
+		Assert.False(hide.enabled);
+		Run(new SwinCatchEnableComponents { Character = akula, isHideAndSeek = true });
+		Assert.True(hide.enabled);
 
 		Run(new SwinCatchEnableComponents { Character = akula, isSwimCatch = true });
 		Assert.Empty(akula.GetComponents<PlayMakerFSM>());
