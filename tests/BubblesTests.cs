@@ -59,7 +59,7 @@ public class BubblesTests : EngineTest
 		Assert.InRange(spawned.position.z, -4500f, -1500f);
 
 		HashSet<string> wrongs = new HashSet<string>();
-		for (int i = 0; i < 400; i++) {
+		for (int i = 0; i < 800; i++) {
 			fsm.SendEvent("AGAIN");
 			Assert.InRange(right.Value + wrong.Value, 1, 2);
 			Assert.False(right.Value > 2 || wrong.Value > 2);
