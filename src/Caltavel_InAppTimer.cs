@@ -67,9 +67,7 @@ public class Caltavel_InAppTimer : GlobalSingletonBehaviour<Caltavel_InAppTimer>
         for (;;)
         {
             yield return new WaitForSeconds(1);
-            // The post-increment stores the old value, so the saved count is one behind the count
-            // in memory.
-            PlayerPrefs.SetInt("TimeToFirstPurchase", seconds++);
+            PlayerPrefs.SetInt("TimeToFirstPurchase", ++seconds);
             // Each second goes to whichever mode is active at that tick.
             mode = PlayerPrefs.GetInt("OneCharMode", 0) != 1 ? "SyllablesModeTime" : "LettersModeTime";
             PlayerPrefs.SetInt(mode, PlayerPrefs.GetInt(mode, 0) + 1);

@@ -141,7 +141,7 @@ public class Detali_Storing : MonoBehaviour {
 		Vector3 euler = t.rotation.eulerAngles;
 		// Undoes rotation and parent scale so the capture is axis-aligned and at the piece's world
 		// size in units.
-		t.localRotation = Quaternion.Euler(-euler);
+		t.rotation = Quaternion.identity;
 
 		Vector3 scale = t.localScale;
 		Vector3 pScale = t.parent.lossyScale;

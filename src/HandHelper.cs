@@ -229,7 +229,7 @@ public class HandHelper : MonoBehaviour
 
     private void SetCharacterAlpha(float a)
     {
-        MeshRenderer[] renderers = this.go.GetComponentsInChildren<MeshRenderer>();
+        MeshRenderer[] renderers = this.go.GetComponentsInChildren<MeshRenderer>(true);
 
         foreach (var renderer in renderers)
         {

@@ -34,16 +34,19 @@ public class PlayAnim : MonoBehaviour
     {
         _next = next;
         _onEnd = onEnd;
-        PlayClip(animation, false);
+        if (!PlayClip(animation, false)) {
+            PlayNext();
+        }
     }
 
-    private void PlayClip(string clip, bool loop)
+    private bool PlayClip(string clip, bool loop)
     {
         if (anim == null || anim[clip] == null) {
-            return;
+            return false;
         }
         anim[clip].wrapMode = loop ? WrapMode.Loop : WrapMode.Once;
         anim.Play(clip);
+        return true;
     }
 
     void Update()
@@ -51,6 +54,11 @@ public class PlayAnim : MonoBehaviour
         if (_next == null || anim == null || anim.isPlaying) {
             return;
         }
+        PlayNext();
+    }
+
+    private void PlayNext()
+    {
         string next = _next;
         UnityAction onEnd = _onEnd;
         _next = null;

@@ -137,6 +137,7 @@ public class BoxesTests : EngineTest
 	{
 		GameObject character = Character("ELEPHANT", new Vector3(50, 40, 1), new Vector3(30, 20, 1), new Vector3(60, 60, 1), new Vector3(10, 10, 1), new Vector3(20, 30, 1));
 		Transform body = character.transform.GetChild(0);
+		body.Find("Piece0").localRotation = Quaternion.Euler(0, 0, 90);
 		Detali_Storing storing = character.transform.GetChild(1).gameObject.AddComponent<Detali_Storing>();
 		storing.color = Color.blue;
 		storing._detaliNames = Enumerable.Range(0, 5).Select(i => "Piece" + i).ToArray();
@@ -151,6 +152,7 @@ public class BoxesTests : EngineTest
 		Assert.Equal(Color.blue, copy.color);
 		Assert.Equal(50, copy.mainTexture.width);
 		Assert.Equal(40, copy.mainTexture.height);
+		Assert.Equal(90f, body.Find("Piece0").eulerAngles.z, 3);
 		Transform movable = parts.Find("Piece2");
 		Assert.Equal(new Vector3(2, 1, 0), movable.localPosition);
 		Assert.False(movable.GetComponent<Renderer>().enabled);

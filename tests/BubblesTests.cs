@@ -102,16 +102,25 @@ public class BubblesTests : EngineTest
 		GameObject letter = Box("Letter", null, new Vector3(100, 100, 1));
 		GameObject boxes = Box("Boxes", null, new Vector3(1000, 100, 1));
 		FsmInt balance = 0;
+		float[] heights = { -400f + 85f, (400f - 100f - 400f + 85f) / 2f, 400f - 100f };
+		HashSet<float> seen = new HashSet<float>(), depths = new HashSet<float>();
 		for (int i = 0; i < 40; i++) {
 			LetterMovements move = new LetterMovements { owner = new FsmOwnerDefault(letter), parentForBoxes = boxes, storeEndPosition = Vector3.zero, storeStartPosition = Vector3.zero, globalSameStartDirection = balance };
 			Run(move);
 			Vector3 start = move.storeStartPosition.Value, end = move.storeEndPosition.Value;
 			Assert.Equal(HalfWidth * 1.25f + 50, Mathf.Abs(start.x), 2);
 			Assert.Equal(-start.x, end.x, 2);
-			foreach (float y in new[] { start.y, end.y })
-				Assert.Contains(y, new[] { -400f + 85f, (400f - 100f - 400f + 85f) / 2f });
+			foreach (float y in new[] { start.y, end.y }) {
+				Assert.Contains(y, heights);
+				seen.Add(y);
+			}
+			Assert.InRange(start.z, -890f, -500f);
+			Assert.Equal(0f, start.z % 10f);
+			depths.Add(start.z);
 			Assert.InRange(balance.Value, -1, 3);
 		}
+		Assert.Equal(3, seen.Count);
+		Assert.True(depths.Count > 1);
 	}
 
 	[Fact]

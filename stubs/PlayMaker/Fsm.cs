@@ -320,5 +320,14 @@ public class PlayMakerFSM : MonoBehaviour
 	}
 }
 
-/// <summary>Receives the mouse events PlayMaker FSMs listen for; the stand-in only holds the component.</summary>
-public class PlayMakerMouseEvents : MonoBehaviour { }
+/// <summary>Hands the object's mouse messages on to its FSMs as PlayMaker's MOUSE events.</summary>
+public class PlayMakerMouseEvents : MonoBehaviour
+{
+	void OnMouseDown() { Send("MOUSE DOWN"); }
+	void OnMouseUp() { Send("MOUSE UP"); }
+	void OnMouseUpAsButton() { Send("MOUSE UP AS BUTTON"); }
+	void Send(string eventName)
+	{
+		foreach (PlayMakerFSM f in GetComponents<PlayMakerFSM>()) if (f.enabled) f.SendEvent(eventName);
+	}
+}

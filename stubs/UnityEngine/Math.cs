@@ -62,8 +62,8 @@ namespace UnityEngine
 		static System.Random _rnd = new System.Random();
 		public static void InitState(int seed) { _rnd = new System.Random(seed); }
 		public static float value { get { return (float)_rnd.NextDouble(); } }
-		/// <summary>Integer range: max exclusive (min when max &lt;= min).</summary>
-		public static int Range(int min, int max) { return max <= min ? min : _rnd.Next(min, max); }
+		/// <summary>Integer range: max exclusive; with min above max, a value in (max, min].</summary>
+		public static int Range(int min, int max) { return max == min ? min : max < min ? _rnd.Next(max + 1, min + 1) : _rnd.Next(min, max); }
 		/// <summary>Float range: max inclusive.</summary>
 		public static float Range(float min, float max) { return min + (max - min) * (float)_rnd.NextDouble(); }
 		public static Vector2 insideUnitCircle

@@ -12,9 +12,8 @@ namespace Assets.Scripts.Lornetra
         public override void OnEnter()
         {
             var count = Alphabets.instance.AlphabetLength;
-            // Random.Range with ints excludes the upper bound, so the index runs from 1 to
-            // AlphabetLength - 1 and index 0 is never picked.
-            var index = Random.Range(1, count);
+            // Keys run from 1 to AlphabetLength; the int upper bound is exclusive.
+            var index = Random.Range(1, count + 1);
             var neededLetter = Alphabets.instance.GetLetterBuyKey(index);
             
             // The prefab is looked up by the letter's key under Resources, so every key must have

@@ -52,10 +52,9 @@ namespace HutongGames.PlayMaker.Actions
 			_middleScreenHeight = (_topScreenHeight + _bottomScreenHeight) / 2f;
 			_screenWidth += _onwnerBounds.extents.x;
 
-			// Integer Range excludes the upper end, so these are 1 or 2 and the top height is
-			// never chosen.
-			_rightRandomPosType = Random.Range(1, 3);
-			_leftRandomPosType = Random.Range(1, 3);
+			// Integer Range excludes the upper end: types 1 to 3 (bottom, middle, top).
+			_rightRandomPosType = Random.Range(1, 4);
+			_leftRandomPosType = Random.Range(1, 4);
 			
 			// Integer Range with min above max returns values in (-900, -500]; the loop keeps
 			// redrawing until the depth is a multiple of 10.
