@@ -238,7 +238,8 @@ public class Alphabets
     {
         ContainerForFreeContent counts = ContainerForFreeContent.LoadFromFile() ?? new ContainerForFreeContent();
         System.Reflection.FieldInfo count = typeof(ContainerForFreeContent).GetField(AppState.instance.currentLangStr);
-        return count == null ? 0 : (int)count.GetValue(counts);
+        CheckIgnoreWidget.countOfFreeContent = count == null ? 0 : (int)count.GetValue(counts);
+        return CheckIgnoreWidget.countOfFreeContent;
     }
 
     /// <summary>

@@ -106,6 +106,12 @@ public class GFVController : GlobalSingletonBehaviour<GFVController> {
         }
     }
 
+    public GameObject uiView {
+        get {
+            return _gfvUIViewInstance;
+        }
+    }
+
     protected override void DoAwake() {
         Messenger.AddListener<GameObject, GameObject>("mg_gfvCreateUIView", OnCreateUIView);
 		Messenger.AddListener("mg_gfvCloseUIView", OnCloseUIView);

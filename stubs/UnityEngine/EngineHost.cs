@@ -40,7 +40,9 @@ namespace UnityEngine
 		{
 			bool rethrow = ThrowScriptExceptions;
 			ThrowScriptExceptions = false;
-			foreach (GameObject go in _roots.ToArray()) DestroyNow(go);
+			// A second round takes the objects that OnDestroy handlers created.
+			for (int round = 0; round < 2; round++)
+				foreach (GameObject go in _roots.ToArray()) DestroyNow(go);
 			ThrowScriptExceptions = rethrow;
 			_roots.Clear(); _awake.Clear(); _started.Clear(); _coroutines.Clear(); _invokes.Clear();
 			_pendingDestroy.Clear(); _assets.Clear(); log.Clear(); openedUrls.Clear(); sceneNames.Clear();

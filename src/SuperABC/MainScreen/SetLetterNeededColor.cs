@@ -24,6 +24,7 @@ namespace SuperABC.MainScreen
 				letter = letter.transform.GetChild(0).gameObject;
 			} else {
 				Debug.Log("Where is letter?");
+				letter = _letter.gameObject;
 			}
 
 			// When LETTER is not found this still runs on the first child of TELO_CONTROL, after

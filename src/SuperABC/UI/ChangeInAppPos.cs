@@ -30,10 +30,10 @@ namespace SuperABC.UI
             // Aspect 1.7 or more counts as wide, e.g. 16:9 = 1.78.
             bool isWide = Camera.main.aspect < 1.7 ? false : true;
             GameObject maskCamera = GameObject.Find(maskCameraName);
-            Transform uiContainer = Camera.main.gameObject.FindChild(uiContainerName).transform;
+            GameObject uiContainer = Camera.main.gameObject.FindChild(uiContainerName);
 
             if (uiContainer)
-                transform.SetParent(uiContainer);
+                transform.SetParent(uiContainer.transform);
 
             // Large cameras (orthographic size above 1000) add 1000 to the mask size; others add
             // nothing.

@@ -9,6 +9,10 @@ namespace SuperABC.UI
 
 		public override void OnEnter()
 		{
+			// The get-full-version view is handed to the FSM through this variable; null once the
+			// full content is owned.
+			Alphabets.instance.LockClick();
+			inAppMenu.Value = GlobalSingletonBehaviour<GFVController>.instance.uiView;
 			Finish();
 		}
 	}

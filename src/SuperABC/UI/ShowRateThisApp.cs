@@ -24,9 +24,8 @@ namespace SuperABC.UI
 		{
 			Debug.LogWarning("Trying to create RateThisApp");
 
-			rateThisApp.Value = (GameObject)Object.Instantiate(
-				Resources.Load<GameObject>("PREFABS/Containers/Menu/RateThisAppMenu")
-				);
+			GameObject prefab = Resources.Load<GameObject>("PREFABS/Containers/Menu/RateThisAppMenu");
+			rateThisApp.Value = prefab ? (GameObject)Object.Instantiate(prefab) : null;
 
 			// Instantiate of a failed resource load leaves this empty, and then no parenting is
 			// done.

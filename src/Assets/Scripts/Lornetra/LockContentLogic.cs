@@ -39,6 +39,7 @@ namespace Assets.Scripts.Lornetra
 
         private void ShowLocks(bool show)
         {
+            CheckIgnoreWidget.isFullVers = !show;
             foreach (GameObject lockObject in _lockObjects) {
                 if (lockObject != null) {
                     lockObject.SetActive(show);
