@@ -150,7 +150,7 @@ public class BubblesTests : EngineTest
 			EngineHost.RunFor(0.5f);
 			if (Quaternion.Angle(letter.transform.rotation, Quaternion.identity) > 0.1f) turning++;
 		}
-		Assert.InRange(turning, 20, 40);
+		Assert.InRange(turning, 28, 39);
 		passed.Value = 4;
 		letter.transform.rotation = Quaternion.identity;
 		Run(new IsCanRotateLetter { gameObject = new FsmOwnerDefault(letter), NeededPassedLevels = 0, countSuccessfullyPassedLevels = passed, typeOfCurrentLevel = 1, everyFrame = true });

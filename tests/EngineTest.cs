@@ -18,6 +18,7 @@ public abstract class EngineTest : IDisposable
 	{
 		DefaultStorage.UseAsProxy();
 		EngineHost.Reset();
+		UnityEngine.Random.InitState(1);
 		Messenger.eventTable.Clear();
 		FsmVariables.GlobalVariables.variables.Clear();
 		Billing.AppStoreBilling.Reset();
@@ -106,6 +107,13 @@ public abstract class EngineTest : IDisposable
 		go.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new[] { size * -0.5f, size * 0.5f } };
 		go.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
 		return go;
+	}
+
+	/// <summary>Floats equal within 1e-4, for sequences.</summary>
+	protected class FloatEq : System.Collections.Generic.IEqualityComparer<float>
+	{
+		public bool Equals(float a, float b) { return System.Math.Abs(a - b) < 1e-4; }
+		public int GetHashCode(float f) { return 0; }
 	}
 
 	/// <summary>Equal within the engine's vector tolerance.</summary>

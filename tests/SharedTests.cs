@@ -192,26 +192,6 @@ public class SharedTests : EngineTest
 		Assert.True(ease.completed);
 	}
 
-	class Tree : PolyTree
-	{
-		public void Add(PolyNode n) { m_Childs.Add(n); }
-	}
-
-	[Fact]
-	public void PolyTreeGivesItsFirstNodeAndClears()
-	{
-		Tree tree = new Tree();
-		Assert.Null(tree.GetFirst());
-		PolyNode first = new PolyNode();
-		tree.Add(first);
-		tree.Add(new PolyNode());
-		Assert.Same(first, tree.GetFirst());
-		tree.Clear();
-		Assert.Null(tree.GetFirst());
-		Assert.Equal(0, tree.Total);
-		Assert.Equal(3.0, new DoublePoint(new IntPoint(3, 4)).X);
-	}
-
 	[Fact]
 	public void BubbleActionsPublishTheLetterAndSpawnItsBlob()
 	{

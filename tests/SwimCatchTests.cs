@@ -391,7 +391,7 @@ public class SwimCatchTests : EngineTest
 		Vector3 centre = _camera.transform.position + Vector3.up * 400f / 3 + Vector3.forward * 1000;
 		Assert.Contains(rockets, r => r.PosTo == centre);
 		Assert.All(rockets, r => Assert.True(r.PosTo == centre || Mathf.Abs((r.PosTo - centre).magnitude - 200f) < 0.01f));
-		Assert.Equal(new[] { 1f, 1.1f, 1.2f, 1.3f, 1.4f }, rockets.Select(r => r.WaitTime).OrderBy(w => w).Take(5), new Tolerance());
+		Assert.Equal(new[] { 1f, 1.1f, 1.2f, 1.3f, 1.4f }, rockets.Select(r => r.WaitTime).OrderBy(w => w).Take(5), new FloatEq());
 
 		// A rocket on a circling path starts where it is and ends on its point at its end scale.
 		GameObject circling = Object.Instantiate(rocket);
@@ -410,11 +410,5 @@ public class SwimCatchTests : EngineTest
 		Assert.InRange(circling.transform.position.y, -30f, 30f);
 		Near(Vector3.one * 3, circling.transform.localScale);
 		Assert.True(circling.GetComponent<AudioSource>().enabled);
-	}
-
-	class Tolerance : IEqualityComparer<float>
-	{
-		public bool Equals(float a, float b) { return Mathf.Abs(a - b) < 1e-4f; }
-		public int GetHashCode(float f) { return 0; }
 	}
 }

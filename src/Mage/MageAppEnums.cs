@@ -59,12 +59,7 @@ public enum MageAppUIViewMode
 public enum MageAppPlatform
 {
     none,
-    android,
-    ios,
-    osx,
-    windows,
-    linux,
-    web
+    android
 }
 
 /// <summary>
@@ -72,9 +67,7 @@ public enum MageAppPlatform
 /// </summary>
 public enum MageAppStore
 {
-    std,
-    amazon,
-    samsung
+    std
 }
 
 public enum MageAppBrand

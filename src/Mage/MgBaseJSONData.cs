@@ -32,12 +32,4 @@ public class MgBaseJSONData<T> where T : MgBaseJSONData<T>, new()
             return null;
         }
     }
-
-    /// <summary>
-    /// The data from its default file, Application.persistentDataPath/&lt;type name&gt;.json.
-    /// </summary>
-    public static T LoadFromFile()
-    {
-        return CreateFromFile(Path.Combine(Application.persistentDataPath, typeof(T).Name + ".json"));
-    }
 }

@@ -10,15 +10,7 @@ public static class MgUnityHelper
     {
         get
         {
-            switch (Application.platform) {
-                case RuntimePlatform.Android: return MageAppPlatform.android;
-                case RuntimePlatform.IPhonePlayer: return MageAppPlatform.ios;
-                case RuntimePlatform.OSXPlayer: case RuntimePlatform.OSXEditor: return MageAppPlatform.osx;
-                case RuntimePlatform.WindowsPlayer: case RuntimePlatform.WindowsEditor: return MageAppPlatform.windows;
-                case RuntimePlatform.LinuxPlayer: case RuntimePlatform.LinuxEditor: return MageAppPlatform.linux;
-                case RuntimePlatform.WebGLPlayer: return MageAppPlatform.web;
-                default: return MageAppPlatform.none;
-            }
+            return Application.platform == RuntimePlatform.Android ? MageAppPlatform.android : MageAppPlatform.none;
         }
     }
 
