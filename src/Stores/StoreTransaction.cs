@@ -17,17 +17,11 @@ namespace Stores.StoreTransaction
             }
             _isInited = true;
             AppStoreBilling.PurchaseCompleted += OnPurchaseCompleted;
-            AppStoreBilling.PurchaseFailed += OnPurchaseFailed;
         }
 
         private static void OnPurchaseCompleted(string productId)
         {
             Messenger.Broadcast<string, GameObject>("mg_iapUnlockProductComplete", productId, null);
-        }
-
-        private static void OnPurchaseFailed(string productId, string reason)
-        {
-            Debug.Log(("IAP: purchase of " + productId + " failed: " + reason).AddTime());
         }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the app store's billing service. Nobody pays here: a purchase request is answered
-// unpaid, and a product is owned only after a test's own call to RecordPurchase.
+// Stand-in for the app store's billing service. Nobody pays here: a product is owned only after a
+// test's own call to RecordPurchase.
 using System;
 using System.Collections.Generic;
 
@@ -11,16 +11,8 @@ namespace Billing
 
 		/// <summary>Raised when a purchase completes, with the product's id.</summary>
 		public static event Action<string> PurchaseCompleted;
-		/// <summary>Raised when a purchase fails, with the product's id and the reason.</summary>
-		public static event Action<string, string> PurchaseFailed;
 
 		public static bool IsOwned(string productId) { return _owned.Contains(productId); }
-
-		/// <summary>Asks the store to sell a product: the answer is always unpaid.</summary>
-		public static void Purchase(string productId)
-		{
-			if (PurchaseFailed != null) PurchaseFailed(productId, "unpaid");
-		}
 
 		/// <summary>For tests only: records that the product was bought, as a completed payment would.</summary>
 		public static void RecordPurchase(string productId)

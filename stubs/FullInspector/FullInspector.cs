@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace FullInspector
 {
-	public enum CommentType { None, Info, Warning, Error }
+	public enum CommentType { None, Warning = 2 }
 
 	public abstract class BaseSerializer { }
 	public sealed class FullSerializerSerializer : BaseSerializer { }
@@ -55,7 +55,6 @@ namespace FullInspector
 	{
 		public readonly CommentType Type;
 		public readonly string Comment;
-		public InspectorCommentAttribute(string comment) : this(CommentType.None, comment) { }
 		public InspectorCommentAttribute(CommentType type, string comment) { Type = type; Comment = comment; }
 	}
 }

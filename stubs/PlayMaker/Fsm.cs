@@ -42,7 +42,7 @@ namespace HutongGames.PlayMaker
 	[Serializable]
 	public class FsmEventTarget
 	{
-		public enum EventTarget { Self, GameObject, GameObjectFSM, FSMComponent, BroadcastAll, HostFSM, SubFSMs }
+		public enum EventTarget { Self, GameObject, GameObjectFSM, FSMComponent }
 		public EventTarget target;
 		public FsmBool excludeSelf = false;
 		public FsmOwnerDefault gameObject = new FsmOwnerDefault();
@@ -65,8 +65,6 @@ namespace HutongGames.PlayMaker
 		public List<FsmStateAction> actions = new List<FsmStateAction>();
 		public List<FsmTransition> transitions = new List<FsmTransition>();
 		[NonSerialized] public Fsm Fsm;
-		public FsmStateAction[] Actions { get { return actions.ToArray(); } }
-		public FsmTransition[] Transitions { get { return transitions.ToArray(); } }
 	}
 
 	/// <summary>A state machine: states, global transitions, variables and the active state.</summary>
@@ -85,9 +83,6 @@ namespace HutongGames.PlayMaker
 		[NonSerialized] bool _started;
 
 		public UnityEngine.GameObject GameObject { get { return Owner == null ? null : Owner.gameObject; } }
-		public string OwnerName { get { return Owner == null ? "" : Owner.name; } }
-		public FsmState[] States { get { return states.ToArray(); } }
-		public FsmState ActiveState { get { return _active; } }
 		public string ActiveStateName { get { return _active == null ? "" : _active.Name; } }
 		public bool Started { get { return _started; } }
 
@@ -251,22 +246,16 @@ namespace HutongGames.PlayMaker
 		public bool Enabled = true;
 		public bool Finished { get; internal set; }
 		public Fsm Fsm { get { return _state == null ? null : _state.Fsm; } }
-		public FsmState State { get { return _state; } }
 		public UnityEngine.GameObject Owner { get { return Fsm == null ? null : Fsm.GameObject; } }
 
 		internal void Init(FsmState state) { _state = state; }
 		public virtual void Reset() { }
-		public virtual void Awake() { }
 		public virtual void OnEnter() { }
 		public virtual void OnUpdate() { }
 		public virtual void OnLateUpdate() { }
 		public virtual void OnExit() { }
 		public void Finish() { Finished = true; }
-		public void Log(string text) { Debug.Log(text); }
 		public void LogWarning(string text) { Debug.LogWarning(text); }
-		public void LogError(string text) { Debug.LogError(text); }
-		public Coroutine StartCoroutine(IEnumerator routine) { return Fsm.Owner.StartCoroutine(routine); }
-		public void StopCoroutine(Coroutine routine) { Fsm.Owner.StopCoroutine(routine); }
 	}
 
 	/// <summary>An FSM asset that PlayMakerFSM.SetFsmTemplate copies.</summary>
@@ -287,7 +276,6 @@ public class PlayMakerFSM : MonoBehaviour
 	public HutongGames.PlayMaker.Fsm Fsm { get { return fsm; } }
 	public string FsmName { get { return fsm.Name; } set { fsm.Name = value; } }
 	public HutongGames.PlayMaker.FsmVariables FsmVariables { get { return fsm.Variables; } }
-	public HutongGames.PlayMaker.FsmState[] FsmStates { get { return fsm.States; } }
 	public string ActiveStateName { get { return fsm.ActiveStateName; } }
 	public HutongGames.PlayMaker.FsmTemplate FsmTemplate { get { return fsmTemplate; } }
 
@@ -313,10 +301,6 @@ public class PlayMakerFSM : MonoBehaviour
 	public static void BroadcastEvent(string eventName)
 	{
 		foreach (PlayMakerFSM f in FsmList) f.fsm.Event(eventName);
-	}
-	public static void BroadcastEvent(HutongGames.PlayMaker.FsmEvent fsmEvent)
-	{
-		if (fsmEvent != null) BroadcastEvent(fsmEvent.Name);
 	}
 }
 

@@ -12,7 +12,6 @@ namespace HutongGames.PlayMaker
 	{
 		public string Name = "";
 		public bool UseVariable;
-		public bool IsNone { get { return UseVariable && string.IsNullOrEmpty(Name); } set { if (value) { UseVariable = true; Name = ""; } } }
 		public abstract object RawValue { get; set; }
 		public override string ToString() { return RawValue == null ? "None" : RawValue.ToString(); }
 	}
@@ -28,62 +27,39 @@ namespace HutongGames.PlayMaker
 	[Serializable] public class FsmFloat : FsmVar<float>
 	{
 		public FsmFloat() { }
-		public FsmFloat(string name) { Name = name; }
 		public static implicit operator FsmFloat(float v) { return new FsmFloat { value = v }; }
 	}
 	[Serializable] public class FsmInt : FsmVar<int>
 	{
 		public FsmInt() { }
-		public FsmInt(string name) { Name = name; }
 		public static implicit operator FsmInt(int v) { return new FsmInt { value = v }; }
 	}
 	[Serializable] public class FsmBool : FsmVar<bool>
 	{
 		public FsmBool() { }
-		public FsmBool(string name) { Name = name; }
 		public static implicit operator FsmBool(bool v) { return new FsmBool { value = v }; }
 	}
 	[Serializable] public class FsmString : FsmVar<string>
 	{
 		public FsmString() { value = ""; }
-		public FsmString(string name) { Name = name; value = ""; }
 		public static implicit operator FsmString(string v) { return new FsmString { value = v }; }
-	}
-	[Serializable] public class FsmVector2 : FsmVar<Vector2>
-	{
-		public static implicit operator FsmVector2(Vector2 v) { return new FsmVector2 { value = v }; }
 	}
 	[Serializable] public class FsmVector3 : FsmVar<Vector3>
 	{
 		public FsmVector3() { }
-		public FsmVector3(string name) { Name = name; }
 		public static implicit operator FsmVector3(Vector3 v) { return new FsmVector3 { value = v }; }
 	}
 	[Serializable] public class FsmColor : FsmVar<Color>
 	{
 		public static implicit operator FsmColor(Color v) { return new FsmColor { value = v }; }
 	}
-	[Serializable] public class FsmQuaternion : FsmVar<Quaternion>
-	{
-		public static implicit operator FsmQuaternion(Quaternion v) { return new FsmQuaternion { value = v }; }
-	}
 	[Serializable] public class FsmGameObject : FsmVar<UnityEngine.GameObject>
 	{
 		public FsmGameObject() { }
-		public FsmGameObject(string name) { Name = name; }
 		public static implicit operator FsmGameObject(UnityEngine.GameObject v) { return new FsmGameObject { value = v }; }
 	}
 	[Serializable] public class FsmObject : FsmVar<UnityEngine.Object>
 	{
-		public static implicit operator FsmObject(UnityEngine.Object v) { return new FsmObject { value = v }; }
-	}
-	[Serializable] public class FsmMaterial : FsmVar<Material>
-	{
-		public static implicit operator FsmMaterial(Material v) { return new FsmMaterial { value = v }; }
-	}
-	[Serializable] public class FsmTexture : FsmVar<Texture>
-	{
-		public static implicit operator FsmTexture(Texture v) { return new FsmTexture { value = v }; }
 	}
 
 	/// <summary>An FSM's variables by name; GlobalVariables are shared by every FSM.</summary>
@@ -102,33 +78,17 @@ namespace HutongGames.PlayMaker
 		}
 		public FsmFloat GetFsmFloat(string name) { return Get<FsmFloat>(name); }
 		public FsmInt GetFsmInt(string name) { return Get<FsmInt>(name); }
-		public FsmBool GetFsmBool(string name) { return Get<FsmBool>(name); }
 		public FsmString GetFsmString(string name) { return Get<FsmString>(name); }
-		public FsmVector3 GetFsmVector3(string name) { return Get<FsmVector3>(name); }
-		public FsmColor GetFsmColor(string name) { return Get<FsmColor>(name); }
 		public FsmGameObject GetFsmGameObject(string name) { return Get<FsmGameObject>(name); }
 		public FsmObject GetFsmObject(string name) { return Get<FsmObject>(name); }
-		public FsmFloat FindFsmFloat(string name) { return Find(name) as FsmFloat; }
-		public FsmInt FindFsmInt(string name) { return Find(name) as FsmInt; }
-		public FsmString FindFsmString(string name) { return Find(name) as FsmString; }
 		public FsmGameObject FindFsmGameObject(string name) { return Find(name) as FsmGameObject; }
-		public NamedVariable[] GetAllNamedVariables() { return variables.ToArray(); }
 	}
 
-	public enum ActionCategory
-	{
-		Animation, Animator, Application, Audio, Camera, Character, Color, Convert, Debug, Device, Effects, GameObject,
-		GUI, Input, Lights, Logic, Material, Math, Movement, Physics, Physics2D, Renderer, Scene, ScriptControl,
-		StateMachine, String, Time, Transform, Vector2, Vector3
-	}
+	public enum ActionCategory { Device }
 
-	public enum UIHint
-	{
-		None, TextArea, Behaviour, Script, Method, Coroutine, Animation, Tag, Layer, FsmName, FsmEvent, FsmFloat,
-		FsmInt, FsmBool, FsmString, FsmVector3, FsmGameObject, FsmColor, Variable, ScriptComponent, Comment
-	}
+	public enum UIHint { Animation, FsmFloat, FsmBool, Variable }
 
-	public enum MouseButton { Left = 0, Right = 1, Middle = 2, None = 3 }
+	public enum MouseButton { Left = 0 }
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ActionCategoryAttribute : Attribute
@@ -145,10 +105,4 @@ namespace HutongGames.PlayMaker
 	public sealed class RequiredFieldAttribute : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class ObjectTypeAttribute : Attribute { public readonly Type ObjectType; public ObjectTypeAttribute(Type type) { ObjectType = type; } }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HasFloatSliderAttribute : Attribute { public HasFloatSliderAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.All)]
-	public sealed class TitleAttribute : Attribute { public readonly string Text; public TitleAttribute(string text) { Text = text; } }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class CheckForComponentAttribute : Attribute { public CheckForComponentAttribute(Type type) { } }
 }

@@ -8,13 +8,10 @@ namespace SVGImporter.ClipperLib
 	{
 		public long X;
 		public long Y;
-		public IntPoint(long x, long y) { X = x; Y = y; }
 	}
 
 	public class PolyNode
 	{
 		protected internal List<PolyNode> m_Childs = new List<PolyNode>();
-		public List<IntPoint> Contour = new List<IntPoint>();
-		public int ChildCount { get { return m_Childs.Count; } }
 	}
 }

@@ -23,8 +23,6 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Hash128 && Equals((Hash128)o); }
 		public override int GetHashCode() { return ToString().GetHashCode(); }
 		public override string ToString() { return _hex ?? new string('0', 32); }
-		public static bool operator ==(Hash128 a, Hash128 b) { return a.Equals(b); }
-		public static bool operator !=(Hash128 a, Hash128 b) { return !a.Equals(b); }
 	}
 
 	/// <summary>Which versions of which bundles the device keeps.</summary>
@@ -50,8 +48,6 @@ namespace UnityEngine
 	{
 		string[] _assets = new string[0];
 		public string[] GetAllAssetNames() { return (string[])_assets.Clone(); }
-		public bool Contains(string name) { return _assets.Contains(name); }
-		public void Unload(bool unloadAllLoadedObjects) { _destroyed = true; }
 		public static AssetBundle LoadFromMemory(byte[] binary)
 		{
 			string text = System.Text.Encoding.UTF8.GetString(binary);
@@ -64,7 +60,6 @@ namespace UnityEngine
 	{
 		public static string ToJson(object obj) { return JsonConvert.SerializeObject(obj, SerializedFields.settings); }
 		public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, SerializedFields.settings); }
-		public static void FromJsonOverwrite(string json, object target) { JsonConvert.PopulateObject(json, target, SerializedFields.settings); }
 	}
 }
 
@@ -72,11 +67,9 @@ namespace UnityEngine.UI
 {
 	public class Graphic : Behaviour
 	{
-		public Color color = Color.white;
 	}
 	public class Text : Graphic
 	{
 		public string text = string.Empty;
-		public int fontSize = 14;
 	}
 }

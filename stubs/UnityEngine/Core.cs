@@ -16,10 +16,8 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static float timeSinceLevelLoad { get { return time - _levelLoadTime; } }
-		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
 		public static int frameCount { get; private set; }
 		static float _levelLoadTime;
@@ -36,24 +34,7 @@ namespace UnityEngine
 		internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = _levelLoadTime = 0f; frameCount = 0; timeScale = 1f; }
 	}
 
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Menu = 319,
-		Mouse0 = 323, Mouse1, Mouse2
-	}
-
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public struct Touch
-	{
-		public int fingerId;
-		public Vector2 position;
-		public Vector2 deltaPosition;
-		public TouchPhase phase;
-		public int tapCount;
-	}
+	public enum KeyCode { Escape = 27 }
 
 	/// <summary>The pointer and keys. The host presses and releases them; a change shows in the next frame.</summary>
 	public static class Input
@@ -63,26 +44,11 @@ namespace UnityEngine
 		static readonly List<Action> _pending = new List<Action>();
 		static Collider _pressed;
 		public static Vector3 mousePosition { get; private set; }
-		public static bool multiTouchEnabled = true;
-		public static bool simulateMouseWithTouches = true;
-		public static int touchCount { get { return _buttons.Contains(0) ? 1 : 0; } }
-		public static bool touchSupported { get { return true; } }
-		public static bool anyKey { get { return _keys.Count > 0 || _buttons.Count > 0; } }
-		public static bool anyKeyDown { get { return _keysDown.Count > 0 || _down.Count > 0; } }
-		public static Touch GetTouch(int index)
-		{
-			return new Touch { position = mousePosition, phase = _down.Contains(0) ? TouchPhase.Began : (_up.Contains(0) ? TouchPhase.Ended : TouchPhase.Moved) };
-		}
-		public static Touch[] touches { get { return touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) }; } }
 
 		public static bool GetMouseButton(int b) { return _buttons.Contains(b); }
 		public static bool GetMouseButtonDown(int b) { return _down.Contains(b); }
 		public static bool GetMouseButtonUp(int b) { return _up.Contains(b); }
-		public static bool GetKey(KeyCode k) { return _keys.Contains(k); }
-		public static bool GetKeyDown(KeyCode k) { return _keysDown.Contains(k); }
 		public static bool GetKeyUp(KeyCode k) { return _keysUp.Contains(k); }
-		public static bool GetButtonDown(string name) { return false; }
-		public static float GetAxis(string name) { return 0f; }
 		public static void ResetInputAxes() { _down.Clear(); _up.Clear(); _keysDown.Clear(); _keysUp.Clear(); }
 
 		// --- the host's side: a device feeding the next frame ---
@@ -138,38 +104,21 @@ namespace UnityEngine
 		}
 	}
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
 	public static class Screen
 	{
 		public static int width = 1280;
 		public static int height = 720;
-		public static float dpi = 160f;
-		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-		public static int sleepTimeout;
-		public static bool fullScreen = true;
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum SystemLanguage { English = 10, German = 15, Russian = 30, Unknown = 42 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork = 2 }
 
 	public static class Application
 	{
 		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
 		public static string version = "1.0.0";
-		public static string identifier = "com.example.app";
-		public static string bundleIdentifier { get { return identifier; } }
-		public static string productName = "App";
-		public static string companyName = "Company";
 		public static int targetFrameRate = -1;
-		public static bool runInBackground;
-		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
 		static string _persistent;
 		public static string persistentDataPath
 		{
@@ -183,19 +132,14 @@ namespace UnityEngine
 				return _persistent;
 			}
 		}
-		public static string temporaryCachePath { get { return persistentDataPath; } }
-		public static int loadedLevel { get { return EngineHost.loadedScene; } }
 		public static string loadedLevelName { get { return EngineHost.SceneName(EngineHost.loadedScene); } }
 		public static void LoadLevel(int index) { EngineHost.LoadScene(index); }
-		public static void LoadLevel(string name) { EngineHost.LoadScene(EngineHost.SceneIndex(name)); }
 		public static void OpenURL(string url) { EngineHost.openedUrls.Add(url); }
-		public static bool quitRequested { get; private set; }
-		public static void Quit() { quitRequested = true; }
 		public static event Action<string, string, LogType> logMessageReceived;
 		internal static void RaiseLog(string msg, LogType type) { if (logMessageReceived != null) logMessageReceived(msg, "", type); }
 	}
 
-	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+	public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
 	public static class Debug
 	{
@@ -208,18 +152,10 @@ namespace UnityEngine
 			Application.RaiseLog(text, type);
 		}
 		public static void Log(object message) { Write(LogType.Log, message); }
-		public static void Log(object message, Object context) { Write(LogType.Log, message); }
-		public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
 		public static void LogWarning(object message) { Write(LogType.Warning, message); }
-		public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
-		public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
 		public static void LogError(object message) { Write(LogType.Error, message); }
-		public static void LogError(object message, Object context) { Write(LogType.Error, message); }
-		public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
 		public static void LogException(Exception e) { Write(LogType.Exception, e); }
 		public static void DrawLine(Vector3 a, Vector3 b, Color color = default(Color), float duration = 0f) { }
-		public static void DrawRay(Vector3 a, Vector3 dir, Color color = default(Color), float duration = 0f) { }
-		public static void Break() { }
 	}
 
 	public static class PlayerPrefs
@@ -286,7 +222,6 @@ namespace UnityEngine
 			return EngineHost.AllAssets(path).OfType<T>().ToArray();
 		}
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
-		public static void UnloadAsset(Object asset) { }
 	}
 
 	/// <summary>The fields the engine serializes: public ones and those marked [SerializeField].</summary>
@@ -321,24 +256,15 @@ namespace UnityEngine
 	public class PropertyAttribute : Attribute { }
 	[AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
 	public class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
-	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-	public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-	public class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-	public sealed class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-	public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-	public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int min, int max) { } }
 	[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
 	public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; public int order; }
+	[AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
 		public Type m_Type0, m_Type1;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the engine's player loop and scene (UnityEngine): it keeps the live objects, calls
 // the script messages (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy), runs
-// coroutines and Invoke over a stepped clock, destroys objects at the end of a frame, loads scenes
+// coroutines over a stepped clock, destroys objects at the end of a frame, loads scenes
 // and holds the assets the host registered. A host (the start program or a test) lays out a scene
 // and calls Step.
 using System;
@@ -17,7 +17,6 @@ namespace UnityEngine
 		static readonly List<Component> _awake = new List<Component>();
 		static readonly HashSet<Component> _started = new HashSet<Component>();
 		static readonly List<Coroutine> _coroutines = new List<Coroutine>();
-		static readonly List<InvokeEntry> _invokes = new List<InvokeEntry>();
 		static readonly List<KeyValuePair<Object, float>> _pendingDestroy = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<string, Object> _assets = new Dictionary<string, Object>();
 		static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
@@ -44,7 +43,7 @@ namespace UnityEngine
 			for (int round = 0; round < 2; round++)
 				foreach (GameObject go in _roots.ToArray()) DestroyNow(go);
 			ThrowScriptExceptions = rethrow;
-			_roots.Clear(); _awake.Clear(); _started.Clear(); _coroutines.Clear(); _invokes.Clear();
+			_roots.Clear(); _awake.Clear(); _started.Clear(); _coroutines.Clear();
 			_pendingDestroy.Clear(); _assets.Clear(); log.Clear(); openedUrls.Clear(); sceneNames.Clear();
 			sceneBuilder = null; _pendingScene = null; loadedScene = 0; sceneLoadCount = 0;
 			Time.Reset(); Input.Reset(); Physics.Reset(); PlayerPrefs.DeleteAll(); Screen.width = 1280; Screen.height = 720;
@@ -78,7 +77,6 @@ namespace UnityEngine
 			Input.DispatchMouse();
 			foreach (Component c in live)
 				if (IsLive(c)) Invoke(c, "Update");
-			RunInvokes();
 			ResumeCoroutines(false);
 			Physics.StepTriggers();
 			foreach (Component c in live)
@@ -141,12 +139,6 @@ namespace UnityEngine
 
 		internal static void LoadScene(int index) { _pendingScene = index; }
 		internal static string SceneName(int index) { return index >= 0 && index < sceneNames.Count ? sceneNames[index] : "Scene" + index; }
-		internal static int SceneIndex(string name)
-		{
-			int i = sceneNames.IndexOf(name);
-			if (i < 0 && name.StartsWith("Scene")) int.TryParse(name.Substring(5), out i);
-			return i;
-		}
 
 		// --- objects ---
 
@@ -246,7 +238,6 @@ namespace UnityEngine
 			if (awake && active && IsLive(c)) Invoke(c, "OnDisable");
 			if (awake) Invoke(c, "OnDestroy");
 			StopCoroutines(c as MonoBehaviour, x => true);
-			CancelInvoke(c as MonoBehaviour, null);
 			c._destroyed = true;
 			_awake.Remove(c);
 			_started.Remove(c);
@@ -287,34 +278,6 @@ namespace UnityEngine
 
 		/// <summary>When set, an exception in a script message is rethrown to the host, not only logged.</summary>
 		public static bool ThrowScriptExceptions = true;
-
-		// --- invoke ---
-
-		class InvokeEntry { public MonoBehaviour target; public string method; public float at; public float repeat; }
-
-		internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
-		{
-			_invokes.Add(new InvokeEntry { target = mb, method = method, at = Time.time + time, repeat = repeat });
-		}
-		internal static void CancelInvoke(MonoBehaviour mb, string method)
-		{
-			if (mb == null) return;
-			_invokes.RemoveAll(e => ReferenceEquals(e.target, mb) && (method == null || e.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour mb, string method)
-		{
-			return _invokes.Any(e => ReferenceEquals(e.target, mb) && (method == null || e.method == method));
-		}
-		static void RunInvokes()
-		{
-			foreach (InvokeEntry e in _invokes.ToArray())
-			{
-				if (e.at > Time.time || !_invokes.Contains(e)) continue;
-				if (e.target._destroyed) { _invokes.Remove(e); continue; }
-				if (e.repeat > 0f) e.at += e.repeat; else _invokes.Remove(e);
-				if (e.target.isActiveAndEnabled || e.repeat <= 0f) Invoke(e.target, e.method);
-			}
-		}
 
 		// --- coroutines ---
 
@@ -376,7 +339,6 @@ namespace UnityEngine
 				object y = top.Current;
 				if (y is IEnumerator) { c.stack.Push((IEnumerator)y); continue; }
 				if (y is WaitForSeconds) c.resumeAt = Time.time + ((WaitForSeconds)y).seconds;
-				else if (y is WaitForSecondsRealtime) c.resumeAt = Time.time + ((WaitForSecondsRealtime)y).time;
 				else if (y is WaitForEndOfFrame) c.endOfFrame = !_inEndOfFrame;
 				else if (y != null) c.wait = y;
 				return;
@@ -558,7 +520,6 @@ namespace UnityEngine
 		{
 			if (resumeAt > 0f && Time.time < resumeAt) return false;
 			if (wait is Coroutine) return ((Coroutine)wait).done;
-			if (wait is CustomYieldInstruction) return !((CustomYieldInstruction)wait).keepWaiting;
 			if (wait is AsyncOperation) return ((AsyncOperation)wait).isDone;
 			return true;
 		}
@@ -570,37 +531,9 @@ namespace UnityEngine
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForSecondsRealtime : YieldInstruction
-	{
-		public float time;
-		public WaitForSecondsRealtime(float time) { this.time = time; }
-	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public virtual void Reset() { }
-	}
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> _predicate;
-		public WaitUntil(Func<bool> predicate) { _predicate = predicate; }
-		public override bool keepWaiting { get { return !_predicate(); } }
-	}
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> _predicate;
-		public WaitWhile(Func<bool> predicate) { _predicate = predicate; }
-		public override bool keepWaiting { get { return _predicate(); } }
-	}
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
-		public bool allowSceneActivation = true;
-		public int priority;
 	}
 }

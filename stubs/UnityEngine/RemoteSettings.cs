@@ -10,6 +10,5 @@ namespace UnityEngine
 		public static int GetInt(string key, int def = 0) { object v; return values.TryGetValue(key, out v) ? System.Convert.ToInt32(v) : def; }
 		public static float GetFloat(string key, float def = 0f) { object v; return values.TryGetValue(key, out v) ? System.Convert.ToSingle(v) : def; }
 		public static string GetString(string key, string def = "") { object v; return values.TryGetValue(key, out v) ? System.Convert.ToString(v) : def; }
-		public static bool GetBool(string key, bool def = false) { object v; return values.TryGetValue(key, out v) ? System.Convert.ToBoolean(v) : def; }
 	}
 }
