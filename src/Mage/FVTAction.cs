@@ -3,6 +3,5 @@
 /// </summary>
 public enum FVTAction
 {
-    CreateUIView,
-    CloseUIView
+    CreateUIView
 }

@@ -20,22 +20,6 @@ public enum MageAppUILang
     en,
     ru,
     de,
-    fr,
-    es,
-    it,
-    pt,
-    nl,
-    sv,
-    fi,
-    da,
-    no,
-    pl,
-    tr,
-    ja,
-    ko,
-    zh,
-    ar,
-    he,
     uni
 }
 

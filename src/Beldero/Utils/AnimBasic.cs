@@ -51,11 +51,6 @@ namespace Beldero.Utils
             get { return _state.length; }
         }
 
-        public bool isPlaying
-        {
-            get { return _animation.IsPlaying(_state.name); }
-        }
-
         /// <summary>
         /// Plays at speed; with speedIsTime the speed is in clip lengths per second. A negative
         /// speed plays backwards from the end.
