@@ -73,7 +73,8 @@ public class Alphabets
     {
         get
         {
-            if (_instance == null) {
+            if (_instance == null)
+            {
                 _instance = new Alphabets();
             }
             return _instance;
@@ -83,15 +84,19 @@ public class Alphabets
     private Alphabets()
     {
         _data = JsonConvert.DeserializeObject<Data>(Resources.Load<TextAsset>(dataPath).text);
-        for (int i = 0; i < _data.characters.Count; i++) {
+        for (int i = 0; i < _data.characters.Count; i++)
+        {
             Perses.Add(i + 1, _data.characters[i]);
         }
-        foreach (KeyValuePair<string, ColorData> c in _data.colors) {
+        foreach (KeyValuePair<string, ColorData> c in _data.colors)
+        {
             BadColors.Add(c.Key, c.Value.bad);
             ColorValues.Add(c.Key, new Color(c.Value.rgb[0], c.Value.rgb[1], c.Value.rgb[2]));
         }
-        foreach (LanguageData lang in _data.languages.Values) {
-            foreach (LetterData letter in lang.letters) {
+        foreach (LanguageData lang in _data.languages.Values)
+        {
+            foreach (LetterData letter in lang.letters)
+            {
                 LetterColor[letter.key] = letter.color;
             }
         }
@@ -164,7 +169,8 @@ public class Alphabets
     public SortedDictionary<int, string> GetCharactersByCurrentLanguage()
     {
         SortedDictionary<int, string> result = new SortedDictionary<int, string>();
-        foreach (CharacterData c in Characters) {
+        foreach (CharacterData c in Characters)
+        {
             result[ConvertCharacterNameToIndex(c.name)] = c.name;
         }
         return result;
@@ -260,7 +266,8 @@ public class Alphabets
     /// </summary>
     public bool LockClick()
     {
-        if (IsFullContent) {
+        if (IsFullContent)
+        {
             return true;
         }
         Messenger.Broadcast<GameObject, GameObject>("mg_gfvCreateUIView", GameObject.Find(StringConstants.interfaceName), null);

@@ -17,7 +17,8 @@ public class Looker : MonoBehaviour
 
     void Update()
     {
-        if (lookObject == null) {
+        if (lookObject == null)
+        {
             return;
         }
         Vector3 direction = lookObject.position - (transform.parent != null ? transform.parent.TransformPoint(_center) : _center);

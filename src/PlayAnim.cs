@@ -34,14 +34,16 @@ public class PlayAnim : MonoBehaviour
     {
         _next = next;
         _onEnd = onEnd;
-        if (!PlayClip(animation, false)) {
+        if (!PlayClip(animation, false))
+        {
             PlayNext();
         }
     }
 
     private bool PlayClip(string clip, bool loop)
     {
-        if (anim == null || anim[clip] == null) {
+        if (anim == null || anim[clip] == null)
+        {
             return false;
         }
         anim[clip].wrapMode = loop ? WrapMode.Loop : WrapMode.Once;
@@ -51,7 +53,8 @@ public class PlayAnim : MonoBehaviour
 
     void Update()
     {
-        if (_next == null || anim == null || anim.isPlaying) {
+        if (_next == null || anim == null || anim.isPlaying)
+        {
             return;
         }
         PlayNext();
@@ -64,7 +67,8 @@ public class PlayAnim : MonoBehaviour
         _next = null;
         _onEnd = null;
         PlayClip(next, true);
-        if (onEnd != null) {
+        if (onEnd != null)
+        {
             onEnd();
         }
     }

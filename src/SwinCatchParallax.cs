@@ -14,10 +14,12 @@ public class SwinCatchParallax : MonoBehaviour
     void Update()
     {
         Vector3 step = (isLeftFly ? Vector3.right : Vector3.up) * speed * Time.deltaTime;
-        foreach (Transform child in transform) {
+        foreach (Transform child in transform)
+        {
             child.localPosition -= step;
             float pos = isLeftFly ? child.localPosition.x : child.localPosition.y;
-            if (pos < minPos) {
+            if (pos < minPos)
+            {
                 child.localPosition += (isLeftFly ? Vector3.right : Vector3.up) * size;
             }
         }

@@ -10,7 +10,8 @@ public static class TriSerializer
     {
         int count = reader.ReadInt16();
         int bits = reader.ReadByte();
-        if (count == 0 || bits == 0) {
+        if (count == 0 || bits == 0)
+        {
             return new int[count];
         }
         int[] values = MeshUnParser.UnpackBits(reader.ReadBytes((count * bits + 7) / 8), bits);

@@ -18,7 +18,8 @@ namespace Carousel
 
         void Update()
         {
-            if (_animation == null || _animation[animName] == null) {
+            if (_animation == null || _animation[animName] == null)
+            {
                 return;
             }
             float width = swiperObj.settings.itemWidth;

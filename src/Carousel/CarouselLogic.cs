@@ -18,7 +18,8 @@ namespace Carousel
         {
             get
             {
-                if (_instance == null) {
+                if (_instance == null)
+                {
                     _instance = new CarouselLogic();
                 }
                 return _instance;
@@ -28,7 +29,8 @@ namespace Carousel
         public void Init(GameObject carousel, GameObject containerWithObjects)
         {
             _containerWithObjects = containerWithObjects;
-            for (int i = 0; i < 4; i++) {
+            for (int i = 0; i < 4; i++)
+            {
                 characterControls[i] = carousel.FindChild(StringConstants.podstavka + (i + 1) + StringConstants.control);
                 nameplateControls[i] = carousel.FindChild(StringConstants.podveska + (i + 1) + StringConstants.control);
             }
@@ -43,7 +45,8 @@ namespace Carousel
             string name = PromoInitialize.instance.swiperList[index - 1];
             GameObject character = Object.Instantiate(_containerWithObjects.FindChild(name), characterParent);
             SetTransformParams(character);
-            if (name.Contains(StringConstants.iconPart)) {
+            if (name.Contains(StringConstants.iconPart))
+            {
                 return;
             }
             GameObject nameplate = Object.Instantiate(Resources.Load<GameObject>(StringConstants.nameplatePath), nameplateParent);

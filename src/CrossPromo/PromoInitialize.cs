@@ -16,10 +16,12 @@ namespace CrossPromo
         {
             get
             {
-                if (_instance == null) {
+                if (_instance == null)
+                {
                     _instance = new PromoInitialize();
                 }
-                if (_instance._lang != AppState.instance.currentLangStr) {
+                if (_instance._lang != AppState.instance.currentLangStr)
+                {
                     _instance.Init();
                 }
                 return _instance;

@@ -1,8 +1,7 @@
 /// <summary>
 /// Names the game's shaders use.
 /// </summary>
-public static class AppConfig
-{
+public static class AppConfig {
     /// <summary>
     /// Alpha texture properties of the shaders, in the order they are looked for.
     /// </summary>

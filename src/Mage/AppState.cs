@@ -6,8 +6,7 @@ using UnityEngine.SceneManagement;
 /// State of the running app shared by every scene: the UI language, the open UI views and the
 /// widget locks.
 /// </summary>
-public class AppState : GlobalSingletonBehaviour<AppState>
-{
+public class AppState : GlobalSingletonBehaviour<AppState> {
     private MageAppUILang _currentLang = MageAppUILang.none;
 
     /// <summary>
@@ -30,13 +29,11 @@ public class AppState : GlobalSingletonBehaviour<AppState>
     /// </summary>
     public bool breakScroll;
 
-    public bool isShowUIView
-    {
+    public bool isShowUIView {
         get { return uiViewMode != MageAppUIViewMode.None; }
     }
 
-    public bool isShowParentalGate
-    {
+    public bool isShowParentalGate {
         get { return (uiViewMode & MageAppUIViewMode.ParentalGateView) != 0; }
     }
 
@@ -44,10 +41,8 @@ public class AppState : GlobalSingletonBehaviour<AppState>
     /// The saved UI language, else the settings' default; a change is saved and broadcast as
     /// MageAppUIViewEvent.LangUI.
     /// </summary>
-    public MageAppUILang currentLang
-    {
-        get
-        {
+    public MageAppUILang currentLang {
+        get {
             if (_currentLang == MageAppUILang.none) {
                 _currentLang = AppSettings.instance.ui.defaultLang;
                 string saved = PlayerPrefs.GetString(StringConstants.currentLang, string.Empty);
@@ -58,8 +53,7 @@ public class AppState : GlobalSingletonBehaviour<AppState>
             }
             return _currentLang;
         }
-        set
-        {
+        set {
             if (value == currentLang) {
                 return;
             }
@@ -69,8 +63,7 @@ public class AppState : GlobalSingletonBehaviour<AppState>
         }
     }
 
-    public string currentLangStr
-    {
+    public string currentLangStr {
         get { return currentLang.ConvertToString(); }
     }
 
@@ -78,8 +71,7 @@ public class AppState : GlobalSingletonBehaviour<AppState>
     /// The app-wide services start with the app's state: purchases, the get-full-version view, the
     /// purchase-time analytics and, where the settings ask for it, the touch input.
     /// </summary>
-    protected override void DoAwake()
-    {
+    protected override void DoAwake() {
         StoreTransactionObserver.Init();
         GFVController.instance.enabled = true;
         Caltavel_InAppTimer.instance.enabled = true;
@@ -88,8 +80,7 @@ public class AppState : GlobalSingletonBehaviour<AppState>
         }
     }
 
-    public void LoadScene(int index)
-    {
+    public void LoadScene(int index) {
         SceneManager.LoadScene(index);
     }
 }

@@ -5,11 +5,9 @@ using UnityEngine;
 /// <summary>
 /// A button: a tap calls Touch, which runs DoTouch unless DoBreakTouch stops it.
 /// </summary>
-public class ButtonWidget : MonoBehaviour
-{
+public class ButtonWidget : MonoBehaviour {
     [Serializable]
-    public class WidgetSettings
-    {
+    public class WidgetSettings {
         public bool canExecute = true;
         public bool parentalGate;
     }
@@ -17,20 +15,17 @@ public class ButtonWidget : MonoBehaviour
     [InspectorCategory("Action")]
     public WidgetSettings widgetSettings = new WidgetSettings();
 
-    public bool usingPlayMaker
-    {
+    public bool usingPlayMaker {
         get { return PrjSettings.instance.activePlatformSettings.usingPlayMaker; }
     }
 
-    public void Touch()
-    {
+    public void Touch() {
         if (!DoBreakTouch()) {
             DoTouch();
         }
     }
 
-    protected virtual bool DoBreakTouch()
-    {
+    protected virtual bool DoBreakTouch() {
         return !widgetSettings.canExecute;
     }
 
@@ -38,22 +33,19 @@ public class ButtonWidget : MonoBehaviour
 
     protected virtual void DoDestroy() { }
 
-    void OnMouseUpAsButtonMT()
-    {
+    void OnMouseUpAsButtonMT() {
         if (AppSettings.instance.usingInputMT) {
             Touch();
         }
     }
 
-    void OnMouseUpAsButton()
-    {
+    void OnMouseUpAsButton() {
         if (!AppSettings.instance.usingInputMT) {
             Touch();
         }
     }
 
-    void OnDestroy()
-    {
+    void OnDestroy() {
         DoDestroy();
     }
 }

@@ -1,20 +1,16 @@
 using System;
 
-namespace Mage.Effects
-{
-    public enum MageAppFadingMode
-    {
+namespace Mage.Effects {
+    public enum MageAppFadingMode {
         In,
         Out
     }
 
     [Serializable]
-    public class FadingParams
-    {
+    public class FadingParams {
     }
 
     [Serializable]
-    public class BackScreenParams
-    {
+    public class BackScreenParams {
     }
 }

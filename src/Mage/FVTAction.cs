@@ -1,7 +1,6 @@
 /// <summary>
 /// Actions of the full-version tracking when the full app is installed.
 /// </summary>
-public enum FVTAction
-{
+public enum FVTAction {
     CreateUIView
 }

@@ -4,14 +4,11 @@ using UnityEngine;
 /// A component of which one instance lives across scenes: the one in the scene, or one created on
 /// a new GameObject when there is none.
 /// </summary>
-public class GlobalSingletonBehaviour<T> : MonoBehaviour where T : GlobalSingletonBehaviour<T>
-{
+public class GlobalSingletonBehaviour<T> : MonoBehaviour where T : GlobalSingletonBehaviour<T> {
     private static T _instance;
 
-    public static T instance
-    {
-        get
-        {
+    public static T instance {
+        get {
             if (_instance == null) {
                 _instance = FindObjectOfType<T>();
                 if (_instance == null) {
@@ -25,8 +22,7 @@ public class GlobalSingletonBehaviour<T> : MonoBehaviour where T : GlobalSinglet
     protected virtual void DoAwake() { }
     protected virtual void DoDestroy() { }
 
-    void Awake()
-    {
+    void Awake() {
         if (_instance != null && _instance != this) {
             Destroy(gameObject);
             return;
@@ -36,8 +32,7 @@ public class GlobalSingletonBehaviour<T> : MonoBehaviour where T : GlobalSinglet
         DoAwake();
     }
 
-    void OnDestroy()
-    {
+    void OnDestroy() {
         if (_instance != this) {
             return;
         }

@@ -6,11 +6,9 @@ using UnityEngine;
 /// A horizontal scroller of items of equal width: its object follows the finger along x and
 /// settles on a whole item, or moves by whole items.
 /// </summary>
-public class HScrollProxyWidget : MonoBehaviour
-{
+public class HScrollProxyWidget : MonoBehaviour {
     [Serializable]
-    public class Settings
-    {
+    public class Settings {
         public float itemWidth = 600f;
     }
 
@@ -24,8 +22,7 @@ public class HScrollProxyWidget : MonoBehaviour
     /// A press starts a drag unless scrolling is locked; a finger that moves takes the object along,
     /// and on release it settles on a whole item. A tap leaves it alone.
     /// </summary>
-    void Update()
-    {
+    void Update() {
         if (InputMT.GetMouseButtonDown(0) && !AppState.instance.breakScroll) {
             _dragging = true;
             _dragged = false;
@@ -51,24 +48,21 @@ public class HScrollProxyWidget : MonoBehaviour
         }
     }
 
-    private static float PointerX()
-    {
+    private static float PointerX() {
         return Camera.main.ScreenToWorldPoint(InputMT.mousePosition).x;
     }
 
     /// <summary>
     /// Scrolls by count items over the time; a positive count brings in the items before.
     /// </summary>
-    public void MoveItems(int count, float time)
-    {
+    public void MoveItems(int count, float time) {
         if (_moving != null) {
             StopCoroutine(_moving);
         }
         _moving = StartCoroutine(Move(Mathf.Round(transform.localPosition.x / settings.itemWidth) * settings.itemWidth + count * settings.itemWidth, time));
     }
 
-    private IEnumerator Move(float toX, float time)
-    {
+    private IEnumerator Move(float toX, float time) {
         float fromX = transform.localPosition.x, start = Time.time;
         Vector3 pos = transform.localPosition;
         while (pos.x != toX) {

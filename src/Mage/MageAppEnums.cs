@@ -4,8 +4,7 @@ using System;
 /// Product kinds of the app: the free lite version, the freemium one with in-app purchases and the
 /// paid full version.
 /// </summary>
-public enum MageAppType
-{
+public enum MageAppType {
     free,
     freemium,
     paid
@@ -14,8 +13,7 @@ public enum MageAppType
 /// <summary>
 /// UI languages; none marks an unset value and uni a resource shared by every language.
 /// </summary>
-public enum MageAppUILang
-{
+public enum MageAppUILang {
     none,
     en,
     ru,
@@ -27,8 +25,7 @@ public enum MageAppUILang
 /// Flags of the UI views that are open; AppState keeps their union.
 /// </summary>
 [Flags]
-public enum MageAppUIViewMode
-{
+public enum MageAppUIViewMode {
     None = 0,
     DummyView = 1,
     InAppView = 2,
@@ -40,8 +37,7 @@ public enum MageAppUIViewMode
 /// <summary>
 /// Runtime platforms; the name is part of the settings asset names.
 /// </summary>
-public enum MageAppPlatform
-{
+public enum MageAppPlatform {
     none,
     android
 }
@@ -49,12 +45,10 @@ public enum MageAppPlatform
 /// <summary>
 /// App stores; std is the platform's own store.
 /// </summary>
-public enum MageAppStore
-{
+public enum MageAppStore {
     std
 }
 
-public enum MageAppBrand
-{
+public enum MageAppBrand {
     MAGE
 }

@@ -6,10 +6,8 @@ using UnityEngine;
 /// Data kept as a JSON file.
 /// </summary>
 [Serializable]
-public class MgBaseJSONData<T> where T : MgBaseJSONData<T>, new()
-{
-    public bool SaveToFile(string path, bool prettyPrint)
-    {
+public class MgBaseJSONData<T> where T : MgBaseJSONData<T>, new() {
+    public bool SaveToFile(string path, bool prettyPrint) {
         try {
             string json = JsonUtility.ToJson(this);
             File.WriteAllText(path, prettyPrint ? Newtonsoft.Json.Linq.JToken.Parse(json).ToString() : json);
@@ -23,8 +21,7 @@ public class MgBaseJSONData<T> where T : MgBaseJSONData<T>, new()
     /// <summary>
     /// Null when the file is missing or holds no valid data.
     /// </summary>
-    public static T CreateFromFile(string path)
-    {
+    public static T CreateFromFile(string path) {
         try {
             return File.Exists(path) ? JsonUtility.FromJson<T>(File.ReadAllText(path)) : null;
         } catch (Exception e) {

@@ -1,13 +1,11 @@
 using System;
 using UnityEngine;
 
-public static class MgCommonUtils
-{
+public static class MgCommonUtils {
     /// <summary>
     /// Parses "major.minor[.build[.revision]]"; missing parts are 0.
     /// </summary>
-    public static Version GetAppVersion(string ver)
-    {
+    public static Version GetAppVersion(string ver) {
         string[] parts = ver.Split('.');
         int[] n = new int[4];
         for (int i = 0; i < parts.Length && i < 4; i++) {
@@ -19,32 +17,28 @@ public static class MgCommonUtils
     /// <summary>
     /// The store's version code for a version: two decimal digits for each part after the major.
     /// </summary>
-    public static int GetAppBundleCode(Version version)
-    {
+    public static int GetAppBundleCode(Version version) {
         return ((version.Major * 100 + version.Minor) * 100 + Math.Max(version.Build, 0)) * 100 + Math.Max(version.Revision, 0);
     }
 
     /// <summary>
     /// The code asset bundles are built for: the version without its revision.
     /// </summary>
-    public static int GetAssetBundleCode(Version version)
-    {
+    public static int GetAssetBundleCode(Version version) {
         return (version.Major * 100 + version.Minor) * 100 + Math.Max(version.Build, 0);
     }
 
     /// <summary>
     /// The store page of an app.
     /// </summary>
-    public static string GetAppStoreUri(string appId)
-    {
+    public static string GetAppStoreUri(string appId) {
         return "market://details?id=" + appId;
     }
 
     /// <summary>
     /// Opens the address, logging who opened it.
     /// </summary>
-    public static void OpenUriWithAudit(MonoBehaviour caller, string uri)
-    {
+    public static void OpenUriWithAudit(MonoBehaviour caller, string uri) {
         Debug.Log(("OpenUri " + uri + " by " + (caller != null ? caller.name : "-")).AddTime());
         Application.OpenURL(uri);
     }

@@ -5,13 +5,11 @@ using System.Text;
 /// <summary>
 /// Extension methods of the framework for dictionaries, enums and log or analytics strings.
 /// </summary>
-public static class MgExtensions
-{
+public static class MgExtensions {
     /// <summary>
     /// The value for the key, or defValue when the key is missing.
     /// </summary>
-    public static TValue SafeGet<TKey, TValue>(this Dictionary<TKey, TValue> dict, TKey key, TValue defValue = default(TValue))
-    {
+    public static TValue SafeGet<TKey, TValue>(this Dictionary<TKey, TValue> dict, TKey key, TValue defValue = default(TValue)) {
         TValue value;
         return dict != null && dict.TryGetValue(key, out value) ? value : defValue;
     }
@@ -19,16 +17,14 @@ public static class MgExtensions
     /// <summary>
     /// Adds the key or replaces its value.
     /// </summary>
-    public static void SafeSet<TKey, TValue>(this Dictionary<TKey, TValue> dict, TKey key, TValue value)
-    {
+    public static void SafeSet<TKey, TValue>(this Dictionary<TKey, TValue> dict, TKey key, TValue value) {
         dict[key] = value;
     }
 
     /// <summary>
     /// The value for the key, else the value for defKey, else default.
     /// </summary>
-    public static TValue SafeGetByDefKey<TKey, TValue>(this Dictionary<TKey, TValue> dict, TKey key, TKey defKey)
-    {
+    public static TValue SafeGetByDefKey<TKey, TValue>(this Dictionary<TKey, TValue> dict, TKey key, TKey defKey) {
         TValue value;
         if (dict == null) {
             return default(TValue);
@@ -42,8 +38,7 @@ public static class MgExtensions
     /// <summary>
     /// Gives every value of the enum a key, holding defValue or, with newInstance, a new TValue.
     /// </summary>
-    public static Dictionary<TKey, TValue> DefValueForEnumKey<TKey, TValue>(this Dictionary<TKey, TValue> dict, TValue defValue, bool newInstance)
-    {
+    public static Dictionary<TKey, TValue> DefValueForEnumKey<TKey, TValue>(this Dictionary<TKey, TValue> dict, TValue defValue, bool newInstance) {
         foreach (TKey key in Enum.GetValues(typeof(TKey))) {
             if (!dict.ContainsKey(key)) {
                 dict.Add(key, newInstance ? (TValue)Activator.CreateInstance(typeof(TValue), true) : defValue);
@@ -52,24 +47,21 @@ public static class MgExtensions
         return dict;
     }
 
-    public static string ConvertToString(this Enum value)
-    {
+    public static string ConvertToString(this Enum value) {
         return value.ToString();
     }
 
     /// <summary>
     /// Prefixes a log message with the time since start-up.
     /// </summary>
-    public static string AddTime(this string message)
-    {
+    public static string AddTime(this string message) {
         return "[" + UnityEngine.Time.realtimeSinceStartup.ToString("F3") + "] " + message;
     }
 
     /// <summary>
     /// A name analytics accepts: letters, digits and '_' only, at most 100 characters.
     /// </summary>
-    public static string ToUnityAnalytics(this string value)
-    {
+    public static string ToUnityAnalytics(this string value) {
         if (string.IsNullOrEmpty(value)) {
             return string.Empty;
         }

@@ -5,14 +5,11 @@ using UnityEngine;
 /// <summary>
 /// Values kept on the device under a key.
 /// </summary>
-public class MgLocalPrefs
-{
+public class MgLocalPrefs {
     private static MgLocalPrefs _instance;
 
-    public static MgLocalPrefs instance
-    {
-        get
-        {
+    public static MgLocalPrefs instance {
+        get {
             if (_instance == null) {
                 _instance = new MgLocalPrefs();
             }
@@ -23,8 +20,7 @@ public class MgLocalPrefs
     /// <summary>
     /// A null value removes the key.
     /// </summary>
-    public void SetValue<T>(T value, string key)
-    {
+    public void SetValue<T>(T value, string key) {
         if (value == null) {
             PlayerPrefs.DeleteKey(key);
             return;
@@ -32,8 +28,7 @@ public class MgLocalPrefs
         PlayerPrefs.SetString(key, Convert.ToString(value, CultureInfo.InvariantCulture));
     }
 
-    public bool GetValue<T>(string key, out T value)
-    {
+    public bool GetValue<T>(string key, out T value) {
         value = default(T);
         if (!PlayerPrefs.HasKey(key)) {
             return false;
@@ -42,8 +37,7 @@ public class MgLocalPrefs
         return true;
     }
 
-    public void Save()
-    {
+    public void Save() {
         PlayerPrefs.Save();
     }
 }

@@ -5,16 +5,14 @@ using UnityEngine;
 /// <summary>
 /// The full-screen fader: alpha 1 hides the screen, 0 shows it.
 /// </summary>
-public class MgScreenFaderController : GlobalSingletonBehaviour<MgScreenFaderController>
-{
+public class MgScreenFaderController : GlobalSingletonBehaviour<MgScreenFaderController> {
     public float alpha;
     private Coroutine _fading;
 
     /// <summary>
     /// Fades the screen out (to hidden) or in (to shown) over the time.
     /// </summary>
-    public static void Run(MageAppFadingMode mode, float time)
-    {
+    public static void Run(MageAppFadingMode mode, float time) {
         MgScreenFaderController fader = instance;
         if (fader._fading != null) {
             fader.StopCoroutine(fader._fading);
@@ -22,8 +20,7 @@ public class MgScreenFaderController : GlobalSingletonBehaviour<MgScreenFaderCon
         fader._fading = fader.StartCoroutine(fader.Fade(mode == MageAppFadingMode.Out ? 0f : 1f, mode == MageAppFadingMode.Out ? 1f : 0f, time));
     }
 
-    private IEnumerator Fade(float from, float to, float time)
-    {
+    private IEnumerator Fade(float from, float to, float time) {
         float start = Time.time;
         alpha = from;
         while (alpha != to) {

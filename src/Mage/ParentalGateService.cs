@@ -4,8 +4,7 @@ using UnityEngine;
 /// The parental gate: a sum a grown-up answers before the app leaves for the store. The callback
 /// runs only on the right answer.
 /// </summary>
-public class ParentalGateService
-{
+public class ParentalGateService {
     private Callback<bool> _onPassed;
 
     /// <summary>
@@ -13,8 +12,7 @@ public class ParentalGateService
     /// </summary>
     public int[] question { get; private set; }
 
-    public void CreateUIView(Callback<bool> onPassed)
-    {
+    public void CreateUIView(Callback<bool> onPassed) {
         _onPassed = onPassed;
         question = new[] { Random.Range(11, 50), Random.Range(11, 50) };
         GlobalSingletonBehaviour<AppState>.instance.uiViewMode |= MageAppUIViewMode.ParentalGateView;
@@ -23,8 +21,7 @@ public class ParentalGateService
     /// <summary>
     /// Closes the gate; the right sum passes it.
     /// </summary>
-    public void Answer(int sum)
-    {
+    public void Answer(int sum) {
         if (question == null) {
             return;
         }

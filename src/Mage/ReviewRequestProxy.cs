@@ -3,13 +3,11 @@ using SysUtilsProxy = MageMeSys.UtilsProxy;
 /// <summary>
 /// The store's in-app review.
 /// </summary>
-public static class ReviewRequestProxy
-{
+public static class ReviewRequestProxy {
     /// <summary>
     /// The in-app review needs Android 5.0 (API 21) or later and is not offered on a TV.
     /// </summary>
-    public static bool CanRequestReview()
-    {
+    public static bool CanRequestReview() {
         return !SysUtilsProxy.isTV && SysUtilsProxy.apiLevel >= 21;
     }
 }

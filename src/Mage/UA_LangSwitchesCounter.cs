@@ -5,16 +5,14 @@ using UnityEngine.Analytics;
 /// <summary>
 /// Counts the UI language switches of the app and reports the count to analytics.
 /// </summary>
-public static class UA_LangSwitchesCounter
-{
+public static class UA_LangSwitchesCounter {
     private const string countKey = "UA_LangSwitches";
     private static bool _isCounting;
 
     /// <summary>
     /// Starts counting (once); with send, the count so far is reported now.
     /// </summary>
-    public static void Run(bool send)
-    {
+    public static void Run(bool send) {
         if (!_isCounting && AppSettings.instance.promo.enableLangChangeAnalytics) {
             _isCounting = true;
             Messenger.AddListener<MageAppUILang>("MageAppUIViewEvent.LangUI", OnLangSwitched);
@@ -24,8 +22,7 @@ public static class UA_LangSwitchesCounter
         }
     }
 
-    private static void OnLangSwitched(MageAppUILang lang)
-    {
+    private static void OnLangSwitched(MageAppUILang lang) {
         PlayerPrefs.SetInt(countKey, PlayerPrefs.GetInt(countKey, 0) + 1);
     }
 }

@@ -1,17 +1,14 @@
 using Billing;
 using UnityEngine;
 
-namespace Stores.StoreTransaction
-{
+namespace Stores.StoreTransaction {
     /// <summary>
     /// Follows the store's transactions: a completed purchase unlocks its product for the game.
     /// </summary>
-    public static class StoreTransactionObserver
-    {
+    public static class StoreTransactionObserver {
         private static bool _isInited;
 
-        public static void Init()
-        {
+        public static void Init() {
             if (_isInited) {
                 return;
             }
@@ -19,8 +16,7 @@ namespace Stores.StoreTransaction
             AppStoreBilling.PurchaseCompleted += OnPurchaseCompleted;
         }
 
-        private static void OnPurchaseCompleted(string productId)
-        {
+        private static void OnPurchaseCompleted(string productId) {
             Messenger.Broadcast<string, GameObject>("mg_iapUnlockProductComplete", productId, null);
         }
     }

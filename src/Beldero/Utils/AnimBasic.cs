@@ -22,7 +22,8 @@ namespace Beldero.Utils
         public static AnimBasic Create(GameObject obj, string animName)
         {
             Animation animation = obj == null ? null : obj.GetComponent<Animation>();
-            if (animation == null || animation[animName] == null) {
+            if (animation == null || animation[animName] == null)
+            {
                 return null;
             }
             return new AnimBasic(animation, animation[animName]);

@@ -25,8 +25,10 @@ namespace Beldero.Utils
         /// </summary>
         public static void StopAll()
         {
-            foreach (Sound sound in _sounds.ToArray()) {
-                if (sound != null) {
+            foreach (Sound sound in _sounds.ToArray())
+            {
+                if (sound != null)
+                {
                     sound.Stop();
                 }
             }
@@ -70,12 +72,14 @@ namespace Beldero.Utils
             private IEnumerator DoFade(float time, float volume)
             {
                 float from = source.volume, to = Mathf.Max(volume, 0f), start = Time.time;
-                while (Time.time - start < time) {
+                while (Time.time - start < time)
+                {
                     source.volume = Mathf.Lerp(from, to, (Time.time - start) / time);
                     yield return null;
                 }
                 source.volume = to;
-                if (volume < 0f) {
+                if (volume < 0f)
+                {
                     Stop();
                 }
             }

@@ -20,13 +20,16 @@ namespace Beldero.Utils
         /// </summary>
         public static void EnableAllComponents(GameObject obj)
         {
-            foreach (Behaviour b in obj.GetComponentsInChildren<Behaviour>(true)) {
+            foreach (Behaviour b in obj.GetComponentsInChildren<Behaviour>(true))
+            {
                 b.enabled = true;
             }
-            foreach (Renderer r in obj.GetComponentsInChildren<Renderer>(true)) {
+            foreach (Renderer r in obj.GetComponentsInChildren<Renderer>(true))
+            {
                 r.enabled = true;
             }
-            foreach (Collider c in obj.GetComponentsInChildren<Collider>(true)) {
+            foreach (Collider c in obj.GetComponentsInChildren<Collider>(true))
+            {
                 c.enabled = true;
             }
         }

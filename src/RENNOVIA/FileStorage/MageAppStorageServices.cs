@@ -1,11 +1,11 @@
 namespace RENNOVIA.FileStorage
 {
-    /// <summary>
-    /// File storage services the app can fetch content from.
-    /// </summary>
-    public enum MageAppStorageServices
-    {
-        Default,
-        OVH
-    }
+	/// <summary>
+	/// File storage services the app can fetch content from.
+	/// </summary>
+	public enum MageAppStorageServices
+	{
+		Default,
+		OVH
+	}
 }

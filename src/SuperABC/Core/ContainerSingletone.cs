@@ -13,7 +13,8 @@ namespace SuperABC.Core
 
         protected override void DoAwake()
         {
-            if (characterContainer.Count == 0) {
+            if (characterContainer.Count == 0)
+            {
                 characterContainer = Resources.LoadAll<GameObject>(StringConstants.charactersPath).ToList();
             }
         }

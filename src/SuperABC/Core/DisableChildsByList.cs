@@ -12,8 +12,10 @@ namespace SuperABC.Core
 
         public void DisableChilds(GameObject character)
         {
-            foreach (Transform child in character.GetComponentsInChildren<Transform>(true)) {
-                if (child.gameObject != character && childNames.Contains(child.name)) {
+            foreach (Transform child in character.GetComponentsInChildren<Transform>(true))
+            {
+                if (child.gameObject != character && childNames.Contains(child.name))
+                {
                     child.gameObject.SetActive(false);
                 }
             }

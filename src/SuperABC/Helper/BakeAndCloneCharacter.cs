@@ -13,7 +13,8 @@ namespace SuperABC.Helper
         {
             get
             {
-                if (_instance == null) {
+                if (_instance == null)
+                {
                     _instance = new BakeAndCloneCharacter();
                 }
                 return _instance;
@@ -42,7 +43,8 @@ namespace SuperABC.Helper
             Object.DestroyImmediate(camera.gameObject);
 
             GameObject baked = new GameObject(character.name.Replace(StringConstants.clonePrefix, string.Empty) + "_Baked");
-            Mesh quad = new Mesh {
+            Mesh quad = new Mesh
+            {
                 vertices = new[] { new Vector3(-size.x / 2, -size.y / 2), new Vector3(-size.x / 2, size.y / 2), new Vector3(size.x / 2, size.y / 2), new Vector3(size.x / 2, -size.y / 2) },
                 uv = new[] { new Vector2(0, 0), new Vector2(0, 1), new Vector2(1, 1), new Vector2(1, 0) },
                 triangles = new[] { 0, 1, 2, 0, 2, 3 }

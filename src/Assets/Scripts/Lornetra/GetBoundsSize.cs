@@ -13,7 +13,8 @@ namespace Assets.Scripts.Lornetra
         {
             get
             {
-                if (_instance == null) {
+                if (_instance == null)
+                {
                     _instance = new GetBoundsSize();
                 }
                 return _instance;
@@ -55,14 +56,19 @@ namespace Assets.Scripts.Lornetra
         {
             Bounds result = new Bounds(target.position, Vector3.zero);
             bool first = true;
-            foreach (Renderer r in renderers) {
-                if ((enabledOnly && !r.enabled) || !r.name.Contains(namePart)) {
+            foreach (Renderer r in renderers)
+            {
+                if ((enabledOnly && !r.enabled) || !r.name.Contains(namePart))
+                {
                     continue;
                 }
-                if (first) {
+                if (first)
+                {
                     result = r.bounds;
                     first = false;
-                } else {
+                }
+                else
+                {
                     result.Encapsulate(r.bounds);
                 }
             }

@@ -16,7 +16,8 @@ namespace Assets.Scripts.Lornetra
         {
             get
             {
-                if (_instance == null) {
+                if (_instance == null)
+                {
                     _instance = new LockContentLogic();
                     Messenger.AddListener<string, GameObject>("mg_iapUnlockProductComplete", _instance.OnUnlock);
                 }
@@ -40,8 +41,10 @@ namespace Assets.Scripts.Lornetra
         private void ShowLocks(bool show)
         {
             CheckIgnoreWidget.isFullVers = !show;
-            foreach (GameObject lockObject in _lockObjects) {
-                if (lockObject != null) {
+            foreach (GameObject lockObject in _lockObjects)
+            {
+                if (lockObject != null)
+                {
                     lockObject.SetActive(show);
                 }
             }

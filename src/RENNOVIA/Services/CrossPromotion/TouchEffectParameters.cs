@@ -2,8 +2,8 @@ using System;
 
 namespace RENNOVIA.Services.CrossPromotion
 {
-    [Serializable]
-    public class TouchEffectParameters
-    {
-    }
+	[Serializable]
+	public class TouchEffectParameters
+	{
+	}
 }

@@ -1,6 +1,6 @@
 namespace RENNOVIA.Services.DynamicLinks
 {
-    public class AppsIdentifiersState
-    {
-    }
+	public class AppsIdentifiersState
+	{
+	}
 }

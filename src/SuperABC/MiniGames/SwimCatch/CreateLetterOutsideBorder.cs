@@ -15,7 +15,8 @@ namespace SuperABC.MiniGames.SwimCatch
         {
             get
             {
-                if (_instance == null) {
+                if (_instance == null)
+                {
                     _instance = new CreateLetterOutsideBorder();
                 }
                 return _instance;

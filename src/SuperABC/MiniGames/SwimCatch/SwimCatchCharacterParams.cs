@@ -14,7 +14,8 @@ namespace SuperABC.MiniGames.SwimCatch
         {
             Bounds bounds = Assets.Scripts.Lornetra.GetBoundsSize.Instance.GetBounds(character);
             Vector3 scale = character.localScale;
-            if (bounds.size.y <= 0f) {
+            if (bounds.size.y <= 0f)
+            {
                 return scale;
             }
             float factor = Camera.main.orthographicSize * 2f / 3f / bounds.size.y;
