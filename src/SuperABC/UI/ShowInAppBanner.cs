@@ -9,8 +9,8 @@ namespace SuperABC.UI
 
 		public override void OnEnter()
 		{
-			// The get-full-version view is handed to the FSM through this variable; null once the
-			// full content is owned.
+			// The open get-full-version view is handed to the FSM through this variable; once the
+			// full content is owned LockClick opens none.
 			Alphabets.instance.LockClick();
 			inAppMenu.Value = GlobalSingletonBehaviour<GFVController>.instance.uiView;
 			Finish();
