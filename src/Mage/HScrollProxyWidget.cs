@@ -20,7 +20,8 @@ public class HScrollProxyWidget : MonoBehaviour {
 
     /// <summary>
     /// A press starts a drag unless scrolling is locked; a finger that moves takes the object along,
-    /// and on release it settles on a whole item. A tap leaves it alone.
+    /// and on release it settles on a whole item, unless a move started since (a tap's) carries on.
+    /// A tap leaves it alone.
     /// </summary>
     void Update() {
         if (InputMT.GetMouseButtonDown(0) && !AppState.instance.breakScroll) {
@@ -42,7 +43,7 @@ public class HScrollProxyWidget : MonoBehaviour {
             }
         } else if (_dragging) {
             _dragging = false;
-            if (_dragged) {
+            if (_dragged && _moving == null) {
                 MoveItems(0, 0.25f);
             }
         }

@@ -18,6 +18,20 @@ public enum MageAppUILang {
     en,
     ru,
     de,
+    fr,
+    es,
+    it,
+    pt,
+    nl,
+    sv,
+    fi,
+    da,
+    no,
+    pl,
+    tr,
+    ja,
+    ko,
+    zh,
     uni
 }
 
