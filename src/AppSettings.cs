@@ -970,10 +970,9 @@ public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
                     __InitShortBundlesId();
                 }
 
-                // Here the paid id is used when the model is off or the type is not freemium; this
-                // condition differs from fullVersionAppId, which uses the paid id when the model
-                // is on.
-                return !this._usingLiteFullModel || this._activeAppType != MageAppType.freemium ? _shortBundleIds[MageAppType.paid] : _shortBundleIds[MageAppType.freemium];
+                // As in fullVersionAppId, the paid id is used unless the model is off and the app
+                // is freemium.
+                return this._usingLiteFullModel || this._activeAppType != MageAppType.freemium ? _shortBundleIds[MageAppType.paid] : _shortBundleIds[MageAppType.freemium];
             }
         }
 

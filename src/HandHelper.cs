@@ -196,6 +196,9 @@ public class HandHelper : MonoBehaviour
 
     public void RestartCoroutine()
     {
+        // A pause at a point still pending would move on from the first point later.
+        StopAllCoroutines();
+        this.next = true;
         this.isMoveHand = false;
         this.currentIndex = 0;
         this.timeToShow = this.timeToShowHand;

@@ -37,8 +37,8 @@ public class PrjSettings : BaseScriptableObject<FullInspector.FullSerializerSeri
 	/// "Icon_&lt;platform&gt;_&lt;store&gt;".
 	/// </summary>
 	public static string GetAssetNameToActivePlatform(string assetName) {
-		// This goes through activePlatformSettings, so it throws when the dictionary has no entry
-		// for the current platform.
+		// This goes through activePlatformSettings, so a platform with no entry takes the default
+		// settings' store.
 		MageAppStore store = instance.activePlatformSettings.appStore;
 		return assetName + "_" + MgUnityHelper.platform.ConvertToString() + "_" + store.ConvertToString();
 	}
@@ -81,8 +81,9 @@ public class PrjSettings : BaseScriptableObject<FullInspector.FullSerializerSeri
 	public PrjPlatformSettings activePlatformSettings {
 		get {
 			MageAppPlatform platform = MgUnityHelper.platform;
-			// A plain indexer read throws KeyNotFoundException when the current platform has no
-			// entry, and fails on a null dictionary.
+			// A platform with no entry, or an asset with no dictionary, gets the default settings.
+			if (_platformSettings == null || !_platformSettings.ContainsKey(platform))
+				return _defaultSettings;
 			return _platformSettings[platform];
 		}
 		private set {
@@ -94,7 +95,7 @@ public class PrjSettings : BaseScriptableObject<FullInspector.FullSerializerSeri
 	}
 
 	/// <summary>
-	/// Kept apart from the per-platform dictionary and never read by the shown accessors.
+	/// Kept apart from the per-platform dictionary; read for a platform that has no entry there.
 	/// </summary>
 	[InspectorOrder(0.05f)] [SerializeField] [InspectorHidePrimary]
 	[InspectorMargin(16)]

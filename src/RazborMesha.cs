@@ -134,10 +134,10 @@ public class RazborMesha : MonoBehaviour
             Debug.DrawLine(rightPoint, downPoint, Color.red);
             Debug.DrawLine(downPoint, leftPoint, Color.red);
             Debug.DrawLine(leftPoint, upPoint, Color.red);
-            if(HighlightIndex>-1)
+            if(HighlightIndex>-1 && bw.Length > 0)
             {
-                // The modulo guards against bw being shorter than vert; an empty bw array throws
-                // here.
+                // The modulo guards against bw being shorter than vert; a mesh without bone
+                // weights has none to log.
                 BoneWeight bone = bw[HighlightIndex % bw.Length];
                 Debug.Log(string.Format("i1 {0} i2 {1} w1 {2} w2 {3}", bone.boneIndex0, bone.boneIndex1, bone.weight0 ,bone.weight1));
             }
@@ -152,7 +152,7 @@ public class RazborMesha : MonoBehaviour
 	public void FixMaterials()
 	{
 		Renderer r = GetComponent<Renderer>();
-		Material[] mats = r.materials;
+		Material[] mats = r.sharedMaterials;
 		for(int i =0; i<mats.Length; ++i)
 		{
 			Material m = new Material(mats [i].shader);

@@ -35,6 +35,7 @@ public class SwinCatchPlayerAnimation : MonoBehaviour
         if(Application.loadedLevelName != "_MiniGames#SwimCatchCopy" && Application.loadedLevelName != "_MiniGames#SwimCatch")
         {
             Destroy(this);
+            return;
         }
 
         Instance = this;
@@ -258,7 +259,7 @@ public class SwinCatchPlayerAnimation : MonoBehaviour
                     SetRightAnimParams("EZZ_Pers_CIKL_Bega", string.Empty, "EZZ_No");
                     break;
                 case 7:
-                    SetRightAnimParams("moveAnim", "LADYBUG_PERS_Golova", "LADYBUG_PERS_No");
+                    SetRightAnimParams(moveAnim, "LADYBUG_PERS_Golova", "LADYBUG_PERS_No");
                     break;
                 case 8:
                     SetRightAnimParams("Krol_Pers_Prig", "Krol_Pers_HVOST", "Krol_No");
@@ -456,7 +457,7 @@ public class SwinCatchPlayerAnimation : MonoBehaviour
                     SetRightAnimParams("LILY_na_VOLNAH_CIKL", string.Empty, string.Empty);
                     break;
                 case 73:
-                    SetRightAnimParams("moveAnim", "LADYBUG_PERS_Golova", "LADYBUG_PERS_No");
+                    SetRightAnimParams(moveAnim, "LADYBUG_PERS_Golova", "LADYBUG_PERS_No");
                     break;
                 case 74:
                     SetRightAnimParams(string.Empty, "LOBSTER_TAIL", "Lobster_Negative");
@@ -465,7 +466,7 @@ public class SwinCatchPlayerAnimation : MonoBehaviour
                     SetRightAnimParams("Grib_Move", "GRIB_Morgaet", "Grib_Negativ");
                     break;
                 case 76:
-                    SetRightAnimParams("Pictures_Move", "Pictures_Negative", "Pictures_Pozitive");
+                    SetRightAnimParams("Pictures_Move", "Pictures_Pozitive", "Pictures_Negative");
                     break;
                 case 77:
                     SetRightAnimParams("Strawberry_Move", "PERS_YES", "Strawberry_Negativ");

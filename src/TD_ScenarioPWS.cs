@@ -56,14 +56,14 @@ public static class TD_ScenarioPWS
 			audioSource.time = (float)time_start;
 
 		// With speed_is_time, speed arrives as a duration: the two are swapped so the clip's
-		// lifetime equals that duration and speed becomes the clip-length ratio, which is what
-		// pitch then receives.
+		// lifetime equals that duration's length and speed becomes the clip-length ratio, which is
+		// what pitch then receives.
 		float time_max = audio_clip.length / speed;
 		if (speed_is_time)
 		{
 			float s = speed;
-			speed = time_max;
-			time_max = s;
+			speed = Mathf.Abs(time_max);
+			time_max = Mathf.Abs(s);
 		}
 
         audioSource.loop = loop;
@@ -136,7 +136,7 @@ public static class TD_ScenarioPWS
 		}
 		
 		// A negative animation speed makes anim_time negative; PlaySound then treats it as a
-		// duration, so the sound's length follows its absolute value.
+		// duration, so the sound's length and rate follow its absolute value.
 		anim_time *= Mathf.Sign(anim_speed);
 		
 		if (audioName == "")

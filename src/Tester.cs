@@ -29,6 +29,11 @@ public class Tester : MonoBehaviour
 		}
 	}
 
+	void OnDestroy()
+	{
+		ShellManager.OnUpdated -= ListAllBundles;
+	}
+
 	/// <summary>
 	/// Runs right away if the lists are already filled, otherwise from ShellManager.OnUpdated.
 	/// </summary>

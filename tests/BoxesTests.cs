@@ -580,5 +580,10 @@ public class BoxesTests : EngineTest
 		Mesh mesh = raw.GetComponent<MeshFilter>().sharedMesh;
 		Assert.Equal(Color.red, mesh.colors[0]);
 		Assert.Equal(Color.blue, mesh.colors[1]);
+		// A mesh with no bone weights is analysed and one of its vertices highlighted.
+		raw.SendMessage("StartRazbor", null, SendMessageOptions.RequireReceiver);
+		razbor.HighlightIndex = 1;
+		EngineHost.Step();
+		Assert.Equal(mesh.vertices, razbor.vert);
 	}
 }

@@ -52,6 +52,18 @@ public class ShellTests : EngineTest
 		Assert.True(EngineHost.RunUntil(() => _updated, 10f));
 	}
 
+	/// <summary>Steps frames, as a running game does, until the condition holds or ten seconds pass.</summary>
+	static bool RealTimeUntil(System.Func<bool> condition)
+	{
+		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		while (!condition()) {
+			if (clock.Elapsed.TotalSeconds > 10) return false;
+			EngineHost.Step();
+			System.Threading.Thread.Sleep(5);
+		}
+		return true;
+	}
+
 	static string[] Names(System.Collections.Generic.List<BundleInfo> list) { return list.Select(b => b.Name).ToArray(); }
 
 	[Fact]
@@ -80,6 +92,13 @@ public class ShellTests : EngineTest
 		Assert.True(Caching.IsVersionCached("menu", Hash128.Parse(ConfigManager.bundleVersions.VersionsInfo[0].Hash)));
 
 		Assert.Null(ShellManager.DownloadBundle(new BundleInfo { Name = "none", Subpath = "ui" }));
+
+		// After a restart the saved new bundles come first, in their order, and none twice.
+		ResetStatics(typeof(ShellManager), typeof(ConfigManager));
+		_updated = false;
+		Config(Bundle("sounds", "abc", "assets/a.ogg"), Bundle("ui", "menu", "assets/menu.png", "assets/menu.txt"), Bundle("ui", "flags", "assets/flag.png"));
+		Init();
+		Assert.Equal(new[] { "flags", "abc" }, Names(ShellManager.New));
 	}
 
 	[Fact]
@@ -104,7 +123,7 @@ public class ShellTests : EngineTest
 	{
 		Init();
 		ConnectionChecker.Init();
-		Assert.True(EngineHost.RunUntil(() => ConnectionChecker.isConnected, 10f));
+		Assert.True(RealTimeUntil(() => ConnectionChecker.isConnected));
 		new GameObject("Tester").AddComponent<Tester>();
 		Assert.True(EngineHost.RunUntil(() => ShellManager.Downloaded.Count == 3, 10f));
 		string log = string.Join("\n", EngineHost.log);
@@ -116,10 +135,20 @@ public class ShellTests : EngineTest
 	[Fact]
 	public void ConnectionCheckerReportsTheLocalServerAndItsOutage()
 	{
+		// A server that does not answer leaves the game running and the connection unknown.
+		System.Net.Sockets.TcpListener silent = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		silent.Start();
+		System.Net.WebRequest.DefaultWebProxy = new System.Net.WebProxy("http://localhost:" + ((System.Net.IPEndPoint)silent.LocalEndpoint).Port);
+		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 		ConnectionChecker.Init();
-		Assert.True(ConnectionChecker.isConnected);
-		_server.Dispose();
-		EngineHost.RunFor(5.5f);
+		EngineHost.RunFor(1f);
+		Assert.True(clock.Elapsed.TotalSeconds < 5);
 		Assert.False(ConnectionChecker.isConnected);
+		silent.Stop();
+
+		_server.UseAsProxy();
+		Assert.True(RealTimeUntil(() => ConnectionChecker.isConnected));
+		_server.Dispose();
+		Assert.True(RealTimeUntil(() => !ConnectionChecker.isConnected));
 	}
 }

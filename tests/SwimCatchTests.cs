@@ -203,6 +203,9 @@ public class SwimCatchTests : EngineTest
 		}
 		Assert.Equal(5, SwinCatchStarManager.instance.starCount);
 		Assert.Equal("Minies/PlayRightAnim", listener.ActiveStateName);
+		// It holds its place while its final animation plays.
+		EngineHost.RunFor(0.3f);
+		Assert.Equal(-5000f, akula.transform.position.z, 0);
 		EngineHost.RunFor(8f);
 		Assert.Equal("Minies/EndGame", listener.ActiveStateName);
 		Assert.Equal(-1000f, akula.transform.position.x, 0);
@@ -224,6 +227,19 @@ public class SwimCatchTests : EngineTest
 		Assert.True(anim.IsPlaying("AKULA_EST"));
 		EngineHost.RunFor(0.6f);
 		Assert.True(anim.IsPlaying("AKULA_GO"));
+
+		// A picture is glad on a right answer; a ladybug swims with the clip its scene gives.
+		GameObject picture = new GameObject("PICTURE(Clone)");
+		Animation pictureAnim = Box("Body", picture.transform, Vector3.one).AddComponent<Animation>();
+		foreach (string clip in new[] { "Pictures_Move", "Pictures_Pozitive", "Pictures_Negative" }) pictureAnim.AddClip(new AnimationClip(clip, 0.5f), clip);
+		SwinCatchPlayerAnimation pictureAnimation = picture.AddComponent<SwinCatchPlayerAnimation>();
+		GameObject ladybug = new GameObject("LADYBUG");
+		Box("Body", ladybug.transform, Vector3.one).AddComponent<Animation>().AddClip(new AnimationClip("LADYBUG_PERS", 0.5f), "LADYBUG_PERS");
+		ladybug.AddComponent<SwinCatchPlayerAnimation>().moveAnim = "LADYBUG_PERS";
+		EngineHost.Step();
+		pictureAnimation.CorrectAnimationPlay();
+		Assert.True(pictureAnim.IsPlaying("Pictures_Pozitive"));
+		Assert.True(ladybug.GetComponentInChildren<Animation>().IsPlaying("LADYBUG_PERS"));
 	}
 
 	[Fact]

@@ -61,6 +61,7 @@ namespace Carousel
             _promo = PromoInitialize.instance;
             _carousel = CarouselLogic.instance;
 
+            swiperLocalPosX = swiperObject.transform.localPosition.x;
             _pos = swiperLocalPosX;
             _oldpos = swiperLocalPosX;
             _sizeItem = swiperObject.settings.itemWidth;

@@ -55,11 +55,18 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>JSON of the fields the engine serializes.</summary>
+	/// <summary>
+	/// JSON of the fields the engine serializes. As the engine's, it writes and reads objects only:
+	/// a list or array on its own is written as {} and is not read back.
+	/// </summary>
 	public static class JsonUtility
 	{
-		public static string ToJson(object obj) { return JsonConvert.SerializeObject(obj, SerializedFields.settings); }
-		public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, SerializedFields.settings); }
+		public static string ToJson(object obj) { return obj is System.Collections.ICollection ? "{}" : JsonConvert.SerializeObject(obj, SerializedFields.settings); }
+		public static T FromJson<T>(string json)
+		{
+			if (typeof(System.Collections.ICollection).IsAssignableFrom(typeof(T))) throw new ArgumentException("JSON must represent an object type.");
+			return JsonConvert.DeserializeObject<T>(json, SerializedFields.settings);
+		}
 	}
 }
 

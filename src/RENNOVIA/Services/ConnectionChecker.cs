@@ -44,11 +44,15 @@ namespace RENNOVIA.Services
 				// the internet answers.
 				if(Application.internetReachability != NetworkReachability.NotReachable)
 				{
+					// The answer is awaited frame by frame, so a slow server does not stop the game.
+					HttpWebRequest request = WebRequest.Create("http://www.microsoft.com") as HttpWebRequest;
+					request.Credentials = CredentialCache.DefaultNetworkCredentials;
+					IAsyncResult pending = request.BeginGetResponse(null, null);
+					while(!pending.IsCompleted)
+						yield return null;
 					try
 					{
-						HttpWebRequest request = WebRequest.Create("http://www.microsoft.com") as HttpWebRequest;
-						request.Credentials = CredentialCache.DefaultNetworkCredentials;
-						HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+						HttpWebResponse response = (HttpWebResponse)request.EndGetResponse(pending);
 
 						if(Debug.isDebugBuild == true)
 							Debug.Log("Connection response code: " + response.StatusCode);

@@ -35,6 +35,9 @@ namespace SuperABC.UI
 
         public IEnumerator ReturnToMainMenu()
         {
+            // The back key starts this too; a return already under way is not started twice.
+            if (_isLoaded)
+                yield break;
             _isLoaded = true;
             MgScreenFaderController.Run(MageAppFadingMode.Out, 2.0f);
 

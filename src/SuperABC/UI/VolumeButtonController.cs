@@ -43,6 +43,10 @@ namespace SuperABC.UI
         {
             base.OnClick();
 
+            // Without music there is nothing to toggle.
+            if (!_musicSource)
+                return;
+
             float currentVolume = _musicSource.volume;
             // The icons are set from the old volume, so they show the state after the toggle.
             transform.GetChild(0).gameObject.SetActive(currentVolume <= 0f);

@@ -250,7 +250,7 @@ namespace RENNOVIA.Services.Shell
 				if(res == null)
 					res = new List<BundleInfo>(new_bundleInfos);
 				else
-					res.AddRange(new_bundleInfos);
+					res.AddRange(new_bundleInfos.FindAll(x => ! res.Contains(x)));
 
 
 				New = res;
@@ -282,6 +282,15 @@ namespace RENNOVIA.Services.Shell
 		}
 
 		#region Saved Bundle Info List
+
+		/// <summary>
+		/// JsonUtility writes and reads objects only, so a list is saved inside one.
+		/// </summary>
+		[System.Serializable]
+		private class BundleInfoList
+		{
+			public List<BundleInfo> items;
+		}
 		
 		/// <summary>
 		/// A null or empty list is stored as null, and the prefs are written at once.
@@ -297,7 +306,7 @@ namespace RENNOVIA.Services.Shell
 			}
 			else
 			{
-				string json = JsonUtility.ToJson(bundleInfos);
+				string json = JsonUtility.ToJson(new BundleInfoList { items = bundleInfos });
 				localPrefs.SetValue<string>(json, key);
 			}
 			
@@ -327,7 +336,7 @@ namespace RENNOVIA.Services.Shell
 
 			try
 			{
-				bundleInfos = JsonUtility.FromJson<List<BundleInfo>>(json);
+				bundleInfos = JsonUtility.FromJson<BundleInfoList>(json).items;
 			}
 			catch (System.Exception)
 			{

@@ -83,9 +83,8 @@ public class SwinCatchPlayerControl : MonoBehaviour
     void Update()
     {
         // The flag is cleared while a delayed spawn is pending, so the border check cannot start a
-        // second spawn coroutine meanwhile.
-        if (_isReadyToInstantiate)
-            OnPlayerOutsideBorder();
+        // second spawn coroutine meanwhile, but still cancels the pending one.
+        OnPlayerOutsideBorder();
 
         switch (_playerState)
         {
@@ -170,7 +169,7 @@ public class SwinCatchPlayerControl : MonoBehaviour
     {
         _playerState = PlayerControlState.FINISH;
 
-        var pathToLocKey = string.Format("Words/{0}/{1}", GlobalSingletonBehaviour<AppState>.instance.currentLangStr, name);
+        var pathToLocKey = string.Format("Words/{0}/{1}", GlobalSingletonBehaviour<AppState>.instance.currentLangStr, name.Replace("(Clone)", string.Empty));
 
         Beldero.Utils.Audio.PlaySound(pathToLocKey);
     }
@@ -221,8 +220,8 @@ public class SwinCatchPlayerControl : MonoBehaviour
         if (distance < minDistanceToPoint)
         {
             // Setting the state before the animation keeps MoveToFinish from re-triggering it on
-            // later frames.
-            _playerState = PlayerControlState.MOVETOFINAL;
+            // later frames; the animation's end starts MOVETOFINAL once the exit point is set.
+            _playerState = PlayerControlState.NOTHING;
 
             GetComponent<SwinCatchPlayerAnimation>().CorrectAnimationPlayWithAction(OnFinishFinalAnimation);
         }
@@ -427,15 +426,16 @@ public class SwinCatchPlayerControl : MonoBehaviour
             if ((transform.position.x > (_screenBorderX + 300) && transform.position.x < playerBorderX) || 
                 (transform.position.x < -(_screenBorderX + 300) && transform.position.x > -playerBorderX)) 
             {
-                instantiaterCoroutine = StartCoroutine(LazyInstantiater(3.5f));
+                if (_isReadyToInstantiate)
+                    instantiaterCoroutine = StartCoroutine(LazyInstantiater(3.5f));
             }
             else
             {
-                // Leaving the zone cancels the pending spawn, but _isReadyToInstantiate is not
-                // reset here.
+                // Leaving the zone cancels the pending spawn and lets the next one start.
                 if (instantiaterCoroutine != null)
                 {
                     StopCoroutine(instantiaterCoroutine);
+                    _isReadyToInstantiate = true;
                 }
             }
         }
@@ -444,13 +444,15 @@ public class SwinCatchPlayerControl : MonoBehaviour
             if ((transform.position.y > (_screenBorderY + 200) && transform.position.y < playerBorderY) || 
                 (transform.position.y < -(_screenBorderY + 200) && transform.position.y > -playerBorderY))
             {
-                instantiaterCoroutine = StartCoroutine(LazyInstantiater(3.5f));
+                if (_isReadyToInstantiate)
+                    instantiaterCoroutine = StartCoroutine(LazyInstantiater(3.5f));
             }
             else
             {
                 if (instantiaterCoroutine != null)
                 {
                     StopCoroutine(instantiaterCoroutine);
+                    _isReadyToInstantiate = true;
                 }
             }
         }
