@@ -243,6 +243,11 @@ public class BubblesTests : EngineTest
 		EngineHost.RunFor(0.3f);
 		Assert.Equal("ARRIVED", toShadow.ActiveStateName);
 		Assert.Same(shadow, drag.shadowStore.Value);
+		// Picked up again, it waits once more.
+		toShadow.Fsm.AddTransition("ARRIVED", "AGAIN", "Run");
+		toShadow.SendEvent("AGAIN");
+		EngineHost.RunFor(0.3f);
+		Assert.Equal("Run", toShadow.ActiveStateName);
 	}
 
 	[Fact]
@@ -376,6 +381,12 @@ public class BubblesTests : EngineTest
 		EngineHost.RunFor(3f);
 		Assert.Equal("Bounced", listener.ActiveStateName);
 		Assert.InRange(jelly.transform.position.y, -250f - 60, 250f + 60);
+
+		// A jelly of the first jump type leaves the screen after its lifetime, and is gone.
+		GameObject jumper = new GameObject("Jumper");
+		Watch(jumper, new InitializeFirstLevel { owner = new FsmOwnerDefault(), flightType = 4, isFirstTypeOfJump = true, eventTarget = toListener, jellyEvent = FsmEvent.GetFsmEvent("JUMP") });
+		EngineHost.RunFor(40f);
+		Assert.True(jumper == null);
 	}
 
 	[Fact]
@@ -392,14 +403,15 @@ public class BubblesTests : EngineTest
 		// B is a yellow letter: yellow skins are not drawn for it.
 		GameObject letter = new GameObject("B(Clone)");
 		letter.transform.SetParent(a.GetChild(3), false);
+		GameObject jelly = new GameObject("Jelly");
+		new GameObject("JELLY_Y_1").transform.SetParent(jelly.transform);
+		new GameObject("JELLY_2").transform.SetParent(jelly.transform);
 		for (int i = 0; i < 10; i++) {
-			GameObject jelly = new GameObject("Jelly");
-			new GameObject("JELLY_Y_1").transform.SetParent(jelly.transform);
-			new GameObject("JELLY_2").transform.SetParent(jelly.transform);
 			CreateGameObjectWithNeededSkin skin = new CreateGameObjectWithNeededSkin { owner = new FsmOwnerDefault(owner), bubblePrefab = new FsmGameObject(), balloonPrefab = new FsmGameObject(), jellyPrefab = jelly, storeObject = new FsmGameObject(), currentLevelType = 4 };
 			Run(skin);
 			Assert.Equal("JELLY_2", skin.storeObject.Value.name);
 		}
+		Assert.Equal(2, jelly.transform.childCount);
 
 		GameObject white = new GameObject("YO(Clone)"), colour = new GameObject("Colour");
 		Run(new ChangeOffsetForLetters { isJelly = true, whiteLetter = white, letter = colour, jellyType = "JELLY_TREUG" });

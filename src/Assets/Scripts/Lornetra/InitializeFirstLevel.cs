@@ -317,9 +317,10 @@ namespace Assets.Scripts.Lornetra
                 }
             }
             
-            // Once its x passes 200 units beyond the right edge, the object is destroyed.
-            // maxAlphaY is used here as the margin.
-            if (_currentGo.transform.position.x > UnityEngine.Camera.main.orthographicSize * UnityEngine.Camera.main.aspect + maxAlphaY)
+            // Once its x passes 200 units beyond the right edge, or beyond the left edge after its
+            // lifetime, the object is destroyed. maxAlphaY is used here as the margin.
+            if (_currentGo.transform.position.x > UnityEngine.Camera.main.orthographicSize * UnityEngine.Camera.main.aspect + maxAlphaY ||
+                (_lifeTime <= 0 && _currentGo.transform.position.x < -(UnityEngine.Camera.main.orthographicSize * UnityEngine.Camera.main.aspect + maxAlphaY)))
             {
                 UnityEngine.Object.Destroy(_currentGo);
             }

@@ -40,6 +40,9 @@ namespace HutongGames.PlayMaker.Actions
 
 		public override void OnEnter()
 		{
+			// A new round starts from empty lists, not the boxes and letters of the last one.
+			_boxesList.Clear();
+			_letters.Clear();
 			foreach (Transform t in boxesContainer.transform)
 				_boxesList.Add(t.gameObject);
 

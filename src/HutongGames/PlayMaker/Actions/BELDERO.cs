@@ -322,11 +322,10 @@ namespace HutongGames.PlayMaker.Actions {
     public FsmBool everyFrame;
 
     /// <summary>
-    /// These fields are static, so every instance of this action shares the last name and value set
-    /// in OnEnter.
+    /// The name and value this action set in OnEnter, kept up every frame with everyFrame.
     /// </summary>
-    static string _varName;
-    static string _varValue;
+    string _varName;
+    string _varValue;
 
     public override void OnEnter() {
       _varName = varName.Value;
@@ -635,6 +634,8 @@ namespace HutongGames.PlayMaker.Actions {
       vx = (x2 - x1) / t;
 
       storeTime.Value = t;
+      // Each entry flies from the start of the arc.
+      time = 0;
     }
 
     // Code that runs every frame.
@@ -877,7 +878,7 @@ namespace HutongGames.PlayMaker.Actions {
 
     public void SortByYPos () {
       for (int i = 0; i < count - 1; i++) {
-        for (int j = i; j < count - 1; j++) {
+        for (int j = 0; j < count - 1; j++) {
           float y1 = transforms [j].position.y, y2 = transforms [j + 1].position.y;
           // A swap happens only when y rises by more than 3 units. Smaller height differences keep
           // the x order.
@@ -984,6 +985,8 @@ namespace HutongGames.PlayMaker.Actions {
       vx = (x2 - x1) / t;
 
       storeTime.Value = t;
+      // Each entry flies from the start of the arc.
+      time = 0;
     }
 
     // Code that runs every frame.

@@ -38,12 +38,10 @@ namespace HutongGames.PlayMaker.Actions
 
 			int tBoxCount = pattern.Count;
 
-			// Only one hyphen and one space are discounted, even when a pattern holds several.
-			if (pattern.Contains("-"))
-				tBoxCount--;
+			// Every hyphen and every space is discounted; none of them gets a group.
+			tBoxCount -= pattern.FindAll(x => x == "-").Count;
 
-			if (pattern.Contains(" "))
-				tBoxCount--;
+			tBoxCount -= pattern.FindAll(x => x == " ").Count;
 
 			int deteelCount = t.childCount;
 			

@@ -35,6 +35,10 @@ namespace HutongGames.PlayMaker.Actions
 			// The step is 360 * num4 / num degrees; with num 5 and num4 2 each point is 144
 			// degrees on, which draws a star.
 			int num4 = Random.Range(1, num);
+			// A step sharing a factor with num would send rockets to the same points; of 5, 6 and 7
+			// only 6 has factors, 2 and 3.
+			while (num == 6 && (num4 % 2 == 0 || num4 % 3 == 0))
+				num4 = Random.Range(1, num);
 			for (int i = 1; i < num; i++)
 			{
 				// The remaining points lie on a circle around the first point, with a radius of

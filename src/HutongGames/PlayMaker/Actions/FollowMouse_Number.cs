@@ -50,6 +50,8 @@ namespace HutongGames.PlayMaker.Actions
 
 		public override void OnEnter ()
 		{
+			// Each drag waits timeToWait afresh before its shadows are checked.
+			_time = 0;
 			if (isLetter.Value) {
 				// Shadows are looked up by the parent's name minus its first seven characters;
 				// shorter names throw.
@@ -180,7 +182,8 @@ namespace HutongGames.PlayMaker.Actions
 			_transform.position = mousePos + deltaPos + offset.Value;
 			
 			
-			if (Vedro.Value != null)
+			// Other objects than letters are checked once, in OnUpdate.
+			if (Vedro.Value != null && isLetter.Value)
 			{
 			CheckRangeToFinishObj (CheckedDistanceToVedro.Value);
 			SendUpdateTimerEvent();

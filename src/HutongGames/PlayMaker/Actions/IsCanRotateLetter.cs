@@ -82,6 +82,10 @@ namespace HutongGames.PlayMaker.Actions
             {
                 _isLeft = true;
             }
+            else
+            {
+                _isLeft = false;
+            }
         }
 
         private void RotateObject()

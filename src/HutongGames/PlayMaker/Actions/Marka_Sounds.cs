@@ -92,7 +92,8 @@ namespace HutongGames.PlayMaker.Actions
                 stampN.AddComponent<Animation>();
             }
             // если оф - переходимо на наступний дитинний обьект
-            if (!_isOneCharMode)
+            // The container exists only without onlySyl; with it the stamp itself stays.
+            if (!_isOneCharMode && !onlySyl.Value)
                 _go = _go.GetChild(0);
         }
 

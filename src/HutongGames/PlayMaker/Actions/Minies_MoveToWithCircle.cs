@@ -34,9 +34,9 @@ namespace HutongGames.PlayMaker.Actions
             _startPos = _go.transform.position;
             _endPosition = target.Value;
             _deltaPos = _endPosition - _startPos;
-            // Only x and y set the circle direction; the start and target must differ in x or y or
-            // this divides by zero.
-            _direct = (Vector2)_deltaPos/_deltaPos.magnitude;
+            // Only x and y set the circle direction, a unit vector even when the depths differ; the
+            // start and target must differ in x or y or this divides by zero.
+            _direct = (Vector2)_deltaPos/((Vector2)_deltaPos).magnitude;
 
             _t = 0;
             // Each half is half a turn (PI). With an odd count the circle finishes on the opposite

@@ -52,23 +52,21 @@ namespace Assets.Scripts.Lornetra.PMScripts.FirstLevel
             // the letter.
             var letter = Fsm.GetOwnerDefaultTarget(owner).transform.GetChild(0).GetChild(3).GetChild(0);
             var colour = Alphabets.instance.GetLetterColor(letter.name.Replace("(Clone)", string.Empty));
-            if (tempGo.name.Contains("TREUG"))
-            {
-                // TREUG skins lower the letter by 70 local units. The check uses the first pick,
-                // which may be a skin that is then destroyed below.
-                letter.localPosition += new Vector3(0, -70, 0);
-            }
             if (colour == "YELLOW")
             {
-                // Yellow letters reject "_Y_" skins by destroying them permanently from the prefab
-                // asset itself (allowDestroyingAssets is true) and drawing again. Once every child
-                // is gone, GetChild throws.
+                // Yellow letters reject "_Y_" skins and draw again; the prefab keeps them for
+                // other letters.
                 while (tempGo.name.Contains("_Y_"))
                 {
-                    Object.DestroyImmediate(tempGo, true);
                     count = prefab.transform.childCount;
                     tempGo = prefab.transform.GetChild(Random.Range(0, count)).gameObject;
                 }
+            }
+            if (tempGo.name.Contains("TREUG"))
+            {
+                // TREUG skins lower the letter by 70 local units; the check uses the skin that is
+                // kept.
+                letter.localPosition += new Vector3(0, -70, 0);
             }
 
 
