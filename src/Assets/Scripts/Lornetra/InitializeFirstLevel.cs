@@ -319,8 +319,8 @@ namespace Assets.Scripts.Lornetra
             
             // Once its x passes 200 units beyond the right edge, or beyond the left edge after its
             // lifetime, the object is destroyed. maxAlphaY is used here as the margin.
-            if (_currentGo.transform.position.x > UnityEngine.Camera.main.orthographicSize * UnityEngine.Camera.main.aspect + maxAlphaY ||
-                (_lifeTime <= 0 && _currentGo.transform.position.x < -(UnityEngine.Camera.main.orthographicSize * UnityEngine.Camera.main.aspect + maxAlphaY)))
+            var outside = UnityEngine.Camera.main.orthographicSize * UnityEngine.Camera.main.aspect + maxAlphaY;
+            if (_currentGo.transform.position.x > outside || (_lifeTime <= 0 && _currentGo.transform.position.x < -outside))
             {
                 UnityEngine.Object.Destroy(_currentGo);
             }

@@ -39,9 +39,7 @@ namespace HutongGames.PlayMaker.Actions
 			int tBoxCount = pattern.Count;
 
 			// Every hyphen and every space is discounted; none of them gets a group.
-			tBoxCount -= pattern.FindAll(x => x == "-").Count;
-
-			tBoxCount -= pattern.FindAll(x => x == " ").Count;
+			tBoxCount -= pattern.FindAll(x => x == "-" || x == " ").Count;
 
 			int deteelCount = t.childCount;
 			

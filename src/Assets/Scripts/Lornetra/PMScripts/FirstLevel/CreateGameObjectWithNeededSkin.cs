@@ -58,7 +58,6 @@ namespace Assets.Scripts.Lornetra.PMScripts.FirstLevel
                 // other letters.
                 while (tempGo.name.Contains("_Y_"))
                 {
-                    count = prefab.transform.childCount;
                     tempGo = prefab.transform.GetChild(Random.Range(0, count)).gameObject;
                 }
             }
