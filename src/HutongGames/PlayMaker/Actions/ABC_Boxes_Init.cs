@@ -120,7 +120,7 @@ namespace HutongGames.PlayMaker.Actions
 			float boxesScrScale = 375f;
 
 			List<Transform> tBoxList = new List<Transform>();
-			List<float> tBoxWiths = new List<float>();
+			List<float> tBoxWidths = new List<float>();
 
 			float totalBoxWidth = 0f;
 
@@ -140,7 +140,7 @@ namespace HutongGames.PlayMaker.Actions
                     Transform boxDifis = UnityEngine.Object.Instantiate(defice.Value).transform;
                     boxDifis.name = "-";
                     tBoxList.Add(boxDifis);
-                    tBoxWiths.Add(difisWidth);
+                    tBoxWidths.Add(difisWidth);
                     continue;
                 }
 
@@ -148,7 +148,7 @@ namespace HutongGames.PlayMaker.Actions
                 {
                     totalBoxWidth += spaceWidth;
 
-                    tBoxWiths.Add(spaceWidth);
+                    tBoxWidths.Add(spaceWidth);
                     tBoxList.Add(null);
 
                     continue;
@@ -169,7 +169,7 @@ namespace HutongGames.PlayMaker.Actions
                 ;
 
                 totalBoxWidth += boxWidth;
-                tBoxWiths.Add(boxWidth);
+                tBoxWidths.Add(boxWidth);
 
 
                 // The colours listed for the first letter are excluded from the box pick, along
@@ -206,21 +206,20 @@ namespace HutongGames.PlayMaker.Actions
 
             float camHeight = Camera.main.orthographicSize;
             float camWidth = (Camera.main.orthographicSize * Camera.main.aspect) * 2;
-            float maxBoxSize = maxScale;
             // Scale that fits the total width into the camera width, capped at maxScale. Example:
             // camWidth 2000, total 4 units gives 2000/4/375 ≈ 1.33, capped to 1.3.
-            float tScale = Mathf.Min((camWidth / totalBoxWidth) / boxesScrScale, maxBoxSize);
+            float tScale = Mathf.Min((camWidth / totalBoxWidth) / boxesScrScale, maxScale);
             // Starts at the centre of the first box so the row is centred horizontally; it sits
             // half a box above the bottom edge and is pulled toward the camera.
-            Vector3 setPos = (Vector3.down * (camHeight - (tScale * boxesScrScale) / 2f) + Vector3.left * (totalBoxWidth - tBoxWiths[0]) * boxesScrScale * tScale / 2f) + Vector3.back * 1000;
+            Vector3 setPos = (Vector3.down * (camHeight - (tScale * boxesScrScale) / 2f) + Vector3.left * (totalBoxWidth - tBoxWidths[0]) * boxesScrScale * tScale / 2f) + Vector3.back * 1000;
 
             for (int i = 0; i < tBoxList.Count; i++)
             {
-                // A space slot only advances the position. This reads tBoxWiths[i + 1], so a
+                // A space slot only advances the position. This reads tBoxWidths[i + 1], so a
                 // pattern must not end with a space.
                 if (tBoxList[i] == null)
                 {
-                    setPos += Vector3.right * boxesScrScale * (tBoxWiths[i] + tBoxWiths[i + 1]) * tScale / 2f;
+                    setPos += Vector3.right * boxesScrScale * (tBoxWidths[i] + tBoxWidths[i + 1]) * tScale / 2f;
                     continue;
                 }
 
@@ -230,7 +229,7 @@ namespace HutongGames.PlayMaker.Actions
                 // Each step moves by half of this box plus half of the next, keeping box centres
                 // touching.
                 if (i != tBoxList.Count - 1)
-                    setPos += Vector3.right * boxesScrScale * (tBoxWiths[i] + tBoxWiths[i + 1]) * tScale / 2f;
+                    setPos += Vector3.right * boxesScrScale * (tBoxWidths[i] + tBoxWidths[i + 1]) * tScale / 2f;
 
                 empty.localScale = new Vector3(tScale, tScale, 1);
                 empty.name = "Container_" + pattern[i];
@@ -273,7 +272,7 @@ namespace HutongGames.PlayMaker.Actions
                 }
                 else
                 {
-                    tBoxList[i].transform.localPosition += Vector3.down * 50;
+                    tBoxList[i].localPosition += Vector3.down * 50;
                 }
 
                 GameObject mark = tBoxList[i].gameObject.FindChild("Marka");
@@ -392,7 +391,7 @@ namespace HutongGames.PlayMaker.Actions
                 {
                     for (int j = 0; j <= i; j++)
                     {
-                        shadowT[j].transform.position += Vector3.right * (dist - minDistPos);
+                        shadowT[j].position += Vector3.right * (dist - minDistPos);
                     }
                 }
             }
@@ -506,10 +505,10 @@ namespace HutongGames.PlayMaker.Actions
             // The silhouette sits slightly behind the letter on z.
             Transform shadowLet = InstantiateShadowLetter(name, parent, letter.gameObject.FindChild("LETTER_" + name).transform.position + Vector3.forward / 20f);
 
-            Bounds bounds2 = Assets.Scripts.Lornetra.GetBoundsSize.Instance.GetBoundsAll(shadowLet.transform);
+            Bounds bounds2 = Assets.Scripts.Lornetra.GetBoundsSize.Instance.GetBoundsAll(shadowLet);
             // Centres the silhouette on the slot and moves the letter with it so the two stay
             // aligned.
-            Vector3 move = Vector3.left * (bounds2.center.x - shadowLet.transform.position.x);
+            Vector3 move = Vector3.left * (bounds2.center.x - shadowLet.position.x);
             shadowLet.position += move;
             letter.position += move;
 
@@ -525,9 +524,9 @@ namespace HutongGames.PlayMaker.Actions
                 letter.localPosition = tPos;
             }
 
-            var _loader_tr_ = GameObject.Instantiate(loaderTexScenar);
-            _loader_tr_.transform.parent = letter.transform.GetChild(0);
-            _loader_tr_.SetActive(true);
+            var loader = GameObject.Instantiate(loaderTexScenar);
+            loader.transform.parent = letter.GetChild(0);
+            loader.SetActive(true);
 
             letter.gameObject.AddComponent<Assets.Scripts.Lornetra.IsLetterDrawed>();
         }
@@ -536,43 +535,43 @@ namespace HutongGames.PlayMaker.Actions
         {
             Color color = new Color(0.364f, 0.454f, 0.67f, 0.65f);
 
-            GameObject t_26_object = Resources.Load<GameObject>("PREFABS/Containers/Letters_Skin/" + name);
+            GameObject skin = Resources.Load<GameObject>("PREFABS/Containers/Letters_Skin/" + name);
 
             // Uses the first child whose name contains "FLAT" as the silhouette; otherwise the
             // whole skin prefab is used.
-            foreach (Transform t1 in t_26_object.transform)
+            foreach (Transform child in skin.transform)
             {
-                if (t1.name.Contains("FLAT"))
+                if (child.name.Contains("FLAT"))
                 {
-                    t_26_object = t1.gameObject;
+                    skin = child.gameObject;
                     break;
                 }
             }
 
-            Transform psevt_26 = GameObject.Instantiate(t_26_object).transform;
-            psevt_26.name = "Shadow_" + name;
-            psevt_26.parent = parent;
+            Transform shadow = GameObject.Instantiate(skin).transform;
+            shadow.name = "Shadow_" + name;
+            shadow.parent = parent;
 
-            Vector3 ss1 = new Vector3(0.18f, 0.18f, 1);
-            Vector3 ss2 = new Vector3(0.198f, 0.198f, 1);
+            Vector3 scale = new Vector3(0.18f, 0.18f, 1);
+            Vector3 oneCharModeScale = new Vector3(0.198f, 0.198f, 1);
 
-            psevt_26.localScale = !_oneCharMode ? ss1 : ss2;
+            shadow.localScale = !_oneCharMode ? scale : oneCharModeScale;
 
-            psevt_26.position = position;
+            shadow.position = position;
 
             // Renderer.materials returns per-instance copies, so tinting here leaves the shared
             // materials unchanged.
-            Material[] list = psevt_26.GetComponent<Renderer>().materials;
+            Material[] materials = shadow.GetComponent<Renderer>().materials;
 
-            if (list != null && list.Length > 0)
+            if (materials != null && materials.Length > 0)
             {
-                foreach (Material l in list)
+                foreach (Material material in materials)
                 {
-                    l.color = color;
+                    material.color = color;
                 }
             }
 
-            return psevt_26;
+            return shadow;
         }
     }
 }

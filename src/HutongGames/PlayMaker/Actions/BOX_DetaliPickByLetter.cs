@@ -15,7 +15,6 @@ namespace HutongGames.PlayMaker.Actions
 		public FsmInt PersKey;
 		public FsmTemplate detal;
 		Alphabets _Alp;
-		private int count;
 
 		public override void OnEnter()
 		{
@@ -27,103 +26,103 @@ namespace HutongGames.PlayMaker.Actions
 
 			List<string> pattern = _Alp.IsOneCharMode ? _Alp.GetSpellingPatternByLetterIndex(tPersKey) : _Alp.GetSyllablesSpellingPatternByLetterIndex(tPersKey);
 
-			string dd = string.Empty;
+			string patternText = string.Empty;
 
-			foreach (string ss in pattern)
+			foreach (string entry in pattern)
 			{
-				dd += ss + "_";
+				patternText += entry + "_";
 			}
 
-			Debug.Log(dd);
+			Debug.Log(patternText);
 
 			int tBoxCount = pattern.Count;
 
 			// Every hyphen and every space is discounted; none of them gets a group.
 			tBoxCount -= pattern.FindAll(x => x == "-" || x == " ").Count;
 
-			int deteelCount = t.childCount;
+			int partCount = t.childCount;
 			
-			GameObject[] deteelMassive = new GameObject[deteelCount];
+			GameObject[] parts = new GameObject[partCount];
 
-			for (int i = 0; i < deteelCount; i++)
+			for (int i = 0; i < partCount; i++)
 			{
-				deteelMassive[i] = t.GetChild(i).gameObject;
+				parts[i] = t.GetChild(i).gameObject;
 
-				PlayMakerFSM tPMf = deteelMassive[i].GetComponent<PlayMakerFSM>();
-				tPMf.SetFsmTemplate(detal);
+				PlayMakerFSM fsm = parts[i].GetComponent<PlayMakerFSM>();
+				fsm.SetFsmTemplate(detal);
 
-				if (deteelMassive[i].GetComponent<BoxCollider>() == null)
-					deteelMassive[i].AddComponent<BoxCollider>();
+				if (parts[i].GetComponent<BoxCollider>() == null)
+					parts[i].AddComponent<BoxCollider>();
 
-				tPMf.GetComponent<MeshRenderer>().enabled = true;
+				fsm.GetComponent<MeshRenderer>().enabled = true;
 			}
 
 			// Bubble sort from largest to smallest bounds, so the largest parts land in the first
 			// groups.
-			for (int i3 = 0; i3 < deteelCount; i3++)
+			for (int i = 0; i < partCount; i++)
 			{
-				for (int j3 = 0; j3 < deteelCount - i3 - 1; j3++)
+				for (int j = 0; j < partCount - i - 1; j++)
 				{
-					if (deteelMassive[j3].GetComponent<Renderer>().bounds.size.magnitude < deteelMassive[j3 + 1].GetComponent<Renderer>().bounds.size.magnitude)
+					if (parts[j].GetComponent<Renderer>().bounds.size.magnitude < parts[j + 1].GetComponent<Renderer>().bounds.size.magnitude)
 					{
-						GameObject tGO = deteelMassive[j3];
-						deteelMassive[j3] = deteelMassive[j3 + 1];
-						deteelMassive[j3 + 1] = tGO;
+						GameObject tGO = parts[j];
+						parts[j] = parts[j + 1];
+						parts[j + 1] = tGO;
 					}
 				}
 			}
 
-			Transform[] boxM = new Transform[tBoxCount];
+			Transform[] boxes = new Transform[tBoxCount];
 
 			for (int i = 0; i < tBoxCount; i++)
 			{
-				boxM[i] = new GameObject().transform;
-				boxM[i].name = i.ToString();
-				boxM[i].parent = t;
+				boxes[i] = new GameObject().transform;
+				boxes[i].name = i.ToString();
+				boxes[i].parent = t;
 
-				boxM[i].transform.localPosition = Vector3.zero;
+				boxes[i].localPosition = Vector3.zero;
 
-				boxM[i].transform.localScale = Vector3.one;
+				boxes[i].localScale = Vector3.one;
 			}
 
 			// Spreads the parts evenly over the groups. Example: 10 parts and 3 boxes give 3 per
 			// step, so groups of 1-3, 4-6 and 7-9, with part 0 in the first group and the last
 			// part in the last group.
-			float divInterval = (float)(deteelCount - 1) / tBoxCount;
+			float divInterval = (float)(partCount - 1) / tBoxCount;
 
-			Vector3 tPos = deteelMassive[0].transform.localPosition;
-			deteelMassive[0].transform.parent = boxM[0];
-			deteelMassive[0].transform.localPosition = tPos;
+			Vector3 tPos = parts[0].transform.localPosition;
+			parts[0].transform.parent = boxes[0];
+			parts[0].transform.localPosition = tPos;
 
-			int tBibo = 1;
+			int groupStart = 1;
 
 			for (int i = 0; i < tBoxCount; i++)
 			{
 				// The 0.01 guards against float error pulling an exact boundary down when it is
 				// truncated.
-				int tBobo = (int)(divInterval * (i + 1) + 0.01f) + 1;
+				int groupEnd = (int)(divInterval * (i + 1) + 0.01f) + 1;
 
 				if (i == tBoxCount - 1)
-					tBobo--;
+					groupEnd--;
 
-				if (tBobo != tBibo)
+				if (groupEnd != groupStart)
 				{
-					for (int j = tBibo; j < tBobo; j++)
+					for (int j = groupStart; j < groupEnd; j++)
 					{
 						// Saving and restoring localPosition keeps the part's offset, since the
 						// new parent shares the origin and scale of the old one.
-						tPos = deteelMassive[j].transform.localPosition;
-						deteelMassive[j].transform.SetParent(boxM[i]);
-						deteelMassive[j].transform.localPosition = tPos;
+						tPos = parts[j].transform.localPosition;
+						parts[j].transform.SetParent(boxes[i]);
+						parts[j].transform.localPosition = tPos;
 					}
 				}
 
-				tBibo = tBobo;
+				groupStart = groupEnd;
 			}
 
-			tPos = deteelMassive[deteelCount - 1].transform.localPosition;
-			deteelMassive[deteelCount - 1].transform.parent = boxM[tBoxCount - 1];
-			deteelMassive[deteelCount - 1].transform.localPosition = tPos;
+			tPos = parts[partCount - 1].transform.localPosition;
+			parts[partCount - 1].transform.parent = boxes[tBoxCount - 1];
+			parts[partCount - 1].transform.localPosition = tPos;
 			
 			t.gameObject.SetActive(false);
 

@@ -13,8 +13,8 @@ namespace HutongGames.PlayMaker.Actions
 		public override void OnEnter ()
 		{
 			float screenHeight_half = Camera.main.orthographicSize;
-			// Despite the name this is the full screen width: half height times aspect times 2.
-			float screenWidth_half = screenHeight_half * Camera.main.aspect * 2;
+			// The full screen width: half height times aspect times 2.
+			float screenWidth = screenHeight_half * Camera.main.aspect * 2;
 			GameObject parent = Pers.Value.transform.parent.gameObject;
 			float detaliSize = BoxSize.Value;
 
@@ -24,7 +24,7 @@ namespace HutongGames.PlayMaker.Actions
 		
 			var target = Vector2.up * detaliSize / 2.25f;
 			// Leaves 150 units of horizontal margin and the box size of vertical room.
-			var size = new Vector2 (screenWidth_half - 150, screenHeight_half * 2 - detaliSize);
+			var size = new Vector2 (screenWidth - 150, screenHeight_half * 2 - detaliSize);
 		
 			// Uniform scale so the bounds fit both limits; the smaller ratio wins.
 			float scale = Mathf.Min (size.x / persBorder.size.x, size.y / persBorder.size.y);

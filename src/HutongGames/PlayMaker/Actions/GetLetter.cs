@@ -9,8 +9,6 @@ namespace HutongGames.PlayMaker.Actions
         private UnityEngine.GameObject _currentLetterGo;
         private UnityEngine.Vector3 _currentPosition;
         private float _zPos;
-        private float _yPos;
-        private float _xPos;
         private int _randomIndex;
         private float _cameraWidth;
         private float _cameraHeight;
@@ -33,11 +31,10 @@ namespace HutongGames.PlayMaker.Actions
         public FsmInt flightType;
 
         /// <summary>
-        /// Despite the names, the "min" is the larger value; Random.Range still returns a z between
-        /// -4500 and -1500.
+        /// Bubbles spawn at a z from layersStartZ to layersEndZ, in layers 20 apart.
         /// </summary>
-        private const int minCountOfLayers = -1500;
-        private const int maxCountOfLayers = -4500;
+        private const int layersStartZ = -1500;
+        private const int layersEndZ = -4500;
         private const float minPosY = -800f;
         private const float maxPosY = 400f;
         /// <summary>
@@ -119,15 +116,15 @@ namespace HutongGames.PlayMaker.Actions
 
         private void GameObjectInstatiate()
         {
-            _currentLetterGo = UnityEngine.Resources.Load<UnityEngine.GameObject>("PREFABS/Containers/Letters_Skin/" + this.currentLetter.Value);
+            _currentLetterGo = UnityEngine.Resources.Load<UnityEngine.GameObject>("PREFABS/Containers/Letters_Skin/" + currentLetter.Value);
             
-            if (this._currentLetterGo != null)
+            if (_currentLetterGo != null)
             {
                 do
                 {
                     // z is redrawn until it lies within 0.5 of a multiple of 20, which keeps
                     // bubbles on discrete depth layers.
-                    _zPos = UnityEngine.Random.Range(minCountOfLayers, maxCountOfLayers);
+                    _zPos = UnityEngine.Random.Range(layersStartZ, layersEndZ);
                 } while (Math.Abs(_zPos % 20f) > 0.5f);
                 
                 // A flightType outside 1 to 4 keeps the position from the previous spawn.
@@ -150,30 +147,30 @@ namespace HutongGames.PlayMaker.Actions
                     _currentPosition = new UnityEngine.Vector3((-_cameraWidth - 300), (_cameraHeight / 2) , _zPos);
                 }
                 
-                var go = UnityEngine.Object.Instantiate(this.bubbleGo.Value, _currentPosition, UnityEngine.Quaternion.identity);
-                go.transform.localScale = _bubbleScale;
+                var bubble = UnityEngine.Object.Instantiate(bubbleGo.Value, _currentPosition, UnityEngine.Quaternion.identity);
+                bubble.transform.localScale = _bubbleScale;
                 // Setting parent after the scale is applied keeps the world scale set on the line
                 // above.
-                go.transform.parent = parentBubbleGo.Value.transform;
+                bubble.transform.parent = parentBubbleGo.Value.transform;
                 
-                var go2 = UnityEngine.Object.Instantiate(this._currentLetterGo);
+                var letter = UnityEngine.Object.Instantiate(_currentLetterGo);
                 // This relies on the bubble prefab hierarchy: the fourth child of the first child
                 // holds the letter.
-                go2.transform.parent = go.transform.GetChild(0).GetChild(3);
+                letter.transform.parent = bubble.transform.GetChild(0).GetChild(3);
                 
-                go2.transform.localScale = UnityEngine.Vector3.one;
-                go2.transform.localPosition = new UnityEngine.Vector3(0, 0, -10);
+                letter.transform.localScale = UnityEngine.Vector3.one;
+                letter.transform.localPosition = new UnityEngine.Vector3(0, 0, -10);
                 
                 // The "(Clone)" suffix is later stripped by SetDrawableCharacterParams when it
                 // reads the letter name.
-                go2.name = currentLetter.Value + "(Clone)";
+                letter.name = currentLetter.Value + "(Clone)";
 
-                foreach (UnityEngine.Transform o in go2.transform)
+                foreach (UnityEngine.Transform child in letter.transform)
                 {
                     // Only the first child whose name contains "FLAT" is hidden.
-                    if (o.name.Contains("FLAT"))
+                    if (child.name.Contains("FLAT"))
                     {
-                        o.gameObject.SetActive(false);
+                        child.gameObject.SetActive(false);
                         break;
                     }
                 }
@@ -181,7 +178,7 @@ namespace HutongGames.PlayMaker.Actions
             else
             {
                 UnityEngine.Debug.Log("Something went worng; There is no such letter; Name is: " +
-                                      this.currentLetter.Value);
+                                      currentLetter.Value);
             }
         }
     }

@@ -50,14 +50,13 @@ namespace HutongGames.PlayMaker.Actions
             if (typeLetterDetalPers012.Value == 0)
             {
                 originalObject.Value = parentPicaboo.Value;
-                GameObject cube = GameObject.Instantiate(parentPicaboo.Value);
+                GameObject copy = GameObject.Instantiate(parentPicaboo.Value);
                 // Uses world scale as local scale so the copy looks the same size.
-                cube.transform.localScale = parentPicaboo.Value.transform.lossyScale;
-                Vector3 scale = cube.transform.localScale;
-                cube.transform.parent = handGO.transform;
+                copy.transform.localScale = parentPicaboo.Value.transform.lossyScale;
+                copy.transform.parent = handGO.transform;
 
                 
-                ActionsWithGo(cube);
+                ActionsWithGo(copy);
 
                 storePosFrom.Value = parentPicaboo.Value.transform.position;
 
@@ -74,13 +73,13 @@ namespace HutongGames.PlayMaker.Actions
                 if (parentPicaboo.Value.transform.childCount > 0)
                 {
                     GameObject randomDetail = parentPicaboo.Value.transform.GetChild(Random.Range(0, parentPicaboo.Value.transform.childCount)).gameObject;
-                    GameObject cube = GameObject.Instantiate(randomDetail);
+                    GameObject copy = GameObject.Instantiate(randomDetail);
 
-                    cube.transform.localScale = randomDetail.transform.lossyScale;
-                    cube.transform.parent = handGO.transform;
-                    cube.transform.rotation = randomDetail.transform.rotation;
+                    copy.transform.localScale = randomDetail.transform.lossyScale;
+                    copy.transform.parent = handGO.transform;
+                    copy.transform.rotation = randomDetail.transform.rotation;
 
-                    ActionsWithGo(cube);
+                    ActionsWithGo(copy);
 
                     Bounds oldBounds = randomDetail.GetComponent<Renderer>().bounds;
                     // The offset from pivot to visual centre makes the hand travel between
@@ -88,17 +87,17 @@ namespace HutongGames.PlayMaker.Actions
                     Vector3 delta = oldBounds.center - randomDetail.transform.position;
 
                     storePosFrom.Value = randomDetail.transform.position + delta;
-                    cube.transform.position -= delta;
+                    copy.transform.position -= delta;
 
                     GameObject shadow = parentSiluette.Value.FindChild(randomDetail.name);
                     MeshRenderer mesh = shadow.GetComponent<MeshRenderer>();
-                    Vector3 temp;
+                    Vector3 shadowCenter;
                     // The shadow can use a MeshRenderer or a SkinnedMeshRenderer.
                     if (mesh)
-                        temp = mesh.bounds.center;
+                        shadowCenter = mesh.bounds.center;
                     else
-                        temp = shadow.GetComponent<SkinnedMeshRenderer>().bounds.center;
-                    storePosTo.Value = temp;
+                        shadowCenter = shadow.GetComponent<SkinnedMeshRenderer>().bounds.center;
+                    storePosTo.Value = shadowCenter;
 
                     storeShadow.Value = parentSiluette.Value.FindChild(randomDetail.name + "_Copy");
                     return true;
@@ -108,28 +107,28 @@ namespace HutongGames.PlayMaker.Actions
             }
             else
             {
-                GameObject cube = GameObject.Instantiate(parentPicaboo.Value);
-                cube.transform.parent = handGO.transform;
-				Vector3 parentPBLossyScale = parentPicaboo.Value.transform.parent.localScale;
+                GameObject copy = GameObject.Instantiate(parentPicaboo.Value);
+                copy.transform.parent = handGO.transform;
+				Vector3 parentScale = parentPicaboo.Value.transform.parent.localScale;
 				Vector3 handScale = handGO.transform.localScale;
 				// Divides by the hand's scale in x and y so the copy keeps the parent's size after
 				// being parented.
-				cube.transform.localScale = new Vector3(parentPBLossyScale.x/handScale.x, parentPBLossyScale.y/handScale.y, parentPBLossyScale.z);
-                cube.transform.rotation = parentPicaboo.Value.transform.rotation;
+				copy.transform.localScale = new Vector3(parentScale.x/handScale.x, parentScale.y/handScale.y, parentScale.z);
+                copy.transform.rotation = parentPicaboo.Value.transform.rotation;
                 // A mirrored copy has its z rotation negated so it still leans the same way on
                 // screen.
-                if (cube.transform.localScale.x < 0)
+                if (copy.transform.localScale.x < 0)
                 {
-                    Vector3 rotate = cube.transform.rotation.eulerAngles;
+                    Vector3 rotate = copy.transform.rotation.eulerAngles;
                     rotate.z = -rotate.z;
-                    cube.transform.rotation = Quaternion.Euler(rotate);
+                    copy.transform.rotation = Quaternion.Euler(rotate);
                 }
-                Vector3 scale = cube.transform.localScale;
+                Vector3 scale = copy.transform.localScale;
                 // Flattens the copy so its depth does not affect the display.
                 scale.z = 0.03f;
-                cube.transform.localScale = scale;                 
+                copy.transform.localScale = scale;                 
 
-                ActionsWithGo(cube);
+                ActionsWithGo(copy);
 
                 storePosFrom.Value = parentPicaboo.Value.transform.position;
                 // Reads the target shadow from the original's FSM variable and takes its first

@@ -13,7 +13,7 @@ namespace HutongGames.PlayMaker.Actions
 
 		public FsmInt globalSameStartDirection;
 		private GameObject _currentGameObject;
-		private Bounds _onwnerBounds;
+		private Bounds _ownerBounds;
 		private Bounds _boxesParentBounds;
 
 		private float _screenWidth;
@@ -22,9 +22,8 @@ namespace HutongGames.PlayMaker.Actions
 		private float _bottomScreenHeight;
 		private float _middleScreenHeight;
 
-		private int _leftRandomPosType;
 		private int _rightRandomPosType;
-		private bool _isLeftDirection;
+		private int _leftRandomPosType;
 
 		private int _zPos;
 
@@ -43,18 +42,18 @@ namespace HutongGames.PlayMaker.Actions
 		{
 			_currentGameObject = Fsm.GetOwnerDefaultTarget(owner);
 
-			_onwnerBounds = GetBoundsSize.Instance.GetBounds(_currentGameObject.transform);
+			_ownerBounds = GetBoundsSize.Instance.GetBounds(_currentGameObject.transform);
 			_boxesParentBounds = GetBoundsSize.Instance.GetBounds(parentForBoxes.Value.transform);
 
-			_topScreenHeight = _screenHeight - _onwnerBounds.extents.y * 2f;
-			_bottomScreenHeight = -_screenHeight + _onwnerBounds.extents.y * 1.7f;
+			_topScreenHeight = _screenHeight - _ownerBounds.extents.y * 2f;
+			_bottomScreenHeight = -_screenHeight + _ownerBounds.extents.y * 1.7f;
 			// The midpoint between top and bottom.
 			_middleScreenHeight = (_topScreenHeight + _bottomScreenHeight) / 2f;
-			_screenWidth += _onwnerBounds.extents.x;
+			_screenWidth += _ownerBounds.extents.x;
 
 			// Integer Range excludes the upper end: types 1 to 3 (bottom, middle, top).
-			_rightRandomPosType = Random.Range(1, 4);
 			_leftRandomPosType = Random.Range(1, 4);
+			_rightRandomPosType = Random.Range(1, 4);
 			
 			// Integer Range with min above max returns values in (-900, -500]; the loop keeps
 			// redrawing until the depth is a multiple of 10.
@@ -68,42 +67,38 @@ namespace HutongGames.PlayMaker.Actions
 			// moved the other way so starts stay balanced.
 			if (Random.value > 0.5f)
 			{
-				MoveLeftToRight();
+				MoveRightToLeft();
 
 				if (globalSameStartDirection.Value >= 3)
 				{
 					globalSameStartDirection.Value -= 1;
-					MoveRigthToLeft();
+					MoveLeftToRight();
 				}
 			}
 			else
 			{
-				MoveRigthToLeft();
+				MoveLeftToRight();
 
 				if (globalSameStartDirection.Value <= -1)
 				{
 					globalSameStartDirection.Value += 1;
-					MoveLeftToRight();
+					MoveRightToLeft();
 				}
 			}
 		}
 
-		private void MoveLeftToRight()
+		private void MoveRightToLeft()
 		{
 			globalSameStartDirection.Value += 1;
-			// Start position is on the positive x side and end on the negative side, despite the
-			// method name.
-			TypeOfMovement(_leftRandomPosType, _screenWidth, storeStartPosition);
-			TypeOfMovement(_rightRandomPosType, -_screenWidth, storeEndPosition);
-			_isLeftDirection = true;
+			TypeOfMovement(_rightRandomPosType, _screenWidth, storeStartPosition);
+			TypeOfMovement(_leftRandomPosType, -_screenWidth, storeEndPosition);
 		}
 
-		private void MoveRigthToLeft()
+		private void MoveLeftToRight()
 		{
 			globalSameStartDirection.Value -= 1;
-			TypeOfMovement(_rightRandomPosType, -_screenWidth, storeStartPosition);
-			TypeOfMovement(_leftRandomPosType, _screenWidth, storeEndPosition);
-			_isLeftDirection = false;
+			TypeOfMovement(_leftRandomPosType, -_screenWidth, storeStartPosition);
+			TypeOfMovement(_rightRandomPosType, _screenWidth, storeEndPosition);
 		}
 
 		/// <summary>
@@ -113,15 +108,15 @@ namespace HutongGames.PlayMaker.Actions
 		{
 			if (type == 1)
 			{
-				storeVector3.Value = new Vector3(xPos, _bottomScreenHeight, (float)_zPos);
+				storeVector3.Value = new Vector3(xPos, _bottomScreenHeight, _zPos);
 			}
 			else if (type == 2)
 			{
-				storeVector3.Value = new Vector3(xPos, _middleScreenHeight, (float)_zPos);
+				storeVector3.Value = new Vector3(xPos, _middleScreenHeight, _zPos);
 			}
 			else
 			{
-				storeVector3.Value = new Vector3(xPos, _topScreenHeight, (float)_zPos);
+				storeVector3.Value = new Vector3(xPos, _topScreenHeight, _zPos);
 			}
 		}
 	}

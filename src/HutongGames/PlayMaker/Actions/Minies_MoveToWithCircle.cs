@@ -57,7 +57,7 @@ namespace HutongGames.PlayMaker.Actions
             }
             // The start angle points along the move direction, so adding the circle offset to the
             // shifted start puts the object back on its real start.
-            _alpha = Alp(_direct);
+            _alpha = AngleOf(_direct);
 
 		}
 
@@ -85,7 +85,7 @@ namespace HutongGames.PlayMaker.Actions
         /// <summary>
         /// Maps a unit vector to an angle in [0, 2*PI) measured from +x.
         /// </summary>
-        float Alp (Vector2 dir)
+        float AngleOf (Vector2 dir)
         {
             float alpha = Mathf.Acos(dir.x);
             if (dir.y < 0)

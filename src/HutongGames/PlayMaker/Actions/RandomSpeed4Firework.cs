@@ -22,25 +22,22 @@ namespace HutongGames.PlayMaker.Actions
         /// </summary>
         public override void OnEnter()
         {
-            GameObject goT = Fsm.GetOwnerDefaultTarget(gameObject);
+            GameObject go = Fsm.GetOwnerDefaultTarget(gameObject);
 
-            Vector3 gPos = goT.transform.position;
             Vector3 focusPoint = point.Value;
-            focusPoint -= gPos;
+            focusPoint -= go.transform.position;
             focusPoint.z = 0;
             
-            float Speed = spd.Value;
+            float speed = spd.Value;
 
-            float c1 = focusPoint.x;
-            float c2 = focusPoint.y;
-            // If the point lies on the object in x and y, cGig is 0 and both outputs become NaN.
-            float cGig = Mathf.Sqrt(c1 * c1 + c2 * c2);
+            float dx = focusPoint.x;
+            float dy = focusPoint.y;
+            // If the point lies on the object in x and y, the distance is 0 and both outputs become
+            // NaN.
+            float distance = Mathf.Sqrt(dx * dx + dy * dy);
             // Example: offset (3, 4) with speed 10 gives distance 5, so Xspd 6 and Yspd 8.
-            float XSpeed = Speed * c1 / cGig;
-            float YSpeed = Speed * c2 / cGig;
-
-            Xspd.Value = XSpeed;
-            Yspd.Value = YSpeed;
+            Xspd.Value = speed * dx / distance;
+            Yspd.Value = speed * dy / distance;
 
             Finish();
         }
