@@ -86,8 +86,8 @@ public class LogoTap : MonoBehaviour {
   }
 
   void Awake() {
-    var boxCollider2 = GetComponent<BoxCollider>();
-    if (boxCollider2) boxCollider2.enabled = true;
+    var boxCollider = GetComponent<BoxCollider>();
+    if (boxCollider) boxCollider.enabled = true;
     InputMT tapController = Beldero.Utils.MonoBehaviourSingleton<InputMT>.Instance;
   }
 
@@ -161,8 +161,7 @@ public class RM_SwitchLangOnObject : MonoBehaviour
         // Unless dontDestroy is set, the component removes itself after the first switch, and
         // OnEnable does not run again later.
         if (!dontDestroy){
-            var T3 = transform.GetComponent<RM_SwitchLangOnObject>();
-            Destroy(T3);
+            Destroy(transform.GetComponent<RM_SwitchLangOnObject>());
         }
     }
  
@@ -311,7 +310,7 @@ namespace HutongGames.PlayMaker.Actions {
 				
         // At alpha 0 the renderer is switched off entirely. Any value above 0 switches it on
         // again.
-        _renderer [i].enabled = (alpha.Value == 0f) ? false : true;
+        _renderer [i].enabled = alpha.Value != 0f;
       }
     }
   }
@@ -460,21 +459,21 @@ namespace HutongGames.PlayMaker.Actions {
     public Space space = Space.World;
 
     public override void OnEnter () {
-      Transform Transform = Fsm.GetOwnerDefaultTarget (own).transform;
+      Transform target = Fsm.GetOwnerDefaultTarget (own).transform;
 			
       float a = Camera.main.aspect;
       // Uses the same three-point aspect blend as Aspect_setFloat: pad below 1.3, p4 at 1.5, p5
       // from 1.77 up.
       Vector3 v = (a >= 1.5f) ? Vector3.Lerp (p4.Value, p5.Value, Mathf.Clamp01 ((a - 1.5f) / 0.27f)) : Vector3.Lerp (pad.Value, p4.Value, Mathf.Clamp01 ((a - 1.3f) / 0.2f));
 			
-      if (Transform.localPosition == v)
+      if (target.localPosition == v)
         Finish ();
       // When the object has no parent, its local and world positions are the same, so setting
       // localPosition covers both cases.
-      if (space == Space.Self || (Transform.parent == null))
-        Transform.localPosition = v;
+      if (space == Space.Self || (target.parent == null))
+        target.localPosition = v;
       else
-        Transform.position = v;
+        target.position = v;
 
       Finish ();
     }
@@ -492,24 +491,24 @@ namespace HutongGames.PlayMaker.Actions {
 
     public override void OnEnter () {
 
-      Transform Transform = Fsm.GetOwnerDefaultTarget (own).transform;
+      Transform target = Fsm.GetOwnerDefaultTarget (own).transform;
 			
       float a = Camera.main.aspect;
       // Uses the same pad/p4/p5 aspect blend as the other Aspect actions.
       Vector3 v = (a >= 1.5f) ? Vector3.Lerp (p4.Value, p5.Value, Mathf.Clamp01 ((a - 1.5f) / 0.27f)) : Vector3.Lerp (pad.Value, p4.Value, Mathf.Clamp01 ((a - 1.3f) / 0.2f));
 			
-      if (Transform.localScale == v)
+      if (target.localScale == v)
         Finish ();
-      if (space == Space.Self || (Transform.parent == null))
-        Transform.localScale = v;
+      if (space == Space.Self || (target.parent == null))
+        target.localScale = v;
       else {
 				// In world space, dividing by the parent's lossy scale makes the resulting world
 				// scale equal v. For example, with a parent scale of 2 and v.x of 1, localScale.x
 				// becomes 0.5.
-				v.x = v.x / Transform.parent.lossyScale.x;
-				v.y = v.y / Transform.parent.lossyScale.y;
-				v.z = v.z / Transform.parent.lossyScale.z;
-				Transform.localScale = v;
+				v.x = v.x / target.parent.lossyScale.x;
+				v.y = v.y / target.parent.lossyScale.y;
+				v.z = v.z / target.parent.lossyScale.z;
+				target.localScale = v;
       }
 
       Finish ();
@@ -547,11 +546,10 @@ namespace HutongGames.PlayMaker.Actions {
     public override void OnEnter () {
       GameObject go = Fsm.GetOwnerDefaultTarget (owner);
       BoxCollider bc = go.GetComponent<BoxCollider> ();
-      float temp;
       // The larger side of the box collider decides whether the object counts as large. Only in
       // that case is the time scaled by timeMuliply.
-      temp = Mathf.Max (bc.size.x, bc.size.y);
-      if (temp > maxSize.Value) {
+      float largerSide = Mathf.Max (bc.size.x, bc.size.y);
+      if (largerSide > maxSize.Value) {
         time.Value *= timeMuliply.Value;
       }
       Finish ();
@@ -580,9 +578,6 @@ namespace HutongGames.PlayMaker.Actions {
     float y1;
     float y2;
     float ym;
-    float a;
-    float b;
-    float c;
     float h;
     float dh;
     float vx;
@@ -707,7 +702,7 @@ namespace HutongGames.PlayMaker.Actions {
         // shifts the remaining indices.
         for (int i = go.transform.childCount - 1; i >= 0; i--) {
           Transform child = go.transform.GetChild (i);
-          child.transform.parent = NewParent.Value.transform;
+          child.parent = NewParent.Value.transform;
         }
       }
       Finish ();
@@ -832,7 +827,7 @@ namespace HutongGames.PlayMaker.Actions {
     int count;
     Transform[] transforms;
     GameObject go;
-    GameObject temp;
+    GameObject tempParent;
 
 
     public override void OnEnter () {
@@ -866,14 +861,14 @@ namespace HutongGames.PlayMaker.Actions {
 
       // Moving every child to a temporary parent and then back in sorted order appends each one at
       // the end, so the sibling order ends up matching the sorted array.
-      temp = new GameObject ();
+      tempParent = new GameObject ();
       for (int i = 0; i < count; i++) {
-        transforms [i].parent = temp.transform;
+        transforms [i].parent = tempParent.transform;
       }
       for (int i = 0; i < count; i++) {
         transforms [i].parent = go.transform;
       }
-      UnityEngine.Object.Destroy (temp);
+      UnityEngine.Object.Destroy (tempParent);
     }
 
     public void SortByYPos () {
@@ -899,9 +894,7 @@ namespace HutongGames.PlayMaker.Actions {
     public FsmString animR, animL;
     public FsmString storeAnim;
     public override void OnEnter () {
-      float delta;
-      Vector3 temp = posTo.Value;
-      delta = temp.x - Fsm.GetOwnerDefaultTarget (owner).transform.position.x;
+      float delta = posTo.Value.x - Fsm.GetOwnerDefaultTarget (owner).transform.position.x;
       // A target straight above or below the object counts as left, because only a positive x
       // difference selects animR.
       if (delta > 0f) {
@@ -938,9 +931,6 @@ namespace HutongGames.PlayMaker.Actions {
     float y1;
     float y2;
     float ym;
-    float a;
-    float b;
-    float c;
     float h;
     float dh;
     float vx;
@@ -1041,16 +1031,16 @@ namespace HutongGames.PlayMaker.Actions {
       for (int i = 0; i < parent.Value.transform.childCount; i++) {
         // Each child of parent is expected to hold its sprite three levels down, at child 0, then
         // child 3, then child 0.
-        Transform temp = parent.Value.transform.GetChild (i).GetChild (0).GetChild (3);
-        GameObject spr = temp.childCount <= 1 ? temp.GetChild (0).gameObject : temp.GetChild (0).gameObject;
+        Transform holder = parent.Value.transform.GetChild (i).GetChild (0).GetChild (3);
+        GameObject spr = holder.GetChild (0).gameObject;
         if (spr.name == rightName.Value) {
           Vector3 sprPos = spr.transform.position;
           float camSize = Camera.main.orthographicSize;
-          float height = camSize * Camera.main.aspect;
+          float halfWidth = camSize * Camera.main.aspect;
           // A sprite with the right name is accepted only if it lies at least 150 units inside
           // every edge of the camera view. If none qualifies, the method returns false and
           // restartEvent fires.
-          if (sprPos.x < height - 150 && sprPos.x > 150 - height && sprPos.y < camSize - 150 && sprPos.y > 150 - camSize) {
+          if (sprPos.x < halfWidth - 150 && sprPos.x > 150 - halfWidth && sprPos.y < camSize - 150 && sprPos.y > 150 - camSize) {
             storeGObj.Value = spr;
             return true;
           }

@@ -17,7 +17,6 @@ namespace HutongGames.PlayMaker.Actions
         public FsmInt letterNum;
         public FsmVector3 neededPos;
         public FsmGameObject storeGO;
-        private Vector3 _position;
 
         private const string blobNamePart = "Blob_";
         private const string fluidNamePart = "Fluid_";
@@ -30,17 +29,16 @@ namespace HutongGames.PlayMaker.Actions
                 letterNum.Value = 1;
             }
 
-            Vector3 temp = neededPos.Value;
-            // Random.Range with float arguments accepts a min above max; z lands between -9300 and
-            // -9000.
-            temp.z = Random.Range(-9000, -9300);
+            Vector3 position = neededPos.Value;
+            // Random.Range accepts a min above max; z lands between -9300 and -9000.
 
-            storeGO.Value = CreateBlob(temp);
+            position.z = Random.Range(-9000, -9300);
+            storeGO.Value = CreateBlob(position);
 
             Finish();
         }
 
-        private GameObject CreateBlob(Vector3 wolrdPos)
+        private GameObject CreateBlob(Vector3 worldPos)
         {
             string addPartToBlob = typeOfLevel.Value == 3 ? fluidNamePart : blobNamePart;
             // Slashes are stripped from the colour name so it matches the template object's name.
@@ -48,7 +46,7 @@ namespace HutongGames.PlayMaker.Actions
             GameObject blob = GameObject.Find(addPartToBlob + stringBlob);
             // The scene template must exist under that name; Find only returns active objects.
             blob = GameObject.Instantiate(blob);
-            blob.transform.position = wolrdPos;
+            blob.transform.position = worldPos;
             blob.GetComponent<PlayMakerFSM>().enabled = true;
 
             return blob;

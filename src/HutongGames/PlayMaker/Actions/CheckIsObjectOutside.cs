@@ -32,7 +32,6 @@ namespace HutongGames.PlayMaker.Actions
 
 	    public override void OnUpdate()
 	    {
-	        IsOutside();
 	        // The event is sent on every frame the object stays outside, not just once.
 	        if (IsOutside())
 	        {

@@ -17,8 +17,6 @@ namespace HutongGames.PlayMaker.Actions
 		public FsmFloat distance;
 		public FsmBool storeValue;
 
-		private Vector3 thisPos;
-		private Vector3 otherPos;
 		private bool good = true;
 
 		public override void OnEnter ()
@@ -47,7 +45,6 @@ namespace HutongGames.PlayMaker.Actions
 			}
 			storeValue.Value = good;
 			Finish ();
-			return;
 		}
 
 		/// <summary>

@@ -27,7 +27,6 @@ namespace HutongGames.PlayMaker.Actions
 			}
 
 			Finish ();
-			return;
         }
     }
 }

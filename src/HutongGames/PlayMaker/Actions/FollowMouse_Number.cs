@@ -13,11 +13,11 @@ namespace HutongGames.PlayMaker.Actions
 	public class FollowMouse_Number : FsmStateAction
 	{
 		public FsmOwnerDefault gameObject;
-		public FsmBool needRotateToZero = (FsmBool)true;
-		public FsmBool needToReturnByZ = (FsmBool)false;
-		public FsmFloat speedRotate = (FsmFloat)100f;
+		public FsmBool needRotateToZero = true;
+		public FsmBool needToReturnByZ = false;
+		public FsmFloat speedRotate = 100f;
 		public FsmFloat DistanceToCamera = 8000;
-		public FsmFloat timeToWait = (FsmFloat)3;
+		public FsmFloat timeToWait = 3;
 		public FsmGameObject Vedro;
 		public FsmEvent CustomMouseUpEvent;
 		public FsmEvent ArrivedEvent;
@@ -58,7 +58,7 @@ namespace HutongGames.PlayMaker.Actions
 				FindShadows (shadowsParent .Value .transform, "Shadow_" + goParents .Value .name .Substring (7));
 			}
 
-            _camera = Camera.main.gameObject.GetComponent<Camera>();
+            _camera = Camera.main;
             _owner = Fsm.GetOwnerDefaultTarget(gameObject);
 			if (_owner == null) {
 				return;
@@ -158,7 +158,7 @@ namespace HutongGames.PlayMaker.Actions
 		private void SendUpdateTimerEvent()
 		{
 			var vedrochik = Vedro.Value.GetComponent<PlayMakerFSM>();
-			if ((bool)vedrochik)
+			if (vedrochik)
 			{
 				vedrochik.SendEvent("UpdateTimer");
 			}
@@ -217,18 +217,15 @@ namespace HutongGames.PlayMaker.Actions
 		/// </summary>
 		void CheckRangeToFinishObj(float distance)
 		{
-			GameObject letter_ = _owner;
-			GameObject finished_ = Vedro.Value;
-
-			Vector3 letter = letter_.transform.position;
+			Vector3 letter = _owner.transform.position;
 			letter = new Vector3 (letter.x, letter.y, 0);
-			Vector3 finished = finished_.transform.position;
+			Vector3 finished = Vedro.Value.transform.position;
 			finished = new Vector3 (finished.x, finished.y, 0);
 
 			if (Vector3.Distance (letter, finished ) < distance )
 			{
 				if (isPers.Value) {
-					letter_.transform.rotation = Quaternion.Euler (Vector3.zero);
+					_owner.transform.rotation = Quaternion.Euler (Vector3.zero);
 				}
 
 				Fsm .Event (ArrivedEvent);
@@ -241,12 +238,12 @@ namespace HutongGames.PlayMaker.Actions
 			Vector3 letter = _owner.transform.position;
 			letter.z = 0;
 			for (int i = 0; i < _shadows .Count; i++) {
-				GameObject finished_ = _shadows [i].gameObject;
-				Vector3 finished = finished_.transform.position;
+				GameObject shadow = _shadows [i].gameObject;
+				Vector3 finished = shadow.transform.position;
 				finished.z = 0;
 				bool canSpawn = Vector3.Distance (letter, finished ) < CheckedDistanceToVedro.Value;
 				if ( canSpawn ) {
-					shadowStore.Value = finished_;
+					shadowStore.Value = shadow;
 					Fsm .Event (ArrivedEvent);
 				}
 			}

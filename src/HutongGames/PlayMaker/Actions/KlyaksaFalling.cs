@@ -51,8 +51,6 @@ namespace HutongGames.PlayMaker.Actions
             storeVedroPos.Value = vedro.Value.transform.position;
             _blobBoundsByY = GetBoundsSize.Instance.GetBounds(_currentBlobGo.transform).extents.y;
 
-            // This value is overwritten on the next line.
-            minYPos.Value = -Camera.main.orthographicSize + _halfSizeOfBlob;
             minYPos.Value = !isKlyaksa.Value ?  -Camera.main.orthographicSize + _halfSizeOfBlob / 1.8f : -Camera.main.orthographicSize + _halfSizeOfBlob;
             // A blob that is already low enough skips falling and goes straight to crawling.
             minYOtpuskaniye.Value = !isKlyaksa.Value ?  -Camera.main.orthographicSize + _halfSizeOfBlob / 1.7f : -Camera.main.orthographicSize + _blobBoundsByY / 2;

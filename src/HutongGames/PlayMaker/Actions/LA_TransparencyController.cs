@@ -65,45 +65,43 @@ namespace HutongGames.PlayMaker.Actions {
                 return;
             }
 
-            List<Renderer> _objRenderers;
+            List<Renderer> renderers;
             // Parent only: just the root renderer. Children only: every child renderer, active or
             // not, with the root removed.
             if (includeParent.Value)
             {
                 if (includeChildren.Value)
                 {
-                    _objRenderers = new List<Renderer>(go.GetComponentsInChildren<Renderer>(true));
+                    renderers = new List<Renderer>(go.GetComponentsInChildren<Renderer>(true));
                 }
                 else
                 {
-                    _objRenderers = new List<Renderer>();
+                    renderers = new List<Renderer>();
                     if (go.GetComponent<Renderer>() != null)
                     {
-                        _objRenderers.Add(go.GetComponent<Renderer>());
+                        renderers.Add(go.GetComponent<Renderer>());
                     }
                 }
             }
             else
             {
-                _objRenderers = new List<Renderer>(go.GetComponentsInChildren<Renderer>(true));
+                renderers = new List<Renderer>(go.GetComponentsInChildren<Renderer>(true));
                 var rootRenderer = go.GetComponent<Renderer>();
                 if (rootRenderer != null)
                 {
-                    _objRenderers.Remove(rootRenderer);
+                    renderers.Remove(rootRenderer);
                 }
             }
 
             _cachedMaterials = new List<ObjectMaterialData>();
 
-            int count = 0;
-            foreach (Renderer rend in _objRenderers)
+            foreach (Renderer rend in renderers)
             {
                 // The material getter gives the renderer its own material instance, so the fade
                 // doesn't change shared materials.
                 if (rend.material != null)
                 {
                     _cachedMaterials.Add(new ObjectMaterialData(rend));
-                    count++;
                 }
             }
 

@@ -31,7 +31,6 @@ namespace HutongGames.PlayMaker.Actions
 
         private List<String> sounds;
         private float _time;
-        private float dt;
         private int _counter;
         private Transform _go;
         private bool _isOneCharMode;
@@ -83,13 +82,13 @@ namespace HutongGames.PlayMaker.Actions
             {
                 // The container is parented first, so the loop moves every original child into it
                 // and leaves it as the owner's only child.
-                GameObject stampN = new GameObject("StampContainer");
-                stampN.transform.position = _go.position;
-                stampN.transform.parent = _go;
-                stampN.transform.localScale = Vector3.one;
+                GameObject stampContainer = new GameObject("StampContainer");
+                stampContainer.transform.position = _go.position;
+                stampContainer.transform.parent = _go;
+                stampContainer.transform.localScale = Vector3.one;
                 while (_go.childCount > 1)
-                    _go.GetChild(0).parent = stampN.transform;
-                stampN.AddComponent<Animation>();
+                    _go.GetChild(0).parent = stampContainer.transform;
+                stampContainer.AddComponent<Animation>();
             }
             // если оф - переходимо на наступний дитинний обьект
             // The container exists only without onlySyl; with it the stamp itself stays.
@@ -99,8 +98,7 @@ namespace HutongGames.PlayMaker.Actions
 
         public override void OnUpdate()
         {
-            dt = Time.deltaTime;
-            _time += dt;
+            _time += Time.deltaTime;
             // Sound n starts once elapsed time passes n * timeForLetter; with 0.5 s the starts
             // fall just after 0, 0.5 and 1.0 s.
             if (_time > timeForLetter.Value * _counter)
@@ -111,7 +109,7 @@ namespace HutongGames.PlayMaker.Actions
                 // For "ru" the first sound comes from Letters/ when the stamp has one child or is
                 // a LETTER_ object.
                 if (AppState.instance.currentLangStr == "ru" && _counter == 0)
-                    if (_go.childCount == 1 || _go.name.Contains("LETTER_") == true)
+                    if (_go.childCount == 1 || _go.name.Contains("LETTER_"))
                         type = "Letters/";
                 
                 PlaySound(type, sounds[_counter]);
@@ -134,10 +132,10 @@ namespace HutongGames.PlayMaker.Actions
         {
             // Example: Letters/ and "ru" give Sounds/Letters/ru/name. A clip that does not load is
             // skipped.
-            string s = "Sounds/" + type + AppState.instance.currentLangStr + "/" + name;
-            AudioClip letter = Resources.Load(s) as AudioClip;
-            if (letter != null)
-                ScenarioUtils.PlaySound(letter, volume.Value, 1f);
+            string path = "Sounds/" + type + AppState.instance.currentLangStr + "/" + name;
+            AudioClip clip = Resources.Load(path) as AudioClip;
+            if (clip != null)
+                ScenarioUtils.PlaySound(clip, volume.Value, 1f);
         }
 
         /// <summary>

@@ -13,7 +13,6 @@ namespace HutongGames.PlayMaker.Actions
     {
 		public FsmOwnerDefault Parent;
 		public FsmGameObject[] gameObjects;
-		private GameObject go;
 		 
         public override void OnEnter()
         {

@@ -30,7 +30,7 @@ namespace HutongGames.PlayMaker.Actions
                 // clicks do not stack bounces.
                 if (go.transform.parent.GetComponent<Animation>() != null)
                     if (!go.transform.parent.GetComponent<Animation>().isPlaying)
-                        ((Animation)go.transform.parent.GetComponent<Animation>()).Play();
+                        go.transform.parent.GetComponent<Animation>().Play();
             }
             Finish();
 		}

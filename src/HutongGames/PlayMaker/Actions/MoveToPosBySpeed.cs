@@ -39,12 +39,12 @@ namespace HutongGames.PlayMaker.Actions
 
 		public override void OnEnter()
 		{
-            _currentBlob = base.Fsm.GetOwnerDefaultTarget(gameObject);
+            _currentBlob = Fsm.GetOwnerDefaultTarget(gameObject);
             _pos = _currentBlob.transform.position;
 
             _yPos = (isKlyaksa.Value)
-                ? -Camera.main.orthographicSize + Assets.Scripts.Lornetra.GetBoundsSize.Instance.GetBounds(_currentBlob.transform).extents.y / 2
-                : -Camera.main.orthographicSize + Assets.Scripts.Lornetra.GetBoundsSize.Instance.GetBounds(_currentBlob.transform).extents.y / 7;
+                ? -Camera.main.orthographicSize + GetBoundsSize.Instance.GetBounds(_currentBlob.transform).extents.y / 2
+                : -Camera.main.orthographicSize + GetBoundsSize.Instance.GetBounds(_currentBlob.transform).extents.y / 7;
 
             // A coordinate of exactly 0 means keep the current value, so 0 itself cannot be aimed
             // at in x or z.
@@ -71,7 +71,7 @@ namespace HutongGames.PlayMaker.Actions
             if (_t > _time)
             {
                 _currentBlob.transform.position = _pos;
-                base.Fsm.Event(finishEv);
+                Fsm.Event(finishEv);
             }
 		}
 

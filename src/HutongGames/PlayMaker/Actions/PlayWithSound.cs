@@ -30,7 +30,6 @@ namespace HutongGames.PlayMaker.Actions
         public FsmInt maxAudSource = 99;
         public FsmBool anotherSound = false;
         public FsmBool NeedToWaitForEndPrevAnim = false;
-        GameObject audioSourceGO;
         /// <summary>
         /// letters and typeOfAnim are parallel: the letter's index in the first picks the sound
         /// folder from the second. Both must keep the same length and order.
@@ -44,13 +43,12 @@ namespace HutongGames.PlayMaker.Actions
         string[] typeOfAnim = { "", "U", "N", "V", "U", "N", "S", "V", "S", "N", "U", "V", "S", "N", "V", "U", "S", "N", "V", "U", 
             "N", "S", "U", "V", "N", "U", "N", "V", "U", "V", "S", "V", "S", "N", "U", "N", "V", "U", "N", "S", "V", "S", "V", "U", 
             "V", "S", "N", "V", "U", "S", "N", "V", "U", "N", "V", "S", "S", "V", "U", "S", "V", "N", "S", "V"};
-        Beldero.Utils.AudioController.Sound sound;
+        AudioController.Sound sound;
 
         GameObject go;
 		AnimationState anim;
 		bool animstarted;
         bool storeNeedToWait;
-        float prevAnimtTime;
 
 		public override void OnEnter()
 		{
@@ -99,9 +97,9 @@ namespace HutongGames.PlayMaker.Actions
                 if (AudioController.SoundsCount < maxAudSource.Value)
                 {
                     letter = "Sounds/anim/" + typeOfAnim[k] + "/"+animName.Value;
-                    AudioClip ac = Resources.Load(letter) as AudioClip;
-                    if (ac != null)
-                        sound = ScenarioUtils.PlaySound(ac, Volume.Value, Speed, false, wrapmode == WrapMode.Loop);
+                    AudioClip clip = Resources.Load(letter) as AudioClip;
+                    if (clip != null)
+                        sound = ScenarioUtils.PlaySound(clip, Volume.Value, Speed, false, wrapmode == WrapMode.Loop);
                 }
 
             }
@@ -113,7 +111,7 @@ namespace HutongGames.PlayMaker.Actions
 		{
             NeedToWaitForEndPrevAnim.Value = storeNeedToWait;
 			if (stopOnExit)
-				this.StopAnimation();
+				StopAnimation();
             // Looping sounds never end on their own, so they are faded out on leaving the state.
             if (LoopMode.Value)
             {
@@ -163,7 +161,7 @@ namespace HutongGames.PlayMaker.Actions
 					return;
 				}
 
-				WrapMode mode = (LoopMode.Value == true)?WrapMode.Loop:WrapMode.Once;
+				WrapMode mode = LoopMode.Value?WrapMode.Loop:WrapMode.Once;
 
 				// When waiting for the current animation, starting is left to OnUpdate.
 				if (NeedToWaitForEndPrevAnim.Value && go.GetComponent<Animation>().isPlaying)
@@ -171,7 +169,6 @@ namespace HutongGames.PlayMaker.Actions
 					
 				}else{
 					StartClip(go, animName.Value, Speed.Value, mode);
-					prevAnimtTime = anim.time / Mathf.Abs(Speed.Value);
                     Fsm.Event(StartedEvent);
                     // Without any event to send, the action finishes at once instead of waiting
                     // for the animation.
@@ -192,11 +189,10 @@ namespace HutongGames.PlayMaker.Actions
 			}
               if (NeedToWaitForEndPrevAnim.Value && !go.GetComponent<Animation>().isPlaying)
                 {
-                    WrapMode mode = (LoopMode.Value == true)?WrapMode.Loop:WrapMode.Once;
+                    WrapMode mode = LoopMode.Value?WrapMode.Loop:WrapMode.Once;
 				    StartClip(go, animName.Value, Speed.Value,  mode);
                     // Flipping the flag makes the delayed start happen only once.
                     NeedToWaitForEndPrevAnim.Value = !NeedToWaitForEndPrevAnim.Value;
-                    prevAnimtTime = anim.time / Mathf.Abs(Speed.Value);
                     Fsm.Event(StartedEvent);
                 }
 		}

@@ -2,7 +2,6 @@ using System;
 using HutongGames.PlayMaker;
 using UnityEngine;
 using HutongGames.PlayMaker.Actions;
-using System;
 using Beldero.Utils;
 
 namespace HutongGames.PlayMaker.Actions

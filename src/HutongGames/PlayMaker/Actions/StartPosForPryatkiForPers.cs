@@ -2,7 +2,6 @@ using System;
 using HutongGames.PlayMaker;
 using UnityEngine;
 using HutongGames.PlayMaker.Actions;
-using System;
 using Beldero.Utils;
 
 namespace HutongGames.PlayMaker.Actions
@@ -53,8 +52,6 @@ namespace HutongGames.PlayMaker.Actions
 		        Vector3 camPos = Camera.main.transform.position;
 				
 				float rand = UnityEngine.Random.value;
-				float dI;
-				float dJ;
 				// dC1 to dC4 are the camera edges moved inward by half the collider diagonal and
 				// offset by its centre, so the whole body stays on screen.
 				float dC1 = -camSizeX.Value * 0.5f*zSection - center.x + size.magnitude/2 + camPos.x;
