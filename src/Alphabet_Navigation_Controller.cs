@@ -42,8 +42,7 @@ public class Alphabet_Navigation_Controller : MonoBehaviour
         // Only boxes that have children and are not promo boxes move the marker.
         if (nearChild.childCount > 0 && !nearChild.name.Replace("(Clone)", string.Empty).Contains("_Promo"))
         {
-            var tr = nearChild;
-            var letterName = tr.name.Replace("(Clone)", string.Empty);
+            var letterName = nearChild.name.Replace("(Clone)", string.Empty);
             int index = Alphabets.instance.GetIndexByLetter(letterName); // test for non-letters
             if (index == -1)
                 return;
@@ -70,9 +69,8 @@ public class Alphabet_Navigation_Controller : MonoBehaviour
         // Init must run before swiperList is read.
         PromoInitialize.instance.Init();
         _swiperList = PromoInitialize.instance.swiperList;
-        foreach (var child in navigationObjectContainer.transform)
+        foreach (Transform item in navigationObjectContainer.transform)
         {
-            var item = (Transform)child;
             if (item.name.Contains("Active"))
                 _activePanelList.Add(item.gameObject);
             if (item.name.Contains("UnAvailable"))
@@ -118,14 +116,14 @@ public class Alphabet_Navigation_Controller : MonoBehaviour
         _alp = Alphabets.instance;
         // A panel template whose name contains "_" plus the current language must exist.
         _activePanel = Instantiate(_activePanelList.FirstOrDefault(x => x.name.Contains("_" + AppState.instance.currentLangStr)));
-        Vector3 _activePanelPos = _activePanel.transform.position;
+        Vector3 activePanelPos = _activePanel.transform.position;
         // The world position read from the template is applied as a local position after
         // parenting, with z forced to 10.
-        _activePanelPos.z = 10;
+        activePanelPos.z = 10;
         //activePanel -> Active_{lang}
         _activePanel.transform.parent = transform;
         _activePanel.transform.localScale = Vector3.one;
-        _activePanel.transform.localPosition = _activePanelPos;
+        _activePanel.transform.localPosition = activePanelPos;
 
         // The locked overlay is added only when content is partial and the build is not paid.
         if (!Alphabets.instance.IsFullContent && AppSettings.instance.appInfo.activeAppType != MageAppType.paid)
@@ -156,13 +154,13 @@ public class Alphabet_Navigation_Controller : MonoBehaviour
     private void SliceMesh(GameObject passive, GameObject active, int count)
     {
         var bottomUn = passive.GetComponent<MeshRenderer>().bounds;
-        var _lastActiveLetterCenter = (
+        var lastActiveLetterCenter = (
             active.FindChild(count.ToString()).GetComponent<MeshRenderer>().bounds.max.x +
             active.FindChild((count + 1).ToString()).GetComponent<MeshRenderer>().bounds.min.x
             ) / 2;
         // koeff is the cut's fraction across the overlay's width: bounds from 0 to 10 with the cut
         // at 4 give 0.4.
-        var koeff = (_lastActiveLetterCenter - bottomUn.min.x) / bottomUn.size.x;
+        var koeff = (lastActiveLetterCenter - bottomUn.min.x) / bottomUn.size.x;
         var mesh = passive.GetComponent<MeshFilter>().mesh;
         var minValue = mesh.bounds.min.x + mesh.bounds.size.x * koeff;
         var uvs = mesh.uv;

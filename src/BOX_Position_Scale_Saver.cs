@@ -15,18 +15,18 @@ public class BOX_Position_Scale_Saver : MonoBehaviour
     {
         pos = transform.position;
         scale = transform.localScale;
-        StartCoroutine(gogo());
+        StartCoroutine(MoveToScreen());
     }
 
-    private IEnumerator gogo()
+    private IEnumerator MoveToScreen()
     {
-        float T = 0.7f;
+        float duration = 0.7f;
         // Eases over 0.7 s, then snaps to the exact end pose and removes this component, so go
         // runs once per instance.
-        for (float t = Time.deltaTime; t < T; t += Time.deltaTime)
+        for (float t = Time.deltaTime; t < duration; t += Time.deltaTime)
         {
-            transform.position = Vector3.Lerp(pos, ScrnPosition, t / T);
-            transform.localScale = Vector3.Lerp(scale, ScrnScale, t / T);
+            transform.position = Vector3.Lerp(pos, ScrnPosition, t / duration);
+            transform.localScale = Vector3.Lerp(scale, ScrnScale, t / duration);
             yield return new WaitForEndOfFrame();
         }
         transform.position = ScrnPosition;

@@ -23,7 +23,6 @@ public class Caltavel_InAppTimer : GlobalSingletonBehaviour<Caltavel_InAppTimer>
     private int hour;
     private int month;
     private int year;
-    private float ticker;
     private string firstDay;
     private string dayS;
     private int seporatorIndexM;
@@ -51,14 +50,14 @@ public class Caltavel_InAppTimer : GlobalSingletonBehaviour<Caltavel_InAppTimer>
         // The stored count carries across sessions.
         seconds = PlayerPrefs.GetInt("TimeToFirstPurchase", 0);
         // DoDestroy removes this listener only if the event is still in the table.
-        Messenger.AddListener<string, GameObject>("mg_iapUnlockProductComplete", IAPAnal);
+        Messenger.AddListener<string, GameObject>("mg_iapUnlockProductComplete", IAPAnalytics);
         StartCoroutine("Seconds");
     }
 
     protected override void DoDestroy()
     {
         if (Messenger.eventTable.ContainsKey("mg_iapUnlockProductComplete"))
-            Messenger.RemoveListener<string, GameObject>("mg_iapUnlockProductComplete", IAPAnal);
+            Messenger.RemoveListener<string, GameObject>("mg_iapUnlockProductComplete", IAPAnalytics);
     }
 
     private IEnumerator Seconds()
@@ -98,7 +97,7 @@ public class Caltavel_InAppTimer : GlobalSingletonBehaviour<Caltavel_InAppTimer>
             return "60+ min";
     }
 
-    private void IAPAnal(string s, GameObject g)
+    private void IAPAnalytics(string s, GameObject g)
     {
         seconds = PlayerPrefs.GetInt("TimeToFirstPurchase", 0);
 

@@ -13,40 +13,40 @@ public class Detali_Storing : MonoBehaviour {
 
 	[ContextMenu("Pack")]
 	public void Pack () {
-		int c = transform.childCount;
-		_detaliNames = new string[c];
-		_detaliPos = new Vector3[c];
+		int count = transform.childCount;
+		_detaliNames = new string[count];
+		_detaliPos = new Vector3[count];
 
-		Vector2 _scale = (Vector2)transform.parent.GetChild(0).localScale;
+		Vector2 _scale = transform.parent.GetChild(0).localScale;
 
 		if(_scale != Vector2.one)												// Ищем scale отличный от 1
 		{
-			Transform iknow = transform.parent.GetChild(0);						// скейлим detali и его родителя
-			var t_pos = iknow.localPosition;
+			Transform container = transform.parent.GetChild(0);						// скейлим detali и его родителя
+			var t_pos = container.localPosition;
 			t_pos.x = t_pos.x / _scale.x;
 			t_pos.y = t_pos.y / _scale.y;
-			iknow.localPosition = t_pos;
+			container.localPosition = t_pos;
 			// Depth scale is kept; only x and y are reset to 1.
-			iknow.localScale = new Vector3(1,1,iknow.localScale.z);
+			container.localScale = new Vector3(1,1,container.localScale.z);
 
-			foreach(Transform _t in transform)									// скейлим все детали
+			foreach(Transform child in transform)									// скейлим все детали
 			{
-				var __pos = _t.localPosition;
-				__pos.x = __pos.x / _scale.x;
-				__pos.y = __pos.y / _scale.y;
-				_t.localPosition = __pos;
-				_t.localScale = new Vector3(1,1,iknow.localScale.z);
+				var pos = child.localPosition;
+				pos.x = pos.x / _scale.x;
+				pos.y = pos.y / _scale.y;
+				child.localPosition = pos;
+				child.localScale = new Vector3(1,1,container.localScale.z);
 			}
 		}
 
-		for (int w = 0; w < c; w++)
+		for (int w = 0; w < count; w++)
 		{
 			_detaliNames[w] = transform.GetChild(w).name;
 			_detaliPos[w] = transform.GetChild(w).localPosition;
 		}
 
 		// Deleted from the end so the remaining child indices stay valid while removing.
-		for(int i = c-1;i > -1;i--)												// удаляем все-все-все
+		for(int i = count-1;i > -1;i--)												// удаляем все-все-все
 		{
 			DestroyImmediate(transform.GetChild(i).gameObject);
 		}
@@ -54,11 +54,11 @@ public class Detali_Storing : MonoBehaviour {
 
 	[ContextMenu("UnPack")]
 	public void UnPack () {
-		int _d = _detaliNames.Length;
+		int count = _detaliNames.Length;
 		GameObject _container = transform.parent.GetChild(0).gameObject;		// получаем контейнер
 		Vector3 _scale = _container.transform.localScale;						// для скейла
 
-		for(int i = 0; i < _d; i ++)
+		for(int i = 0; i < count; i ++)
 		{
 			Transform _piece = _container.FindChild(_detaliNames[i]).transform;	// ищем детали по имени
 			_piece.gameObject.SetActive(true);									// включаем детали на случай если забыли
@@ -102,33 +102,33 @@ public class Detali_Storing : MonoBehaviour {
 			
 			mesh.triangles = new int[]{0, 1, 2, 0, 2, 3};		// для всех треугольников
 						
-			Material M = new Material(Shader.Find("Custom/SiluetteShader"));
-	        M.mainTexture = tex;
-			M.SetTexture("_AlphaMap", tex);
-	        M.color = color;
+			Material silhouetteMaterial = new Material(Shader.Find("Custom/SiluetteShader"));
+	        silhouetteMaterial.mainTexture = tex;
+			silhouetteMaterial.SetTexture("_AlphaMap", tex);
+	        silhouetteMaterial.color = color;
 
-			Material _M = new Material(Shader.Find("Unlit/Transparent"));
-	        _M.mainTexture = tex;
+			Material pieceMaterial = new Material(Shader.Find("Unlit/Transparent"));
+	        pieceMaterial.mainTexture = tex;
 
-			Transform outP = new GameObject(_piece.name + "_Copy").transform;
-			outP.parent = _piece.parent;
-			outP.position = _piece.position;
-			outP.localScale = _piece.localScale;
-			outP.localRotation = _piece.localRotation;
-			outP.gameObject.AddComponent<MeshRenderer>().sharedMaterial = M;
-			outP.gameObject.AddComponent<MeshFilter>().sharedMesh = mesh;
+			Transform copy = new GameObject(_piece.name + "_Copy").transform;
+			copy.parent = _piece.parent;
+			copy.position = _piece.position;
+			copy.localScale = _piece.localScale;
+			copy.localRotation = _piece.localRotation;
+			copy.gameObject.AddComponent<MeshRenderer>().sharedMaterial = silhouetteMaterial;
+			copy.gameObject.AddComponent<MeshFilter>().sharedMesh = mesh;
 
 			// Same name as the piece so later actions find it by name; its renderer starts off.
-			Transform outP2 = new GameObject(_piece.name).transform;
-			outP2.parent = transform;
-			outP2.localScale = _scale;
-			outP2.localPosition = _detaliPos[i];
-			outP2.rotation = outP.rotation;
-			outP2.gameObject.AddComponent<MeshRenderer>().material = _M;
-			outP2.gameObject.GetComponent<MeshRenderer>().enabled = false;
-			outP2.gameObject.AddComponent<MeshFilter>().mesh = mesh;
-			outP2.gameObject.AddComponent<PlayMakerFSM>();
-			outP2.gameObject.AddComponent<BoxCollider>();
+			Transform storedPiece = new GameObject(_piece.name).transform;
+			storedPiece.parent = transform;
+			storedPiece.localScale = _scale;
+			storedPiece.localPosition = _detaliPos[i];
+			storedPiece.rotation = copy.rotation;
+			storedPiece.gameObject.AddComponent<MeshRenderer>().material = pieceMaterial;
+			storedPiece.gameObject.GetComponent<MeshRenderer>().enabled = false;
+			storedPiece.gameObject.AddComponent<MeshFilter>().mesh = mesh;
+			storedPiece.gameObject.AddComponent<PlayMakerFSM>();
+			storedPiece.gameObject.AddComponent<BoxCollider>();
 		}
 	}
 ///<summary>
@@ -159,10 +159,10 @@ public class Detali_Storing : MonoBehaviour {
 		setLayer(t, 10, false);
 
 		//new GO for cameraing, creating camera with setted params
-		GameObject g = new GameObject();
-		g.layer = 10;
-		g.transform.position = b.center + (Vector3.back * 100);
-		Camera cam = g.AddComponent<Camera>();
+		GameObject cameraObject = new GameObject();
+		cameraObject.layer = 10;
+		cameraObject.transform.position = b.center + (Vector3.back * 100);
+		Camera cam = cameraObject.AddComponent<Camera>();
 		cam.orthographic = true;
 		// Camera frame matches the renderer bounds exactly, one pixel per world unit.
 		cam.orthographicSize = y/2;
@@ -186,7 +186,7 @@ public class Detali_Storing : MonoBehaviour {
 		cam.targetTexture = null;
 
 		//delete all under for empty up
-		Object.Destroy(g);
+		Object.Destroy(cameraObject);
 
 		Texture returnTexture = rt;
 
@@ -215,12 +215,12 @@ public class Detali_Storing : MonoBehaviour {
 	}
 
 	public static Bounds getBounds(Transform t) {										// 1 from 2, GO up mesh border getter
-		Renderer[] c = t.GetComponentsInChildren<Renderer>();
+		Renderer[] renderers = t.GetComponentsInChildren<Renderer>();
 		// An object without renderers gives empty bounds at its own position.
-		var b = (c.Length > 0) ? c[0].bounds : new Bounds(t.position,Vector3.zero);
+		var b = (renderers.Length > 0) ? renderers[0].bounds : new Bounds(t.position,Vector3.zero);
 		
-		if(c.Length >= 2){
-			foreach(Renderer r in c){
+		if(renderers.Length >= 2){
+			foreach(Renderer r in renderers){
 				b = add(b, r.bounds);
 			}
 		}

@@ -30,7 +30,7 @@ public class HandHelper : MonoBehaviour
     private Vector3 currentPoint;
     private int currentIndex;
     private GameObject character;
-    private GameObject go;
+    private GameObject characterClone;
     private float _screenWidth, _screenHeight;
     private bool next = true;
 
@@ -77,7 +77,6 @@ public class HandHelper : MonoBehaviour
         HandPrefab.transform.position = new Vector3(character.transform.position.x, character.transform.position.y, -9000);
 
         var position = this.transform.position;
-        var z = position.z;
 
         int h = (Screen.height) / 2;
         int w = (Screen.width) / 2;
@@ -137,8 +136,9 @@ public class HandHelper : MonoBehaviour
 
     private void GetCharacter()
     {
-        // The clone is made only once, while go is null, so later hints reuse the first copy.
-        if (CharacterParentObject.transform.childCount != 0 && go == null)
+        // The clone is made only once, while characterClone is null, so later hints reuse the
+        // first copy.
+        if (CharacterParentObject.transform.childCount != 0 && characterClone == null)
         {
             character = CharacterParentObject.transform.GetChild(0).gameObject;
             CreateCharacterClone();
@@ -214,25 +214,25 @@ public class HandHelper : MonoBehaviour
 
         // The clone loses its animation, control and collider so it only displays the pose and
         // cannot trigger catches.
-        this.go = Instantiate(this.character, this.character.transform.position, Quaternion.identity);
+        this.characterClone = Instantiate(this.character, this.character.transform.position, Quaternion.identity);
 
-        Destroy(this.go.GetComponent<Animation>());
-        Destroy(this.go.GetComponent<SuperABC.MiniGames.SwimCatch.SwinCatchPlayerControl>());
-        Destroy(this.go.GetComponent<SwinCatchPlayerAnimation>());
-        Destroy(this.go.transform.GetChild(0).GetComponent<PlayAnim>());
-        Destroy(this.go.GetComponent<BoxCollider>());
+        Destroy(this.characterClone.GetComponent<Animation>());
+        Destroy(this.characterClone.GetComponent<SwinCatchPlayerControl>());
+        Destroy(this.characterClone.GetComponent<SwinCatchPlayerAnimation>());
+        Destroy(this.characterClone.transform.GetChild(0).GetComponent<PlayAnim>());
+        Destroy(this.characterClone.GetComponent<BoxCollider>());
        
-        this.go.transform.SetParent(this.HandPrefab.transform);
+        this.characterClone.transform.SetParent(this.HandPrefab.transform);
         // Placed 1000 units behind the hand locally, and drawn at 70% alpha by materials that have
         // a _Color property.
-        this.go.transform.localPosition = new Vector3(0, 0, 1000);
+        this.characterClone.transform.localPosition = new Vector3(0, 0, 1000);
 
         this.SetCharacterAlpha(0.7f);
     }
 
     private void SetCharacterAlpha(float a)
     {
-        MeshRenderer[] renderers = this.go.GetComponentsInChildren<MeshRenderer>(true);
+        MeshRenderer[] renderers = this.characterClone.GetComponentsInChildren<MeshRenderer>(true);
 
         foreach (var renderer in renderers)
         {

@@ -25,7 +25,7 @@ public class LoadScene : MonoBehaviour
 		_isLoadingLevel = true;
 		_thisAnim = null;
 
-		AppState dummy = GlobalSingletonBehaviour<AppState>.instance;
+		AppState appState = GlobalSingletonBehaviour<AppState>.instance;
 
 		if (_isFirstRun) {
 			// 0 means ready; -1 shows an error and waits to quit; -2 reloads scene 0 after 2 s.
@@ -65,7 +65,7 @@ public class LoadScene : MonoBehaviour
 
         yield return new WaitForSeconds (0.2f);
 
-		dummy.LoadScene(AppSettings.instance.scene.mainIndex);
+		appState.LoadScene(AppSettings.instance.scene.mainIndex);
     }
 
     private int ObbDownloader() {

@@ -18,10 +18,10 @@ public class MaskMatsSetter : MonoBehaviour {
         // shared materials.
         mats = new List<Material>(200);
         MeshRenderer[] renderers = GetComponentsInChildren<MeshRenderer>();
-        foreach (MeshRenderer c in renderers)
+        foreach (MeshRenderer meshRenderer in renderers)
         {
-            Material[] m = c.materials;
-            foreach (Material mat in m)
+            Material[] materials = meshRenderer.materials;
+            foreach (Material mat in materials)
             {
                 // Shader.Find returns null if no shader name matches after "Default" is replaced
                 // by "Mask".

@@ -38,25 +38,25 @@ public class MeshLangSwitcher : BaseLangSwitcher {
 
         if (!String.IsNullOrEmpty(rootMeshLocation)) {
             uri = _suffixMeshUri + suffix + "_mesh";
-            Mesh lm = Resources.Load<Mesh>(uri);
+            Mesh mesh = Resources.Load<Mesh>(uri);
             // Fallback order is the requested language, then "uni", then the default UI language;
             // when none loads, the current mesh is left as it is.
-            if (lm == null) { // switch 2 "default"
+            if (mesh == null) { // switch 2 "default"
                 suffix = "uni";
                 uri = _suffixMeshUri + suffix + "_mesh";
-                lm = Resources.Load<Mesh>(uri);
-                if (lm == null) { // switch 2 root
+                mesh = Resources.Load<Mesh>(uri);
+                if (mesh == null) { // switch 2 root
                     suffix = AppSettings.instance.ui.defaultLangStr;
                     uri = _suffixMeshUri + suffix + "_mesh";
-                    lm = Resources.Load<Mesh>(uri);
+                    mesh = Resources.Load<Mesh>(uri);
                 }
             }
-            if (lm != null) {
-                var mf = GetComponent<MeshFilter>();
-                if (mf == null) {
-                    mf = gameObject.AddComponent<MeshFilter>();
+            if (mesh != null) {
+                var meshFilter = GetComponent<MeshFilter>();
+                if (meshFilter == null) {
+                    meshFilter = gameObject.AddComponent<MeshFilter>();
                 }
-                mf.sharedMesh = lm;
+                meshFilter.sharedMesh = mesh;
             }
         }
         // The texture search starts from the suffix the mesh search ended on, so a mesh fallback
@@ -70,22 +70,22 @@ public class MeshLangSwitcher : BaseLangSwitcher {
                 // share the material are not changed.
                 Material mat = _renderer.material;
                 uri = _suffixTextureUri + suffix;            
-                Texture2D tt = Resources.Load<Texture2D>(uri);
-                if (tt == null) { // switch to default
+                Texture2D texture = Resources.Load<Texture2D>(uri);
+                if (texture == null) { // switch to default
                     if (suffix != "uni") {
                         suffix = "uni";
                         uri = _suffixTextureUri + suffix;
-                        tt = Resources.Load<Texture2D>(uri);
+                        texture = Resources.Load<Texture2D>(uri);
                     }
-                    if (tt == null) { //switch to root
+                    if (texture == null) { //switch to root
                         suffix = AppSettings.instance.ui.defaultLangStr;
                         uri = _suffixTextureUri + suffix;
-                        tt = Resources.Load<Texture2D>(uri);
+                        texture = Resources.Load<Texture2D>(uri);
                     }
                 }
                 // This is assigned even when all lookups failed, which leaves the material with no
                 // main texture.
-                mat.mainTexture = tt;
+                mat.mainTexture = texture;
                     string propName = string.Empty;
                     // Uses the first alpha property name from the config list that the shader has;
                     // without a match, no alpha texture is set.
@@ -99,8 +99,8 @@ public class MeshLangSwitcher : BaseLangSwitcher {
                     // The alpha texture follows the suffix that loaded the main texture, for
                     // example "<name>_uni_Alpha", with no fallback of its own.
                     uri = _suffixTextureUri + suffix + "_Alpha";
-                    tt = Resources.Load<Texture2D>(uri);
-                    mat.SetTexture(propName, tt);
+                    texture = Resources.Load<Texture2D>(uri);
+                    mat.SetTexture(propName, texture);
                 }
             }
         }

@@ -38,16 +38,16 @@ public class MoverUVCoords : MonoBehaviour
 	{
 		if (this.IsMoved)
 		{
-			float num = 1f;
-			float num2 = this.xspd * -0.002f;
-			float num3 = this.yspd * -0.002f;
+			float timeScale = 1f;
+			float xStep = this.xspd * -0.002f;
+			float yStep = this.yspd * -0.002f;
 			if (this.ForSecond)
 			{
-				num = Time.deltaTime;
+				timeScale = Time.deltaTime;
 			}
 			// Speeds are scaled by -0.002 per frame, or per second when ForSecond is set, e.g. 300
 			// gives 0.6 offset per second.
-			this.GetComponent<Renderer>().material.mainTextureOffset -= new Vector2(num2, num3) * num;
+			this.GetComponent<Renderer>().material.mainTextureOffset -= new Vector2(xStep, yStep) * timeScale;
 			Vector2 mainTextureOffset = this.GetComponent<Renderer>().material.mainTextureOffset;
 			// Each axis is wrapped into (-1, 1) by one step per frame, which is enough while the
 			// step stays below 1.

@@ -4,7 +4,7 @@ public class Puzzle_BoundsSaver : MonoBehaviour {
 
     public Bounds lastB;
     public Bounds currB;
-    private Bounds b;
+    private Bounds frameBounds;
     [ContextMenu("start")]
 	void Start () {
         lastB = getBounds();
@@ -13,11 +13,11 @@ public class Puzzle_BoundsSaver : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        b = getBounds();
+        frameBounds = getBounds();
         // currB spans this frame's bounds and last frame's, so it covers the whole sweep of any
         // movement between the two frames.
-        currB = add(lastB, b);
-        lastB = b;
+        currB = add(lastB, frameBounds);
+        lastB = frameBounds;
 	}
 
     private Bounds getBounds()

@@ -19,9 +19,6 @@ public class Raketa_Controller : MonoBehaviour
     private float y1;
     private float y2;
     private float ym;
-    private float a;
-    private float b;
-    private float c;
     private float h;
     private float dh;
     private float vx;
@@ -32,7 +29,6 @@ public class Raketa_Controller : MonoBehaviour
     private float t2;
     private float g;
     private float z;
-    private float time;
     private float multkoef;
     private float angle;
 
@@ -75,7 +71,7 @@ public class Raketa_Controller : MonoBehaviour
             t = t1 + t2;
             // Horizontal speed is constant, so the flight covers x2 - x1 in exactly the total time
             // t.
-            vx = ((x2 - x1)) / t;
+            vx = (x2 - x1) / t;
 
             multkoef = t;
         }
@@ -101,17 +97,17 @@ public class Raketa_Controller : MonoBehaviour
             // The circle's centre starts at P0, so the rocket itself starts at its position.
             pos = P0;
 
-            angle = alp(direct);
+            angle = AngleOf(direct);
         }
 
-        StartCoroutine(gogo());
+        StartCoroutine(Fly());
     }
 
-    private IEnumerator gogo()
+    private IEnumerator Fly()
     {
         // Flight lasts about 0.917 s (1.1 * 50 / 60). Time is rescaled so the arc finishes at
         // multkoef.
-        float T1 = 1.1f * 50 / 60;
+        float flightTime = 1.1f * 50 / 60;
         float t = 0;
         yield return new WaitForSeconds(WaitTime);
 
@@ -119,20 +115,20 @@ public class Raketa_Controller : MonoBehaviour
         GetComponent<AudioSource>().enabled = true;
         GetComponent<Animator>().enabled = true;
         //для полета по параболе
-        while (t < T1)
+        while (t < flightTime)
         {
-            if (parabola) SetPos_Scale(t * multkoef / T1);
-            else SetPos_Scale_Round(t, 1.1f * 50 / 60);
+            if (parabola) SetPos_Scale(t * multkoef / flightTime);
+            else SetPos_Scale_Round(t, flightTime);
 
             // After the first quarter of the flight, z is pinned 1000 units in front of the
             // camera.
-            if (t > T1 / 4) ZPos();
+            if (t > flightTime / 4) ZPos();
             t += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
 
         if (parabola) SetPos_Scale(multkoef);
-        else SetPos_Scale_Round(1.1f * 50 / 60, 1.1f * 50 / 60);
+        else SetPos_Scale_Round(flightTime, flightTime);
         ZPos();
 
         yield return new WaitForSeconds(0.35f);
@@ -191,7 +187,7 @@ public class Raketa_Controller : MonoBehaviour
     /// <summary>
     /// Angle in radians, 0 to 2*pi; dir must be normalized.
     /// </summary>
-    public float alp(Vector2 dir)
+    public float AngleOf(Vector2 dir)
     {
         float angle = Mathf.Acos(dir.x);
         if (dir.y < 0) angle = 2 * Mathf.PI - angle;

@@ -20,10 +20,10 @@ public class Shadow_Blink : MonoBehaviour
 	void Update()
 	{
         _time += Time.deltaTime;
-        Color zSlow = Color.Lerp(_green, _darkGreen, Mathf.Abs(Mathf.Sin(_time * Mathf.PI * 0.5f)));
-        Color z = Color.Lerp(_green, _darkGreen, Mathf.Abs(Mathf.Sin(_time * Mathf.PI)));
+        Color slowBlink = Color.Lerp(_green, _darkGreen, Mathf.Abs(Mathf.Sin(_time * Mathf.PI * 0.5f)));
+        Color fastBlink = Color.Lerp(_green, _darkGreen, Mathf.Abs(Mathf.Sin(_time * Mathf.PI)));
         // Blinks slowly for the first 5 seconds, then twice as fast.
-        SetNeededColor(_time >= 5 ? z : zSlow);
+        SetNeededColor(_time >= 5 ? fastBlink : slowBlink);
     }
 
     private void OnDestroy()
