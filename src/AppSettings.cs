@@ -591,8 +591,7 @@ public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
 				}
 
 				var bundleVer = GetVersion(_bundleVersions.SafeGet(_activeAppType, "1.0.0.0"));
-				var r = MgCommonUtils.GetAssetBundleCode(bundleVer);
-				return r;
+				return MgCommonUtils.GetAssetBundleCode(bundleVer);
 			}
 		}
 

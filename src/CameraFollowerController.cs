@@ -25,7 +25,7 @@ public class CameraFollowerController : MonoBehaviour {
 
 	void OnEnable()
 	{
-		differenceVector = new Vector3(0, 0, 0);
+		differenceVector = Vector3.zero;
 	}
 	void Update() 
 	{

@@ -37,7 +37,7 @@ public class ContainerForFreeContent : MgBaseJSONData<ContainerForFreeContent>
         return SaveToFile(Application.persistentDataPath + "/FreeContent/1.0.1.json", true);
     }
 
-    public static new ContainerForFreeContent LoadFromFile()
+    public static ContainerForFreeContent LoadFromFile()
     {
         string folder = Application.persistentDataPath + "/FreeContent";
         if (!System.IO.Directory.Exists(folder))

@@ -24,23 +24,23 @@ public class GFVController : GlobalSingletonBehaviour<GFVController> {
         // when there is no entry for it.
         var sgUri = uris.SafeGetByDefKey(GlobalSingletonBehaviour<AppState>.instance.currentLang, 
                                 AppSettings.instance.ui.defaultLang);
-        GameObject gm = Resources.Load(sgUri) as GameObject;
-        if (gm == null) {
+        GameObject prefab = Resources.Load(sgUri) as GameObject;
+        if (prefab == null) {
             return false;
         }
-        _gfvUIViewInstance = Object.Instantiate (gm) as GameObject;
+        _gfvUIViewInstance = Object.Instantiate (prefab);
         _gfvUIViewMode = AppSettings.instance.iap.getFullVersionViewMode;
 		// The mode bits are ORed into the shared AppState flags so that other views' bits stay
 		// intact; RealaseUIView clears exactly these bits.
 		GlobalSingletonBehaviour<AppState>.instance.uiViewMode |= _gfvUIViewMode;
-        _gfvUIViewInstance.name = gm.name;
+        _gfvUIViewInstance.name = prefab.name;
         _senderEvent = sender;
         // Without a parent, the instance stays at the scene root with whatever transform
         // Instantiate gave it.
         if (parentUIView) {
 			_gfvUIViewInstance.transform.parent = parentUIView.transform;
-            _gfvUIViewInstance.transform.localPosition = gm.transform.localPosition;
-            _gfvUIViewInstance.transform.localScale = gm.transform.localScale;
+            _gfvUIViewInstance.transform.localPosition = prefab.transform.localPosition;
+            _gfvUIViewInstance.transform.localScale = prefab.transform.localScale;
 		}
         return true;
     }

@@ -48,19 +48,14 @@ public class GetFullVersionButton : ButtonWidget {
     }
 
     protected override void DoTouch() {
-        string eventName = this.GetType().Name;
+        string eventName = GetType().Name;
 		GameObject sender = GlobalSingletonBehaviour<GFVController>.instance.senderEvent;
-        string eventLabel = string.Empty;
         string targetName = gameObject.name;
         // When the view was opened by a sender, its name is appended, giving events like
         // "GetFullVersionButton-<sender>".
         if (sender != null) {
-            eventLabel = sender.name;
-            eventName = eventName + "-" + eventLabel;
+            eventName = eventName + "-" + sender.name;
         }
-		// The reassigned eventLabel is never read after this point; only eventName and targetName
-		// go into the events.
-		eventLabel = eventLabel.ToUnityAnalytics();
         targetName = targetName.ToUnityAnalytics();
         Analytics.CustomEvent(eventName, new Dictionary<string, object>
             {

@@ -121,7 +121,7 @@ public class MeshUnParser : MonoBehaviour {
         }
         // Bits per bone index: floor(log2(bonesCount)) + 1, for example 5 bones take 3 bits and 8
         // take 4. With no bones, Log(0) is negative infinity and this value is not used.
-        int num = (int)(Mathf.Log(bonesCount, 2) + 1);
+        int boneIndexBits = (int)(Mathf.Log(bonesCount, 2) + 1);
         int vlen = reader.ReadInt16();
         Vector3[] vertex = new Vector3[vlen];
         // Vertices must be set before SetTriangles, which rejects indices past the vertex count;
@@ -223,16 +223,16 @@ public class MeshUnParser : MonoBehaviour {
                     // influence.
                     int packedSize = (length * 2 + 7) / 8;
                     byte[] packedSizeBytes = reader.ReadBytes(packedSize);
-                    int[] piceLens = UnpackBits(packedSizeBytes, 2);
+                    int[] extraInfluences = UnpackBits(packedSizeBytes, 2);
 
                     int packedBonesSize = 0;
                     for (int i = 0; i < length; ++i)
                     {
-                        packedBonesSize += piceLens[i] + 1;
+                        packedBonesSize += extraInfluences[i] + 1;
                     }
-                    packedSize = (packedBonesSize * num + 7) / 8;
+                    packedSize = (packedBonesSize * boneIndexBits + 7) / 8;
                     packedSizeBytes = reader.ReadBytes(packedSize);
-                    int[] unpackedBones = UnpackBits(packedSizeBytes, num);
+                    int[] unpackedBones = UnpackBits(packedSizeBytes, boneIndexBits);
 
                     packedSizeBytes= reader.ReadBytes(packedBonesSize - length);
 
@@ -240,7 +240,7 @@ public class MeshUnParser : MonoBehaviour {
                     int off2 = 0;
                     for(int i =0; i<length; ++i)
                     {
-                        int bCount = piceLens[i];
+                        int bCount = extraInfluences[i];
                         BoneWeight bw = new BoneWeight();
                         bw.boneIndex0 = unpackedBones[off++];
                         if (bCount > 0)
@@ -338,9 +338,6 @@ public class MeshUnParser : MonoBehaviour {
 
 
         reader.Close();
-
-
-        reader.Close();
     }
     /// <summary>
     /// Prefers the SkinnedMeshRenderer, then MeshFilter, and adds a MeshFilter if neither exists;
@@ -358,7 +355,7 @@ public class MeshUnParser : MonoBehaviour {
             MeshFilter meshFilter = t.GetComponent<MeshFilter>();
             if (meshFilter != null)
             {
-                (t.GetComponent<MeshFilter>() as MeshFilter).sharedMesh = m;
+                meshFilter.sharedMesh = m;
             }
             else
             {

@@ -15,9 +15,6 @@ public class Pers_NoFSM_Template : MonoBehaviour {
     public GameObject Owner;								//	this Gameobject
 	public GameObject Parent;                               //  Parent
     public GameObject Head;
-    private GameObject go;
-	private AnimationState anim;
-	private float prevAnimtTime;
 	private GameObject audioSourceGO;
 
     private GameObject ParentForCatched;
@@ -63,7 +60,6 @@ public class Pers_NoFSM_Template : MonoBehaviour {
 
     private Vector3 PosDelta;
     private Vector3 sideToRotate;
-    private Vector3 InputPosDeltaWithoutZ;
     private float lastAngle;
 
 
@@ -361,7 +357,7 @@ public class Pers_NoFSM_Template : MonoBehaviour {
         }
         foreach (Transform t2 in t)
         {
-            this.FindShadows(t2, name);
+            FindShadows(t2, name);
         }
     }
     /// <summary>
@@ -377,19 +373,19 @@ public class Pers_NoFSM_Template : MonoBehaviour {
 	{		
 		Vector3 cur_pos = cam.ScreenToWorldPoint(InputMT.mousePosition);
 
-		PosDelta.x = base.transform.position.x - cur_pos.x;
-		PosDelta.y = base.transform.position.y - cur_pos.y;
+		PosDelta.x = transform.position.x - cur_pos.x;
+		PosDelta.y = transform.position.y - cur_pos.y;
 		// Holds the letter 1500 units in front of the camera on z while dragged, and keeps the
 		// grab offset in x and y so it does not jump to the cursor.
 		PosDelta.z = 1500;
 
 		// Turns towards upright from whichever side is shorter.
-		sideToRotate = base.transform.rotation.eulerAngles.z > 180 ? Vector3.forward : Vector3.back;
+		sideToRotate = transform.rotation.eulerAngles.z > 180 ? Vector3.forward : Vector3.back;
 
-		lastAngle = Quaternion.Angle(base.transform.rotation, Camera.main.transform.rotation);
-		Vector3 p = base.transform.position;
+		lastAngle = Quaternion.Angle(transform.rotation, Camera.main.transform.rotation);
+		Vector3 p = transform.position;
 		p.z = Camera.main.transform.position.z + PosDelta.z;
-		base.transform.position = p;
+		transform.position = p;
 	}
 
 
@@ -398,25 +394,25 @@ public class Pers_NoFSM_Template : MonoBehaviour {
 		FollowMouse_Positions();
 		FollowMouse_Rotate();
 
-		if (base.transform.rotation != cam.transform.rotation)
+		if (transform.rotation != cam.transform.rotation)
 		{		
 			// If the angle to the camera grew by more than 0.1 degrees, the letter snaps to the
 			// camera rotation and the shift the snap caused is added to PosDelta so it stays under
 			// the pointer. Otherwise the new, smaller angle is stored.
 			bool flatWorldRotated = 
-				(lastAngle - Quaternion.Angle(base.transform.rotation, Camera.main.transform.rotation)) < -0.1f;
+				(lastAngle - Quaternion.Angle(transform.rotation, Camera.main.transform.rotation)) < -0.1f;
 
 			if (flatWorldRotated) // flatWorldChange
 			{
-				Vector3 before = base.transform.position;
-				base.transform.rotation = Camera.main.transform.rotation;
-				Vector3 after = base.transform.position;
+				Vector3 before = transform.position;
+				transform.rotation = Camera.main.transform.rotation;
+				Vector3 after = transform.position;
 
 				PosDelta += after - before;
 			}
 			else
 			{
-				lastAngle = Quaternion.Angle (base.transform.rotation, Camera.main.transform.rotation);
+				lastAngle = Quaternion.Angle (transform.rotation, Camera.main.transform.rotation);
 			}
 		}
 	}
@@ -425,19 +421,19 @@ public class Pers_NoFSM_Template : MonoBehaviour {
 	private void FollowMouse_Positions()
 	{		
 		Vector3 cur_pos = cam.ScreenToWorldPoint(InputMT.mousePosition);
-		base.transform.position = cur_pos + PosDelta;
+		transform.position = cur_pos + PosDelta;
 	}
     public void FollowMouse_Rotate()
     {
-        Vector3 prev = base.transform.position;
+        Vector3 prev = transform.position;
         // Rotates 300 degrees per second around the cursor point; the resulting move is added to
         // PosDelta so the next position update keeps that orbit.
         float angle = 300f * Time.deltaTime;
         Vector3 point = Camera.main.ScreenToWorldPoint(InputMT.mousePosition); // cursor
-        point.z = base.transform.position.z;
-        base.transform.RotateAround(point, sideToRotate, angle);
+        point.z = transform.position.z;
+        transform.RotateAround(point, sideToRotate, angle);
 
-        Vector3 delta = base.transform.position - prev;
+        Vector3 delta = transform.position - prev;
         PosDelta += delta;
     }
 
@@ -450,7 +446,7 @@ public class Pers_NoFSM_Template : MonoBehaviour {
         }
         foreach (Transform t2 in t)
         {
-            this.AddBlink(t2, name);
+            AddBlink(t2, name);
         }
     }
 

@@ -20,7 +20,7 @@ public class SwimCatchFinal : FsmStateAction
     // Code that runs every frame.
     public override void OnUpdate()
     {
-        camera.transform.position = Vector3.MoveTowards(camera.transform.position, target, (250) * Time.deltaTime);
+        camera.transform.position = Vector3.MoveTowards(camera.transform.position, target, 250 * Time.deltaTime);
 
         var distance = (camera.transform.position - target).magnitude;
 

@@ -21,7 +21,7 @@ public class SwinCatchEnableComponents : FsmStateAction
         DestroyComponents(Character.Value.transform.GetChild(0).gameObject);
         EnableComponents(Character.Value);
         // Finishes in the same frame, so the state moves on at once.
-        this.Finish();
+        Finish();
     }
 
     void DestroyComponents(GameObject character)

@@ -15,8 +15,7 @@ public static class TD_ScenarioPWS
 			return null;
 		}
 
-        UnityEngine.AudioClip audio_clip;
-        audio_clip = Resources.Load("Sounds/" + audioName) as AudioClip;
+        AudioClip audio_clip = Resources.Load("Sounds/" + audioName) as AudioClip;
 
         if (audio_clip == null)
 		{
@@ -86,7 +85,7 @@ public static class TD_ScenarioPWS
 	/// Plays an animation and a sound of the same name, or the given audioName, timed to last as
 	/// long as the animation.
 	/// </summary>
-	public static Beldero.Utils.AnimBasic PlayWithSound(GameObject obj, string name, string anim_name, string audioName, float anim_speed = 1.0f, bool speed_is_time = false, WrapMode wrap_mode = WrapMode.Default, float sound_volume = 1.0f, bool unhide = false, float? time_start = null, bool synchronAudio = false)
+	public static AnimBasic PlayWithSound(GameObject obj, string name, string anim_name, string audioName, float anim_speed = 1.0f, bool speed_is_time = false, WrapMode wrap_mode = WrapMode.Default, float sound_volume = 1.0f, bool unhide = false, float? time_start = null, bool synchronAudio = false)
 	{
 		AnimBasic anim_comp = AnimBasic.Create(obj, anim_name);
 		if (anim_comp == null)
@@ -144,7 +143,7 @@ public static class TD_ScenarioPWS
 
 		// The animation time is passed as a duration, with speed_is_time true, so the sound lasts
 		// as long as the animation.
-		TD_ScenarioPWS.PlaySound(name, audioName, anim_name, sound_volume, anim_time, true, wrap_mode == WrapMode.Loop, time_start, synchronAudio);
+		PlaySound(name, audioName, anim_name, sound_volume, anim_time, true, wrap_mode == WrapMode.Loop, time_start, synchronAudio);
 		
 
 		return anim_comp;

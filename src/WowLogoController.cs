@@ -15,7 +15,7 @@ public class WowLogoController : MonoBehaviour
 
     Animator _thisAnimator = null;
     AudioSource _thisSound = null;
-    Collider _thisCollader = null;
+    Collider _thisCollider = null;
     Renderer[] _renderers = null;
     TextMesh _errorMessage = null;
 
@@ -29,8 +29,8 @@ public class WowLogoController : MonoBehaviour
         // Everything stays hidden and untouchable during this 1 s delay.
         yield return new WaitForSeconds(1);
 
-        _thisAnimator = GetComponent(typeof(Animator)) as Animator;
-        _thisSound = GetComponent(typeof(AudioSource)) as AudioSource;
+        _thisAnimator = GetComponent<Animator>();
+        _thisSound = GetComponent<AudioSource>();
 
         if (_renderers != null)
         {
@@ -47,9 +47,9 @@ public class WowLogoController : MonoBehaviour
         {
             _thisSound.Play();
         }
-        if (_thisCollader != null)
+        if (_thisCollider != null)
         {
-            _thisCollader.enabled = true;
+            _thisCollider.enabled = true;
         }
        
         yield break;
@@ -77,11 +77,11 @@ public class WowLogoController : MonoBehaviour
         _thisAnimator = null;
         _errorMessage = null;
 
-        _thisCollader = GetComponent(typeof(Collider)) as Collider;
-        if (_thisCollader != null)
+        _thisCollider = GetComponent<Collider>();
+        if (_thisCollider != null)
         {
             // Disabled so the logo cannot be tapped before it appears.
-            _thisCollader.enabled = false;
+            _thisCollider.enabled = false;
         }
 
         _renderers = GetComponentsInChildren<Renderer>();
