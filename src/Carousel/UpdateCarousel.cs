@@ -38,8 +38,7 @@ namespace Carousel
 
             // Positive delta means the swiper moved right by that many items, so previous letters
             // are brought in; negative brings in next ones.
-            int delta = offsZonePrev - offsZone;
-            delta = -delta;
+            int delta = offsZone - offsZonePrev;
             while (delta > 0)
             {
                 AddPreviousCharacter();
@@ -132,26 +131,26 @@ namespace Carousel
         void ReparentCharacters(int index, bool isNextCharacter = true)
         {
             var newIndex = isNextCharacter ? index + 1 : index - 1;
-            var transform = _carousel.characterControls[index].transform.GetChild(0);
+            var character = _carousel.characterControls[index].transform.GetChild(0);
 
-            transform.parent = _carousel.characterControls[newIndex].transform;
-            _carousel.SetTransformParams(transform.gameObject);
+            character.parent = _carousel.characterControls[newIndex].transform;
+            _carousel.SetTransformParams(character.gameObject);
 
             // Promo entries carry no nameplate, so only letter nameplates move with their
             // character.
-            if (!transform.gameObject.name.Contains("_Promo"))
+            if (!character.gameObject.name.Contains("_Promo"))
             {
                 var nameplateTransform = _carousel.nameplateControls[index].transform.GetChild(0);
 
                 nameplateTransform.parent = _carousel.nameplateControls[newIndex].transform;
                 // Keeps the mirrored sign of the plate while resetting its size to one.
-                nameplateTransform.transform.localScale = nameplateTransform.transform.localScale.x >= 0F ? nameplateTransform.transform.localScale = new Vector3(1F, 1F, 1F) : nameplateTransform.transform.localScale = new Vector3(-1F, 1F, 1F);
+                nameplateTransform.localScale = nameplateTransform.localScale.x >= 0F ? new Vector3(1F, 1F, 1F) : new Vector3(-1F, 1F, 1F);
                 nameplateTransform.localPosition = new Vector3(6F, -205F, 0F);
-                nameplateTransform.transform.rotation = nameplateTransform.transform.parent.rotation;
+                nameplateTransform.rotation = nameplateTransform.parent.rotation;
             }
 
-            CheckNameplatesCount(newIndex, 3, transform.gameObject);
-            CheckNameplatesCount(newIndex, 0, transform.gameObject);
+            CheckNameplatesCount(newIndex, 3, character.gameObject);
+            CheckNameplatesCount(newIndex, 0, character.gameObject);
         }
 
         /// <summary>
@@ -180,11 +179,10 @@ namespace Carousel
 
         void DestroyOldCharacter(int neededIndex)
         {
-            var name = _carousel.characterControls[neededIndex].transform.GetChild(0).gameObject.name;
-            var oldTransform = _carousel.characterControls[neededIndex].transform.GetChild(0).gameObject;
+            var oldCharacter = _carousel.characterControls[neededIndex].transform.GetChild(0).gameObject;
 
-            oldTransform.transform.parent = null;
-            Destroy(oldTransform);
+            oldCharacter.transform.parent = null;
+            Destroy(oldCharacter);
 
             // A nameplate is only removed when another remains, as promos leave slots without
             // plates.

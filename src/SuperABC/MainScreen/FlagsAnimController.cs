@@ -13,8 +13,8 @@ namespace SuperABC.MainScreen
 		private bool _isFlagShowed;
 		private bool _isMoving = true;
 		private bool _isPainted;
-		private float _xPos1;
-		private float _xPos2;
+		private float _xPos;
+		private float _lastXPos;
 
 		private void Update()
 		{
@@ -22,14 +22,14 @@ namespace SuperABC.MainScreen
 			// one letter sits centred.
 			float _width = swiperObject.GetComponent<HScrollProxyWidget>()
 			                                      .settings.itemWidth;
-			_xPos1 = swiperObject.transform.localPosition.x;
+			_xPos = swiperObject.transform.localPosition.x;
 
 			// Equal positions on two frames in a row mean the swiper has stopped.
-			if (_xPos1 == _xPos2)
+			if (_xPos == _lastXPos)
 			{
 				// The x is truncated to int before the modulo, so a fractional rest position still
 				// counts as aligned; _isMoving makes this fire once per stop.
-				if ((int)_xPos1 % _width == 0f && _isMoving)
+				if ((int)_xPos % _width == 0f && _isMoving)
 				{
 					CheckIsPainted();
 					SendEvent(_isPainted);
@@ -42,7 +42,7 @@ namespace SuperABC.MainScreen
 			}
 
 			// Remembered for the stillness test on the next frame.
-			_xPos2 = _xPos1;
+			_lastXPos = _xPos;
 
 			// Flags can be tapped only while the swiper is still.
 			if (_isMoving)

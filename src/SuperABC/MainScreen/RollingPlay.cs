@@ -19,7 +19,7 @@ namespace SuperABC.MainScreen
 		// Use this for initialization
 		void Start () {
 			
-			source = this.GetComponent<AudioSource>();
+			source = GetComponent<AudioSource>();
 			_lastPos = swiperObj.transform.position.x;
 			
 		}

@@ -13,7 +13,7 @@ namespace SuperABC.MainScreen
         /// <summary>
         /// Scrolls the roof texture faster than the carousel, at 1.5 times its speed.
         /// </summary>
-        private const float coof = 1.5f;
+        private const float speedFactor = 1.5f;
 
         private void Start()
         {
@@ -27,7 +27,7 @@ namespace SuperABC.MainScreen
 
             // Offset repeats every item width; with width 600 and position 200, 200*1.5%600/600
             // gives 0.5.
-            _material.mainTextureOffset = new Vector2(_swiperPosition * coof % _blockSize / _blockSize, 0);
+            _material.mainTextureOffset = new Vector2(_swiperPosition * speedFactor % _blockSize / _blockSize, 0);
         }
     }
 }

@@ -14,17 +14,17 @@ namespace SuperABC.MainScreen
 
 		void Start ()
 		{
-			GameObject telo_control = gameObject.FindChild("TELO_CONTROL");
+			GameObject teloControl = gameObject.FindChild("TELO_CONTROL");
 			// Expects TELO_CONTROL to have at least one child that holds a LETTER object; the mesh
 			// is the first child of LETTER.
-			Transform _letter = telo_control.transform.GetChild (0);
-			GameObject letter = _letter.gameObject.FindChild ("LETTER");
+			Transform firstChild = teloControl.transform.GetChild (0);
+			GameObject letter = firstChild.gameObject.FindChild ("LETTER");
 
 			if (letter) {
 				letter = letter.transform.GetChild(0).gameObject;
 			} else {
 				Debug.Log("Where is letter?");
-				letter = _letter.gameObject;
+				letter = firstChild.gameObject;
 			}
 
 			// When LETTER is not found this still runs on the first child of TELO_CONTROL, after

@@ -13,7 +13,7 @@ namespace SuperABC.UI
     {
         public GameObject[] destroyableObjects;
         public GameObject[] switchableObjects;
-        private bool _isLoaded;
+        private bool _isReturning;
 
         private void Awake()
         {
@@ -23,7 +23,7 @@ namespace SuperABC.UI
         private void OnMouseDownMT()
         {
             // Ignores clicks while a return is already under way.
-            if (!_isLoaded)
+            if (!_isReturning)
                 OnClick();
         }
 
@@ -36,9 +36,9 @@ namespace SuperABC.UI
         public IEnumerator ReturnToMainMenu()
         {
             // The back key starts this too; a return already under way is not started twice.
-            if (_isLoaded)
+            if (_isReturning)
                 yield break;
-            _isLoaded = true;
+            _isReturning = true;
             MgScreenFaderController.Run(MageAppFadingMode.Out, 2.0f);
 
             // Waits for most of the 2 s fade before tearing down the scene.
@@ -53,7 +53,7 @@ namespace SuperABC.UI
             if (switchableObjects.Length != 0)
             {
                 foreach (GameObject switchGO in switchableObjects)
-                    switchGO.gameObject.SetActive(false);
+                    switchGO.SetActive(false);
             }
 
             // Scene build index 1 is taken as the main menu.
@@ -62,7 +62,7 @@ namespace SuperABC.UI
             yield return new WaitForSeconds(2.5f);
             // Re-arms clicks 2.5 s after the load starts; the object may already be gone with the
             // old scene.
-            _isLoaded = false;
+            _isReturning = false;
         }
     }
 }

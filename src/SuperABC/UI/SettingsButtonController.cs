@@ -6,7 +6,7 @@ namespace SuperABC.UI
     {
         private void Awake()
         {
-            transform.localPosition = RecalculateTransform(); ;
+            transform.localPosition = RecalculateTransform();
         }
 
         private void OnMouseDownMT()
@@ -18,9 +18,9 @@ namespace SuperABC.UI
         {
             base.OnClick();
 
-            Object tmpObj = Resources.Load("PREFABS/Containers/Menu/SettingsMenu");
+            Object settingsMenu = Resources.Load("PREFABS/Containers/Menu/SettingsMenu");
             // Each click creates a new settings menu instance.
-            Instantiate(tmpObj);
+            Instantiate(settingsMenu);
         }
     }
 }

@@ -65,9 +65,9 @@ namespace Assets.Scripts.Lornetra
                 }
             }
 
-            Renderer styl = MgUnityExtension.FindChild(gameObject, "Border").GetComponent<Renderer>();
+            Renderer borderRenderer = MgUnityExtension.FindChild(gameObject, "Border").GetComponent<Renderer>();
 
-            styl.material.SetColor("_Color", myColor);
+            borderRenderer.material.SetColor("_Color", myColor);
         }
 
         /// <summary>

@@ -75,7 +75,7 @@ namespace Assets.Scripts.Lornetra
         private const float minAmplitude = 2f;
         private const float maxAmplitude = 6f;
         private const float minPhase = 0f;
-        private const float maxPhase = 3.14159f;
+        private const float maxPhase = Mathf.PI;
         private const float minPeriod = 1f;
         private const float maxPeriod = 3f;
         
@@ -398,11 +398,11 @@ namespace Assets.Scripts.Lornetra
 
         private void SendEvent()
         {
-            var maxRangePitch = 0.65f;
+            var volume = 0.65f;
             
             var path = "GameObjectSounds/JellyJump";
             
-            Audio.PlaySound(path, maxRangePitch);
+            Audio.PlaySound(path, volume);
             
             // Plays a bounce sound and raises jellyEvent on every bounce.
             Fsm.Event(eventTarget, jellyEvent);

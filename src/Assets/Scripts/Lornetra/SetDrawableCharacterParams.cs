@@ -64,9 +64,9 @@ namespace Assets.Scripts.Lornetra
 
             // Letter object names carry a "(Clone)" suffix from GetLetter, which is stripped
             // before matching.
-            string temp = currentLetter.Value.Replace("(Clone)", string.Empty);
+            string letterName = currentLetter.Value.Replace("(Clone)", string.Empty);
             
-            switch (temp)
+            switch (letterName)
             {
                 case "YO":
                     result = false;
@@ -78,7 +78,7 @@ namespace Assets.Scripts.Lornetra
 
             // Names with dots, carets or tildes are excluded, which also covers "..". Those
             // letters keep the default scale and head offset.
-            if (temp.Contains("..") || temp.Contains("^") || temp.Contains("~") || temp.Contains("."))
+            if (letterName.Contains("..") || letterName.Contains("^") || letterName.Contains("~") || letterName.Contains("."))
             {
                 result = false;
             }

@@ -24,7 +24,7 @@ namespace Assets.Scripts.Lornetra
         /// </summary>
         private Vector3 SetCorrectPosition()
         {
-            Vector3 zpos = new Vector3(0f, 0f, 10000f);//default
+            Vector3 position = new Vector3(0f, 0f, 10000f);//default
 
             string name = parent.Value.name;
 
@@ -32,70 +32,70 @@ namespace Assets.Scripts.Lornetra
             // match.
             if (name.Contains("GRUZOVIK"))
             {
-                zpos = new Vector3(0f, 562f, 10000f);
+                position = new Vector3(0f, 562f, 10000f);
             }
             else if (name.Contains("EZZ"))
             {
-                zpos = new Vector3(0f, 0f, 10000f);
+                position = new Vector3(0f, 0f, 10000f);
             }
             else if (name.Contains("ZAYAC"))
             {
-                zpos = new Vector3(0f, -200f, 10000f);
+                position = new Vector3(0f, -200f, 10000f);
             }
             else if (name.Contains("YOG"))
             {
-                zpos = new Vector3(0f, 135f, 10000f);
+                position = new Vector3(0f, 135f, 10000f);
             }
             else if (name.Contains("KOSHKA"))
             {
-                zpos = new Vector3(223f, -94f, 10000f);
+                position = new Vector3(223f, -94f, 10000f);
             }
             else if (name.Contains("MASHINKA"))
             {
-                zpos = new Vector3(700f, 400f, 10000f);
+                position = new Vector3(700f, 400f, 10000f);
             }
             else if (name.Contains("RAKETA"))
             {
-                zpos = new Vector3(0f, 225f, 10000f);
+                position = new Vector3(0f, 225f, 10000f);
             }
             else if (name.Contains("TUCHKA"))
             {
-                zpos = new Vector3(55f, 300f, 10000f);
+                position = new Vector3(55f, 300f, 10000f);
             }
             else if (name.Contains("ULITKA"))
             {
-                zpos = new Vector3(-67f, -157f, 10000f);
+                position = new Vector3(-67f, -157f, 10000f);
             }
             else if (name.Contains("SHCHENOK"))
             {
-                zpos = new Vector3(0f, -57f, 10000f);
+                position = new Vector3(0f, -57f, 10000f);
             }
             else if (name.Contains("PODJOMNIY_KRAN"))
             {
-                zpos = new Vector3(180f, 371f, 10000f);
+                position = new Vector3(180f, 371f, 10000f);
             }
             else if(name.Contains("MYSHKA"))
             {
-                zpos = new Vector3(246f, -64f, 10000f);
+                position = new Vector3(246f, -64f, 10000f);
             }
             else if(name.Contains("LOSS"))
             {
-                zpos = new Vector3(-44f, -91f, 10000f);
+                position = new Vector3(-44f, -91f, 10000f);
             }
             else if(name.Contains("EXCAVATOR"))
             {
-                zpos = new Vector3(-350f, -170f, 10000f);
+                position = new Vector3(-350f, -170f, 10000f);
             }
             else if(name.Contains("YULA"))
             {
-                zpos = new Vector3(0f, 230f, 10000f);
+                position = new Vector3(0f, 230f, 10000f);
             }
             else if(name.Contains("YAHTA"))
             {
-                zpos = new Vector3(0f, 300f, 10000f);
+                position = new Vector3(0f, 300f, 10000f);
             }
 
-            return zpos;
+            return position;
         }
     }
 }

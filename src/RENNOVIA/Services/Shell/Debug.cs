@@ -14,7 +14,7 @@ namespace RENNOVIA.Services.Shell
 
 		public void Start()
 		{
-			DontDestroyOnLoad(this.gameObject);
+			DontDestroyOnLoad(gameObject);
 			// Static copy so that the static Log can write to the on-screen text.
 			_textUI = instance.TextUI;
 		}
@@ -33,15 +33,15 @@ namespace RENNOVIA.Services.Shell
 				return;
 
 			// Null arguments become empty strings.
-			string _messageString = string.Concat(message);
+			string messageString = string.Concat(message);
 
-			UnityEngine.Debug.Log(string.Concat("<color=#188F9A>Shell Manager: </color>", _messageString));
+			UnityEngine.Debug.Log(string.Concat("<color=#188F9A>Shell Manager: </color>", messageString));
 
 			// Ensure debug message and set valid data
 			if (UnityEngine.Debug.isDebugBuild == true && _textUI != null)
 			{
 				// The newest message goes on top of the on-screen text.
-				_textUI.text = string.Concat(_messageString, "\n", _textUI.text);
+				_textUI.text = string.Concat(messageString, "\n", _textUI.text);
 			}
 			else
 			{
@@ -58,10 +58,10 @@ namespace RENNOVIA.Services.Shell
 				return;
 
 			// The frame number helps order errors against other logs.
-			string _messageString = string.Concat("\n<color=#FF0000 >", string.Concat(message), " at frame " + Time.frameCount.ToString(), "</color>");
+			string messageString = string.Concat("\n<color=#FF0000 >", string.Concat(message), " at frame " + Time.frameCount.ToString(), "</color>");
 			
 			// http://forum.unity3d.com/threads/platform-independent-log-class.381778/
-			UnityEngine.Debug.LogError(_messageString);
+			UnityEngine.Debug.LogError(messageString);
 		}
 		
 		

@@ -60,7 +60,7 @@ namespace SuperABC.MiniGames.HideAndSeek
             List<int> characterList = Alphabets.instance.GetCharacterListByLetterIndex(currentCharacterIndex.Value);
             string characterName = Alphabets.instance.ConvertIndexToCharacterName(characterList[0]);
 
-            GameObject character = (GameObject)ContainerSingletone.instance.characterContainer.Find(x => x.name == characterName);
+            GameObject character = ContainerSingletone.instance.characterContainer.Find(x => x.name == characterName);
             character = Object.Instantiate(character.transform.GetChild(0).gameObject);
             character.transform.localPosition = Vector3.zero;
             Vector3 scale = character.transform.localScale;
@@ -98,29 +98,29 @@ namespace SuperABC.MiniGames.HideAndSeek
 
             // The baked texture is read through rend.material, which gives this renderer its own
             // material instance before the custom one replaces it.
-            Texture tempTexture = rend.material.mainTexture;
+            Texture bakedTexture = rend.material.mainTexture;
 
             var color = SiluetteColorsContainer.Instance.GetRandomColor();
-            Color tempColor = color.primaryColor;
+            Color primaryColor = color.primaryColor;
            
             //set material
             Material mat = new Material(Shader.Find(shaderName));
             // Alpha is dropped, so the silhouette is fully opaque in color, and its shape comes
             // from the texture used as _AlphaMap.
-            mat.color = new Color(tempColor.r, tempColor.g, tempColor.b);
-            mat.mainTexture = tempTexture;
-            mat.SetTexture("_AlphaMap", tempTexture);
+            mat.color = new Color(primaryColor.r, primaryColor.g, primaryColor.b);
+            mat.mainTexture = bakedTexture;
+            mat.SetTexture("_AlphaMap", bakedTexture);
 
             rend.material = mat;
-            var cc = copy.GetComponent<ColorController>();
-            if (!cc)
+            var colorController = copy.GetComponent<ColorController>();
+            if (!colorController)
             {
                 // The ColorController is disabled and holds only the secondary color, for other
                 // code to use later.
-                cc = copy.gameObject.AddComponent<ColorController>();
+                colorController = copy.AddComponent<ColorController>();
             }
-            cc.enabled = false;
-            cc._secondColor = color.secondaryColor;
+            colorController.enabled = false;
+            colorController._secondColor = color.secondaryColor;
         }
     }
 }

@@ -105,7 +105,7 @@ public class SwinCatchPlayerControl : MonoBehaviour
     /// </summary>
     private void InitializeParams()
     {
-        var mvUv = FindObjectOfType<MoverUVCoords>();
+        var backgroundMover = FindObjectOfType<MoverUVCoords>();
 
         transform.localScale = SwimCatchCharacterParams.GetScale(name.Replace("(Clone)", string.Empty), transform);
 
@@ -125,12 +125,12 @@ public class SwinCatchPlayerControl : MonoBehaviour
         if (freezeX)
         {
             _isVertical = true;
-            mvUv.StartMove(300, 0);
+            backgroundMover.StartMove(300, 0);
         }
         else
         {
             _isVertical = false;
-            mvUv.StartMove(0, 300);
+            backgroundMover.StartMove(0, 300);
         }
 
         // The character appears at instantiatePos and swims to startPos in the START state before
@@ -144,21 +144,21 @@ public class SwinCatchPlayerControl : MonoBehaviour
 
     private void EnableCameraFollowing()
     {
-        var gameC = Camera.main.gameObject.GetComponent<CameraFollowerController>();
+        var cameraFollower = Camera.main.gameObject.GetComponent<CameraFollowerController>();
 
-        if (!gameC)
-            gameC = Camera.main.gameObject.AddComponent<CameraFollowerController>();
+        if (!cameraFollower)
+            cameraFollower = Camera.main.gameObject.AddComponent<CameraFollowerController>();
 
-        gameC.target = gameObject.transform;
+        cameraFollower.target = gameObject.transform;
         // Follow limits are a symmetric band derived from _screenBorderX, narrowed by 200 on the
         // left and 300 on the right.
-        gameC.xLeftPosition = -(int)_screenBorderX + 200;
-        gameC.xRightPosition = (int)_screenBorderX - 300;
-        gameC.enabled = true;
+        cameraFollower.xLeftPosition = -(int)_screenBorderX + 200;
+        cameraFollower.xRightPosition = (int)_screenBorderX - 300;
+        cameraFollower.enabled = true;
 
         // Each camera axis follows only when the character is free to move along that axis.
-        gameC.xMove = freezeY;
-        gameC.yMove = freezeX;
+        cameraFollower.xMove = freezeY;
+        cameraFollower.yMove = freezeX;
     }
 
     /// <summary>

@@ -46,7 +46,7 @@ namespace Assets.Scripts.Lornetra.PMScripts.FirstLevel
             var count = prefab.transform.childCount;
             // Random.Range with int bounds excludes the maximum, so this always yields a valid
             // child index. A prefab with no children makes GetChild throw.
-            var tempGo = prefab.transform.GetChild(Random.Range(0, count)).gameObject;
+            var skin = prefab.transform.GetChild(Random.Range(0, count)).gameObject;
 
             // Relies on a fixed hierarchy under the owner: child 0, then child 3, then child 0 is
             // the letter.
@@ -56,12 +56,12 @@ namespace Assets.Scripts.Lornetra.PMScripts.FirstLevel
             {
                 // Yellow letters reject "_Y_" skins and draw again; the prefab keeps them for
                 // other letters.
-                while (tempGo.name.Contains("_Y_"))
+                while (skin.name.Contains("_Y_"))
                 {
-                    tempGo = prefab.transform.GetChild(Random.Range(0, count)).gameObject;
+                    skin = prefab.transform.GetChild(Random.Range(0, count)).gameObject;
                 }
             }
-            if (tempGo.name.Contains("TREUG"))
+            if (skin.name.Contains("TREUG"))
             {
                 // TREUG skins lower the letter by 70 local units; the check uses the skin that is
                 // kept.
@@ -69,7 +69,7 @@ namespace Assets.Scripts.Lornetra.PMScripts.FirstLevel
             }
 
 
-            return tempGo;
+            return skin;
         }
     }
 }

@@ -73,8 +73,8 @@ namespace Assets.Scripts.Lornetra.PMScripts.LastLevel
             // Numbering starts at 1, so the names match the slots in GetPosForFly.
             for (int i = 1; i <= countOfPoints.Value; i++)
             {
-                var FireSystem = Object.Instantiate(starGo.Value, GetStarPosition(i), Quaternion.identity) as GameObject;
-                FireSystem.name = "FireworkStar_" + i;
+                var star = Object.Instantiate(starGo.Value, GetStarPosition(i), Quaternion.identity);
+                star.name = "FireworkStar_" + i;
             }
         }
     }
@@ -90,7 +90,7 @@ namespace Assets.Scripts.Lornetra.PMScripts.LastLevel
         public FsmBool isVerticalMovement;
         public FsmBool isOneValue;
 
-        private GameObject _hendGo;
+        private GameObject _handGo;
 
         private float _screenWidth;
         private float _screenHeight;
@@ -99,7 +99,7 @@ namespace Assets.Scripts.Lornetra.PMScripts.LastLevel
 
         public override void OnEnter()
         {
-            _hendGo = Fsm.GetOwnerDefaultTarget(owner);
+            _handGo = Fsm.GetOwnerDefaultTarget(owner);
 
             // Both sizes shrink by 150 as a margin; the width is taken from the already reduced
             // height.
@@ -114,7 +114,7 @@ namespace Assets.Scripts.Lornetra.PMScripts.LastLevel
 
         private void CalculatePositions()
         {
-            var handPos = _hendGo.transform.position;
+            var handPos = _handGo.transform.position;
             var handPosZ = handPos.z;
 
             if (isVerticalMovement.Value)
@@ -185,8 +185,8 @@ namespace Assets.Scripts.Lornetra.PMScripts.LastLevel
             {
                 // Spawned letters keep Unity's "(Clone)" suffix, so only the needed letter matches
                 // here.
-                if ((child as Transform).name == letter.Value + "(Clone)")
-                    _lettersList.Add((child as Transform).gameObject);
+                if (child.name == letter.Value + "(Clone)")
+                    _lettersList.Add(child.gameObject);
             }
         }
 
@@ -208,7 +208,7 @@ namespace Assets.Scripts.Lornetra.PMScripts.LastLevel
             letterGo.name = letter.Value + "_Hinted";
 
             var neededLetterGo = Resources.Load<GameObject>("PREFABS/MiniGames/SwimCatchGame/NeededLetterHint");
-            neededLetterGo = Object.Instantiate(neededLetterGo, Vector3.zero, Quaternion.identity) as GameObject;
+            neededLetterGo = Object.Instantiate(neededLetterGo, Vector3.zero, Quaternion.identity);
 
             neededLetterGo.transform.parent = letterGo.transform;
             neededLetterGo.transform.localPosition = Vector3.zero;
