@@ -28,7 +28,7 @@ namespace SuperABC.UI
         private void ChangeTransformParams()
         {
             // Aspect 1.7 or more counts as wide, e.g. 16:9 = 1.78.
-            bool isWide = Camera.main.aspect < 1.7 ? false : true;
+            bool isWide = Camera.main.aspect >= 1.7;
             GameObject maskCamera = GameObject.Find(maskCameraName);
             GameObject uiContainer = Camera.main.gameObject.FindChild(uiContainerName);
 

@@ -29,7 +29,7 @@ namespace SuperABC.UI
             else if (Input.GetKeyUp(KeyCode.Escape) && !_isEscClicked)
             {
                 // Any open UI view mode flag blocks the back key.
-                if ((int)GlobalSingletonBehaviour<AppState>.instance.uiViewMode != 0)
+                if (GlobalSingletonBehaviour<AppState>.instance.uiViewMode != 0)
                     return;
 
                 GameObject homeButton = GameObject.Find("HomeButton");

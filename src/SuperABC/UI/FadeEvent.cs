@@ -16,7 +16,7 @@ namespace SuperABC.UI
         public override void OnEnter()
         {
             DoFade();
-            this.Finish();
+            Finish();
         }
 
         private void DoFade()

@@ -17,9 +17,9 @@ namespace SuperABC.UI
         private void CreateMenu()
         {
             // Once ModeChoosed is 1, later starts skip everything.
-            bool isUsed = (PlayerPrefs.GetInt("ModeChoosed", 0) == 1) ? true : false;
-            bool availableMenu = (PlayerPrefs.GetInt("ChooseModeMenu", 1) == 1) ? true : false;
-            bool availableRandom = (PlayerPrefs.GetInt("ModeRandomValue", 0) == 1) ? true : false;
+            bool isUsed = PlayerPrefs.GetInt("ModeChoosed", 0) == 1;
+            bool availableMenu = PlayerPrefs.GetInt("ChooseModeMenu", 1) == 1;
+            bool availableRandom = PlayerPrefs.GetInt("ModeRandomValue", 0) == 1;
 
             if (!IsLangAllowed() || isUsed)
             {

@@ -11,7 +11,7 @@ namespace SuperABC.UI
 		{
 			CreateOldRateThisApp();
 
-			base.Finish();
+			Finish();
 		}
 
 		private bool IsNewModeAllowed() 
@@ -25,7 +25,7 @@ namespace SuperABC.UI
 			Debug.LogWarning("Trying to create RateThisApp");
 
 			GameObject prefab = Resources.Load<GameObject>("PREFABS/Containers/Menu/RateThisAppMenu");
-			rateThisApp.Value = prefab ? (GameObject)Object.Instantiate(prefab) : null;
+			rateThisApp.Value = prefab ? Object.Instantiate(prefab) : null;
 
 			// Instantiate of a failed resource load leaves this empty, and then no parenting is
 			// done.

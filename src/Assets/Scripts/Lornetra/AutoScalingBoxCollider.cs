@@ -31,25 +31,20 @@ namespace Assets.Scripts.Lornetra
 		private bool IsNeededToIncrease(GameObject currentDetail)
 		{
 			bool isNeeded = false;
-			int _xMaxValue = xMaxValue;
-			int _yMaxValue = yMaxValue;
 
-			BoxCollider c = currentDetail.GetComponent<BoxCollider>();
+			BoxCollider box = currentDetail.GetComponent<BoxCollider>();
 
-			if (c.size.x < _xMaxValue && c.size.y < _yMaxValue)
+			if (box.size.x < xMaxValue && box.size.y < yMaxValue)
 			{
 				isNeeded = true;
 			}
-			else if (c.size.x < _xMaxValue * 2 && c.size.y < _yMaxValue)
+			else if (box.size.x < xMaxValue * 2 && box.size.y < yMaxValue)
 			{
 				isNeeded = true;
-				// These doubled limits are local and are not used afterwards.
-				_xMaxValue *= 2;
 			}
-			else if (c.size.x < _xMaxValue && c.size.y < _yMaxValue * 2)
+			else if (box.size.x < xMaxValue && box.size.y < yMaxValue * 2)
 			{
 				isNeeded = true;
-				_yMaxValue *= 2;
 			}
 			return isNeeded;
 		}

@@ -19,11 +19,11 @@ namespace Assets.Scripts.Lornetra
         {
             var currentGo = Fsm.GetOwnerDefaultTarget(owner);
             var childrens = currentGo.GetComponentsInChildren<Transform>();
-            foreach (var i in childrens)
+            foreach (var child in childrens)
             {
-                i.rotation = Quaternion.Euler(0,0,0);
+                child.rotation = Quaternion.identity;
             }
-            this.Finish();
+            Finish();
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Assets.Scripts.Lornetra
         /// </summary>
         public override void OnEnter()
         {
-            GameObject go = base.Fsm.GetOwnerDefaultTarget(owner);
+            GameObject go = Fsm.GetOwnerDefaultTarget(owner);
 
             storeOwnerName.Value = go.name;
 

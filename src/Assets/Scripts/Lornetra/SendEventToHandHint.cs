@@ -13,7 +13,7 @@ namespace Assets.Scripts.Lornetra
 
         public override void OnEnter()
         {
-            GameObject go = base.Fsm.GetOwnerDefaultTarget(owner);
+            GameObject go = Fsm.GetOwnerDefaultTarget(owner);
 
             // The owner's parent name and the hand's first child name are compared with "(Clone)"
             // stripped, so an instance and its source count as equal.
@@ -30,7 +30,7 @@ namespace Assets.Scripts.Lornetra
 
             if(nameElement1 == nameElement2)
             {
-                base.Fsm.Event(eventTarget, eventName);
+                Fsm.Event(eventTarget, eventName);
             }
             Finish();
         }

@@ -163,18 +163,18 @@ namespace RENNOVIA.Services.Shell
 
 			foreach(BundleVersion bv in bvs.VersionsInfo)
 			{
-				All.Add(bv as BundleInfo);
+				All.Add(bv);
 
 				// A cached copy with a different hash counts as not downloaded.
 				if(Caching.IsVersionCached(bv.Name, Hash128.Parse(bv.Hash)))
 				{
-					Downloaded.Add(bv as BundleInfo);
+					Downloaded.Add(bv);
 					
 					sb.Append("\n + ");
 				}
 				else
 				{
-					NotDownloaded.Add(bv as BundleInfo);
+					NotDownloaded.Add(bv);
 
 					sb.Append("\n - ");
 				}

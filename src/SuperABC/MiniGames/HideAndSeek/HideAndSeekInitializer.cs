@@ -24,7 +24,7 @@ namespace SuperABC.MiniGames.HideAndSeek
             // Only the first character in the letter's list is used.
             List<int> characterList = Alphabets.instance.GetCharacterListByLetterIndex(currentCharacterIndex.Value);
             string characterName = Alphabets.instance.ConvertIndexToCharacterName(characterList[0]);
-            GameObject character = (GameObject)ContainerSingletone.instance.characterContainer.Find(x => x.name == characterName);
+            GameObject character = ContainerSingletone.instance.characterContainer.Find(x => x.name == characterName);
             // The instance is made from the container entry's first child, and it serves only as a
             // template for the clones.
             character = Object.Instantiate(character.transform.GetChild(0).gameObject);
@@ -45,7 +45,6 @@ namespace SuperABC.MiniGames.HideAndSeek
             currentPreset.transform.SetParent(charactersParent.transform);
             // Pushes the preset far outside the visible area, 25000 units on every axis.
             currentPreset.transform.localPosition = Vector3.one * 25000f;
-            currentPreset.transform.localScale = currentPreset.transform.localScale;
 
             GameObject currentCharacter = Object.Instantiate(character);
             currentCharacter.transform.SetParent(currentPreset.transform);

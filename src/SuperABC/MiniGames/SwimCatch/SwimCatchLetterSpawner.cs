@@ -178,7 +178,7 @@ public class SwimCatchLetterSpawner : FsmStateAction
                 spawnPointIndx = _spawnPoints.FindIndex(x => x == pos);
         }
 
-        return _spawnPointIndex == spawnPointIndx ? true : false;
+        return _spawnPointIndex == spawnPointIndx;
     }
     #endregion
 }
